@@ -10,5 +10,5 @@ public interface ICropBitmapP3000
 {
     CroppedBitmap CropP3001(BitmapImage map1, BitmapImage map2, Rect rect,
         int rectX, int rectY, int randNum, int useSourceImageIdx,
-        bool isVertical);
+        bool isVertical = false);
 }

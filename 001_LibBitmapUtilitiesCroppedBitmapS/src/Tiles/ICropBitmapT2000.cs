@@ -49,7 +49,7 @@ public interface ICropBitmapT2000
 
     CroppedBitmap CropT2011(BitmapImage map1, BitmapImage map2, Rect rect,
         int rectX, int rectY, int randNum,
-        int useSourceImageIdx, int col, bool isSquare);
+        int useSourceImageIdx, int col, bool isSquare = false);
 
     /// <summary>
     /// CropT2012 and CropT2013 also receive the total row count in addition to the column.
@@ -64,7 +64,7 @@ public interface ICropBitmapT2000
 
     CroppedBitmap CropT2015(BitmapImage map1, BitmapImage map2, Rect rect,
         int rectX, int rectY, int randNum,
-        int useSourceImageIdx, bool isSmall);
+        int useSourceImageIdx, bool isSmall = false);
 
     CroppedBitmap CropT2017(BitmapImage map1, BitmapImage map2, Rect rect,
         int rectX, int rectY, int randNum,

@@ -32,7 +32,7 @@ public interface ICropBitmapT3000
     
     CroppedBitmap CropT3007(BitmapImage map1, BitmapImage map2, Rect rect,
         int rectX, int rectY, int randNum,
-        int useSourceImageIdx, bool isRect, bool isSquare);
+        int useSourceImageIdx, bool a1Flag, bool finCrops);
 
     CroppedBitmap CropT3010(BitmapImage map1, BitmapImage map2, Rect rect,
         int rectX, int rectY, int randNum,

@@ -8,19 +8,19 @@ namespace LibGeometry.SelectionGeometry
         /// <summary>
         /// Draws a selection outline around rect using a solid pen and a dashed pen.
         /// </summary>
-        void SimpleRect(DrawingContext dc, Rect rect, Pen penSolid, Pen penDash);
+        void SimpleRect(DrawingContext dc, Rect rect, Pen pen, Pen penD);
         
         /// <summary>
         /// side has the same meaning as in GeoHexagon.HexagonFlat.
         /// </summary>
-        void SimpleHexagonFlat(DrawingContext dc, Rect rect, Pen penSolid, Pen penDash, int side);
+        void SimpleHexagonFlat(DrawingContext dc, Rect rect, Pen pen, Pen penD, int side);
         
-        void SimplePentagonCairo(DrawingContext dc, Rect rect, Pen penSolid, Pen penDash, int side, int position);
+        void SimplePentagonCairo(DrawingContext dc, Rect rect, Pen pen, Pen penD, int side, int position);
         
-        void SimpleTrigonEquilateral(DrawingContext dc, Rect rect, Pen penSolid, Pen penDash, int side, int position);
+        void SimpleTrigonEquilateral(DrawingContext dc, Rect rect, Pen pen, Pen penD, int side, int position);
         
-        void SimpleTrigonRight(DrawingContext dc, Rect rect, Pen penSolid, Pen penDash, int position);
+        void SimpleTrigonRight(DrawingContext dc, Rect rect, Pen pen, Pen penD, int position);
 
-        void SimpleTrigonIsosceles(DrawingContext dc, Rect rect, Pen penSolid, Pen penDash, int position);
+        void SimpleTrigonIsosceles(DrawingContext dc, Rect rect, Pen pen, Pen penD, int position);
     }
 }

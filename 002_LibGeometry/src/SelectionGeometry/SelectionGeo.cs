@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using LibGeometry.SelectionGeometry;
-using PresentationLayer.Interfaces;
 
 namespace LibGeometry.SelectionGeometry
 {

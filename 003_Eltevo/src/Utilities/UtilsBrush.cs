@@ -10,7 +10,7 @@ namespace Eltevo.Utilities {
         /// Freezes the caller's own brush when possible, so it stays read-only after this call and
         /// any later change to it throws.
         /// </summary>
-        public static Brush FillBrush(SolidColorBrush previewFillColor) {
+        public static Brush FillBrush(this SolidColorBrush previewFillColor) {
 
             Brush brush = previewFillColor;
             if(brush.CanFreeze) brush.Freeze();

@@ -6,11 +6,11 @@ namespace Eltevo.Utilities {
     /// exists they return that one, and if neither exists they return 0.
     /// </summary>
     public static class UtilsMaxMapPixel {
-        public static int MaxMapPixelWidth(BitmapImage map1, BitmapImage map2) {
+        public static int MaxMapPixelWidth(this BitmapImage map1, BitmapImage map2) {
             // Any null forces the map1 branch, so a null map1 yields 0 even when map2 is present.
             return map1 == null || map2 == null || map1.PixelWidth < map2.PixelWidth ? map1?.PixelWidth ?? 0 : map2.PixelWidth;
         }
-        public static int MaxMapPixelHeight(BitmapImage map1, BitmapImage map2) {
+        public static int MaxMapPixelHeight(this BitmapImage map1, BitmapImage map2) {
             return map1 == null || map2 == null || map1.PixelHeight < map2.PixelHeight ? map1?.PixelHeight ?? 0 : map2.PixelHeight;
         }
     }

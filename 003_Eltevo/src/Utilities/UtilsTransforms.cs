@@ -8,7 +8,7 @@ namespace Eltevo.Utilities {
         /// is added even when the random test fails, so each enabled option always makes exactly
         /// one CompareRand call and the seeded sequence stays aligned.
         /// </summary>
-        public static TransformGroup TransformRandom(bool bFlipHor, bool bFlipVert, bool bRot180, bool bRot90Cw, bool bRot90Ccw, Random randOrigFlip, Random randCompFlip, bool isVertical) {
+        public static TransformGroup TransformRandom(bool bFlipHor, bool bFlipVert, bool bRot180, bool bRot90Cw, bool bRot90Ccw, Random randOrigFlip, Random randCompFlip, bool isVertical = false) {
 
             TransformGroup transformGroup = new() { };
 

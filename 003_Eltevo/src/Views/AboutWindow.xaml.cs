@@ -10,7 +10,7 @@ using Syncfusion.Windows.Shared;
 namespace Eltevo.Views
 {
     // Class for showing "about Eltevo" information
-    public partial class AboutWindow : ChromelessWindow
+    public partial class AboutWindow : ChromelessWindow, INotifyPropertyChanged
     {
         /// <summary>
         /// Version can be null, in which case this string is null and UpdateVersionInfo leaves the

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using Eltevo.Models;
-using Eltevo.Services;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.ComponentModel;

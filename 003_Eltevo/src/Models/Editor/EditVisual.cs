@@ -184,7 +184,7 @@ public class EditVisual : IEditVisual
         }
         finally
         {
-            dc.Dispose();
+            dc.Close();
         }
     }
 
@@ -493,7 +493,7 @@ public class EditVisual : IEditVisual
         }
         finally
         {
-            dc.Dispose();
+            dc.Close();
         }
     }
 

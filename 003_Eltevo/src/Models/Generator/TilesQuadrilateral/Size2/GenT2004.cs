@@ -7,7 +7,6 @@ using System.Windows.Media.Imaging;
 using Eltevo.Models.Generator.TilesQuadrilateral.Size1;
 using Eltevo.Models.Visuals;
 using Eltevo.Utilities;
-using Eltevo.Utilities.Json;
 using LibBitmapUtilities.CroppedBitmapSourceUse.Tiles;
 using LibGeometry;
 using LibGeometry.Rectangles;
