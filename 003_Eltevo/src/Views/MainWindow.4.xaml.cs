@@ -845,13 +845,14 @@ namespace Eltevo.Views
 
             SfSkinManager.SetTheme(this, new Theme("Office2019DarkGray"));
             SfSkinManager.ApplyStylesOnApplication = true;
+            // Set before the rulers are created, which read the window's DPI once.
+            AppWindow = this;
             InitializeComponent();
 
             _Lv = new LicenseValidator();
             // The window is its own binding source, which is why its properties raise change
             // notifications.
             DataContext = this;
-            AppWindow = this;
             // The licence is checked before the product state and the layout are set up.
             _IsValidLicense = VerifyLicense();
             UpdateProd();

@@ -97,6 +97,7 @@ public partial class MainWindow : ChromelessWindow, INotifyPropertyChanged
             FeatureNum = 2;
 
             EnablesByFeature = true;
+            EnableMenuPresets = true;
         }
         else
         {
@@ -253,10 +254,13 @@ public partial class MainWindow : ChromelessWindow, INotifyPropertyChanged
 
     private void SetLayoutParamsAtStartup()
     {
+        FillPatternType(PatternTypeComboItems);
+
         FillSourceUsesStartup(SourceUseComboItems);
         _SelectedSourceUseIdx = 0;
 
         FillPostFxTarget(PostFxTargetComboItems);
+        FillEditorTransform(EditorTransformComboItems);
 
         // Set Immediate influences Menu
         FillModInteriorElStartup(ModInteriorElComboItems);
