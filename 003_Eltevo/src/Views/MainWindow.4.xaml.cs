@@ -850,9 +850,6 @@ namespace Eltevo.Views
             InitializeComponent();
 
             _Lv = new LicenseValidator();
-            // The window is its own binding source, which is why its properties raise change
-            // notifications.
-            DataContext = this;
             // The licence is checked before the product state and the layout are set up.
             _IsValidLicense = VerifyLicense();
             UpdateProd();
@@ -878,6 +875,10 @@ namespace Eltevo.Views
 
             _ExportFormat = (int)reader.GetValue("DefaultExportFormatIdx", typeof(int));
             _TiffCompression = (int)reader.GetValue("TiffCompressionIdx", typeof(int));
+
+            // The window is its own binding source, which is why its properties raise change
+            // notifications. It is bound last, once every helper its setters use exists.
+            DataContext = this;
         }
         #endregion
     }
