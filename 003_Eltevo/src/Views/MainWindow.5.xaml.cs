@@ -669,7 +669,7 @@ public partial class MainWindow : ChromelessWindow, INotifyPropertyChanged
             // Create a file dialog window
             OpenFileDialog openDialog = new()
             {
-                Title = "Save Preset",
+                Title = "Load Preset",
                 FileName = string.Empty, // Default file name
                 DefaultExt = ".json",     // Default file extension
                 Filter = "Json documents (.json)|*.json"
