@@ -20,7 +20,7 @@ public interface ICropBitmapP2000
     CroppedBitmap CropP2002(BitmapImage map1, BitmapImage map2, Rect rect,
         int rectX, int rectY, int randNum,
         int useSourceImageIdx,
-        int? cCol = null, int? cRow = null, int? ax = null, int? bh = null);
+        int? x = null, int? y = null, int? cCol = null, int? cRow = null);
 
     CroppedBitmap CropP2005(BitmapImage map1, BitmapImage map2, Rect rect,
         int rectX, int rectY, int randNum,

@@ -447,6 +447,7 @@ public partial class MainWindow : ChromelessWindow, INotifyPropertyChanged
         if (data.Count > 0) data.Clear();
         data.Add(new ComboItemModel(1, "Up to Down"));
         data.Add(new ComboItemModel(2, "Left to Right"));
+        data.Add(new ComboItemModel(3, "Regular"));
     }
 
     #endregion

@@ -187,9 +187,11 @@ public partial class MainWindow : ChromelessWindow, INotifyPropertyChanged
             return HitTestResultBehavior.Continue;
         }, new PointHitTestParameters(e.GetPosition(DrawCanvas)));
 
-        // Hit testing reports the topmost visual first.
+        // Hit testing reports the topmost visual first. A click that hits no tile picks none and
+        // clears the outline; the non-rectangular selectors take no null tile.
         _EditTarget = HitResultsCollection.FirstOrDefault();
-        _SelectVisual.SelVisualForEdit(SelectCanvas, _EditTarget, NumZoomValue, SelectedPatternTypeIdx, PatternTag, BoardW, BoardH);
+        if (_EditTarget is null) SelectCanvas.RemoveAllVisuals();
+        else _SelectVisual.SelVisualForEdit(SelectCanvas, _EditTarget, NumZoomValue, SelectedPatternTypeIdx, PatternTag, BoardW, BoardH);
         RefreshEditorCanvas();
     }
 
