@@ -120,6 +120,7 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
             CroppedBitmap cb = new CroppedBitmap();
             cb.BeginInit();
             cb.SourceRect = sourceRect;
+            cb.Source = map1;
             switch (useSourceImageIdx)
             {
                 case 0:
@@ -149,7 +150,7 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                         if (x != null && y != null)
                         {
                             // Only the positions (1,1) and (1,4) get map1. If neither pair is
-                            // given, Source stays unset and EndInit fails.
+                            // given, the map1 source set before the switch is kept.
                             cb.Source = (x == 1 && y == 1 || x == 1 && y == 4) ? map1 : map2;
                         }
                     }
