@@ -150,7 +150,7 @@ namespace Eltevo.Models.Generator.Parquet
                 {
                     // Needs a map at least blockW + 20 wide, or Next throws.
                     int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                    int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                    int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - ((int)rect1.Height + 10));
                     // Zoom ranges from 1 to 4, because the upper bound is exclusive.
                     int zoom = rndPatternSeed.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY,
