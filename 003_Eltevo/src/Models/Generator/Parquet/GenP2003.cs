@@ -387,7 +387,7 @@ internal static class GenP2003
         #region Multiple Start Point Directions
 
         // rect sour & dest to BI
-        var hInteriorBI = height * interiorEl - space;
+        var hInteriorBI = Math.Max(0, height * interiorEl - space);
         // Board thickness matches a vertical plank: height minus the gap.
         var wInteriorBI = height - space;
         // The long interior board lying horizontally, 58 x 18 in the example.
