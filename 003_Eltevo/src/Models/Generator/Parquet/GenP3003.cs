@@ -345,8 +345,8 @@ namespace Eltevo.Models.Generator.Parquet
             }
 
             // Lower Bottom / Right Interior Horizontals
-            downX = gridH * (interiorElRatio - 1);
-            downY = gridH * (interiorElRatio - 1);
+            downX = gridH * (interiorElRatio + 1);
+            downY = gridH * (interiorElRatio + 1);
             for (int i = 0; i < interiorElRatio - 1; i++)
             {
                 rectX = gridH * i;
@@ -402,6 +402,8 @@ namespace Eltevo.Models.Generator.Parquet
                 }
             }
             // Lower Top / Left Interior Horizontals
+            downX = gridH * (interiorElRatio - 1);
+            downY = gridH * (interiorElRatio - 1);
             for (int i = 0; i < interiorElRatio-1; i++)
             {
                 rectX = gridH * i;
