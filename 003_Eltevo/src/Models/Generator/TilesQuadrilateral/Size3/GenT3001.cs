@@ -314,7 +314,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 int offsetBlock = blockHInt * yOffset;
                 // rowStart holds the horizontal position and colStart the vertical one. They are
                 // assigned to X and Y below.
-                for (int yStart = 0; yStart < rowVal; yStart++)
+                for (int yStart = 1; yStart < rowVal; yStart++)
                 {
                     // Squares in each row step by offsetWHY, with the same second row shift as the
                     // end pieces above. The two passes are one block height apart.
