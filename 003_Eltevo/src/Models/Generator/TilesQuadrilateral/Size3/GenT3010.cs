@@ -781,13 +781,13 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 }
             }
 
-            // A single W4 tile per block at (−H1, 12 × H1). In column 0 it starts left of the
-            // canvas origin.
+            // A single W4 tile per block at (−H1, 12 × H1). Column 0 would start left of the
+            // canvas origin and is drawn by the left/right edge loop further down.
             for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
             {
                 int snippetStepLineYY = H1 * 12 + snippetStep * jsscnt;
 
-                for (int jotshs = 0; jotshs < colVal; jotshs++)
+                for (int jotshs = 1; jotshs < colVal; jotshs++)
                 {
                     int snippetStepLineXX = snippetStep * jotshs - H1;
 
@@ -916,8 +916,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 PqVisual Tile23 = new PqVisual() { Id = Guid.NewGuid(), W = RectSnippet14.Width, H = RectSnippet14.Height };
                 using (DrawingContext dc = Tile23.RenderOpen())
                 {
-                    // −H1 equals column 0 of the single-tile loop above, so the left copy is
-                    // placed at that same position.
+                    // −H1 equals column 0 of the single-tile loop above, so the left copy stands
+                    // in for that column.
                     RectSnippet14.X = -H1;
                     RectSnippet14.Y = snippetStepLineYY;
 
