@@ -240,7 +240,7 @@ namespace Eltevo.Models
 
         private void CalcFileSize()
         {
-            if (SourcePath == null) return;
+            if (SourcePath == null || !File.Exists(SourcePath)) return;
             long fInfo = new FileInfo(SourcePath).Length;
 
             FileSize = "Size: " + CalcConvert(fInfo);
