@@ -554,6 +554,12 @@ public partial class MainWindow : ChromelessWindow, INotifyPropertyChanged
         // Free up memory
         if (RenderBitmap is not null) RenderBitmap = null;
 
+        if (e.Error is not null)
+        {
+            _ = CustomMessageBox.Show(e.Error.Message, "Error", MessageBoxButton.OK);
+            return;
+        }
+
         // Display a message of correct save
         _ = CustomMessageBox.Show($"{Path.GetFileName(ExportFileName)} file exported successfully!", "Info", MessageBoxButton.OK);
     }
@@ -680,7 +686,14 @@ public partial class MainWindow : ChromelessWindow, INotifyPropertyChanged
 
             string fileName = openDialog.FileName;
             // The file is read and applied straight away. There is no separate confirm step.
-            LoadPresetTemplate(fileName);
+            try
+            {
+                LoadPresetTemplate(fileName);
+            }
+            catch (Exception ex)
+            {
+                _ = CustomMessageBox.Show(ex.Message, "Error", MessageBoxButton.OK);
+            }
         },
         _ => true
     );
