@@ -117,7 +117,7 @@ namespace Eltevo.Models.Generator.Parquet
                     // Keeps a 10-pixel margin. Next throws if the map is smaller than the block
                     // plus 20.
                     int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                    int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                    int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - ((int)rect1.Height + 10));
                     int zoom = rndPatternSeed.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY,
                         zoom, selectedSourceUseIdx);
