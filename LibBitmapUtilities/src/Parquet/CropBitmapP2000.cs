@@ -91,8 +91,8 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
         }
 
         /// <summary>
-        /// Like CropP2001, but its modes take either an (ax, bh) pair or an (x, y) pair; when both
-        /// pairs are given, the (x, y) rule runs last and wins.
+        /// Like CropP2001, but its modes take either a (cCol, cRow) pair or an (x, y) pair; when
+        /// both pairs are given, the (x, y) rule runs last and wins.
         /// </summary>
         public CroppedBitmap CropP2002(
             BitmapImage map1,
@@ -104,8 +104,8 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
             int useSourceImageIdx,
             int? x = null,
             int? y = null,
-            int? ax = null,
-            int? bh = null
+            int? cCol = null,
+            int? cRow = null
             )
         {
             if (map1 == null) return null;
@@ -139,13 +139,13 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                 case 4:
                     if (map2 != null)
                     {
-                        // Only ax decides here; bh merely has to be non-null for this branch to
+                        // Only cCol decides here; cRow merely has to be non-null for this branch to
                         // run.
-                        if (ax != null && bh != null)
+                        if (cCol != null && cRow != null)
                         {
-                            // A negative odd ax gives a remainder of -1, which is not 0, so it
+                            // A negative odd cCol gives a remainder of -1, which is not 0, so it
                             // still selects map2.
-                            cb.Source = (ax % 2 == 0 ? map1 : map2);
+                            cb.Source = (cCol % 2 == 0 ? map1 : map2);
                         }
                         if (x != null && y != null)
                         {
@@ -162,9 +162,9 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                 case 5:
                     if (map2 != null)
                     {
-                        if (ax != null && bh != null)
+                        if (cCol != null && cRow != null)
                         {
-                            cb.Source = (ax % 2 == 0 ? map2 : map1);
+                            cb.Source = (cCol % 2 == 0 ? map2 : map1);
                         }
                         if (x != null && y != null)
                         {
@@ -179,13 +179,13 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                 case 6:
                     if (map2 != null)
                     {
-                        if (ax != null && bh != null)
+                        if (cCol != null && cRow != null)
                         {
-                            cb.Source = (ax % 2 == 0 ? map1 : map2);
+                            cb.Source = (cCol % 2 == 0 ? map1 : map2);
                         }
                         if (x != null && y != null)
                         {
-                            // This mode combines the ax rule of mode 4 with the inverted (x, y)
+                            // This mode combines the cCol rule of mode 4 with the inverted (x, y)
                             // rule of mode 5, so the result depends on which pair the caller
                             // passes.
                             cb.Source = (x == 1 && y == 1 || x == 1 && y == 4) ? map2 : map1;
@@ -199,9 +199,9 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                 case 7:
                     if (map2 != null)
                     {
-                        if (ax != null && bh != null)
+                        if (cCol != null && cRow != null)
                         {
-                            cb.Source = (ax % 2 == 0 ? map2 : map1);
+                            cb.Source = (cCol % 2 == 0 ? map2 : map1);
                         }
                         if (x != null && y != null)
                         {
@@ -216,17 +216,17 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                 case 8:
                     if (map2 != null)
                     {
-                        if (ax != null && bh != null)
+                        if (cCol != null && cRow != null)
                         {
-                            // Checkerboard: for ax 0 and bh 0, map1 is used; for ax 0 and bh 1,
-                            // map2; for ax 1 and bh 0, map2.
-                            if (ax % 2 == 0)
+                            // Checkerboard: for cCol 0 and cRow 0, map1 is used; for cCol 0 and
+                            // cRow 1, map2; for cCol 1 and cRow 0, map2.
+                            if (cCol % 2 == 0)
                             {
-                                cb.Source = (bh % 2 == 0 ? map1 : map2);
+                                cb.Source = (cRow % 2 == 0 ? map1 : map2);
                             }
                             else
                             {
-                                cb.Source = (bh % 2 == 0 ? map2 : map1);
+                                cb.Source = (cRow % 2 == 0 ? map2 : map1);
                             }
                         }
                         if (x != null && y != null)
@@ -243,15 +243,15 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                 case 9:
                     if (map2 != null)
                     {
-                        if (ax != null && bh != null)
+                        if (cCol != null && cRow != null)
                         {
-                            if (ax % 2 == 0)
+                            if (cCol % 2 == 0)
                             {
-                                cb.Source = (bh % 2 == 0 ? map2 : map1);
+                                cb.Source = (cRow % 2 == 0 ? map2 : map1);
                             }
                             else
                             {
-                                cb.Source = (bh % 2 == 0 ? map1 : map2);
+                                cb.Source = (cRow % 2 == 0 ? map1 : map2);
                             }
                         }
                         if (x != null && y != null)
@@ -267,15 +267,15 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                 case 10:
                     if (map2 != null)
                     {
-                        if (ax != null && bh != null)
+                        if (cCol != null && cRow != null)
                         {
-                            if (ax % 2 == 0)
+                            if (cCol % 2 == 0)
                             {
-                                cb.Source = (bh % 2 == 0 ? map1 : map2);
+                                cb.Source = (cRow % 2 == 0 ? map1 : map2);
                             }
                             else
                             {
-                                cb.Source = (bh % 2 == 0 ? map2 : map1);
+                                cb.Source = (cRow % 2 == 0 ? map2 : map1);
                             }
                         }
                         if (x != null && y != null)
@@ -292,15 +292,15 @@ namespace LibBitmapUtilities.CroppedBitmapSourceUse.Parquet
                 case 11:
                     if (map2 != null)
                     {
-                        if (ax != null && bh != null)
+                        if (cCol != null && cRow != null)
                         {
-                            if (ax % 2 == 0)
+                            if (cCol % 2 == 0)
                             {
-                                cb.Source = (bh % 2 == 0 ? map2 : map1);
+                                cb.Source = (cRow % 2 == 0 ? map2 : map1);
                             }
                             else
                             {
-                                cb.Source = (bh % 2 == 0 ? map1 : map2);
+                                cb.Source = (cRow % 2 == 0 ? map1 : map2);
                             }
                         }
                         if (x != null && y != null)
