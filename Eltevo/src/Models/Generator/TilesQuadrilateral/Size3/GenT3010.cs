@@ -100,17 +100,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // right and 2 × H1 down.
             for (int lineDsgnIdx = 0; lineDsgnIdx < 3; lineDsgnIdx++)
             {
-                // In these loops the name ending in Offset feeds X and the one ending in XOffset
-                // feeds Y.
-                int snippetStepLineOffset = H1 * 4 * lineDsgnIdx;               int snippetStepLineXOffset = H1 * 2 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * 4 * lineDsgnIdx;               int snippetStepLineYOffset = H1 * 2 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = snippetStep * jotshs + snippetStepLineOffset;
+                        int snippetStepLineXX = snippetStep * col + snippetStepLineXOffset;
 
                         // Both jitter values are drawn for every tile, even when they are not
                         // applied. This keeps the chaos sequence in step no matter which axes are
@@ -187,15 +185,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // H1) inside the block.
             for (int lineDsgnIdx = 0; lineDsgnIdx < 3; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * 4 * lineDsgnIdx;                   int snippetStepLineXOffset = H1 * 2 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * 4 * lineDsgnIdx;                   int snippetStepLineYOffset = H1 * 2 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = H1 * 5 + snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = H1 * 5 + snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = H1 * 3 + snippetStep * jotshs + snippetStepLineOffset;
+                        int snippetStepLineXX = H1 * 3 + snippetStep * col + snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -244,15 +242,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // Third W5 family: two steps, starting at (2 × H1, 8 × H1).
             for (int lineDsgnIdx = 0; lineDsgnIdx < 2; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * 4 * lineDsgnIdx;                           int snippetStepLineXOffset = H1 * 2 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * 4 * lineDsgnIdx;                           int snippetStepLineYOffset = H1 * 2 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = H1 * 8 + snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = H1 * 8 + snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = H1 * 2 + snippetStep * jotshs + snippetStepLineOffset;
+                        int snippetStepLineXX = H1 * 2 + snippetStep * col + snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -301,15 +299,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // Fourth W5 family: two steps going left 8 × H1 and down 10 × H1 from (9 × H1, H1).
             for (int lineDsgnIdx = 0; lineDsgnIdx < 2; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * 8 * lineDsgnIdx;                           int snippetStepLineXOffset = H1 * 10 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * 8 * lineDsgnIdx;                           int snippetStepLineYOffset = H1 * 10 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = H1 + snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = H1 + snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = H1 * 9 + snippetStep * jotshs - snippetStepLineOffset;
+                        int snippetStepLineXX = H1 * 9 + snippetStep * col - snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -361,17 +359,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // instead by the top/bottom edge loop further down, which uses the same X formula.
             for (int lineDsgnIdx = 0; lineDsgnIdx < 2; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * 5 * lineDsgnIdx;                           int snippetStepLineXOffset = H1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * 5 * lineDsgnIdx;                           int snippetStepLineYOffset = H1 * lineDsgnIdx;
 
                 // Starts at row 1. Row 0 of this family is covered by the edge loop that draws a
                 // top copy and a bottom copy.
-                for (int jsscnt = 1; jsscnt < rowVal; jsscnt++)
+                for (int row = 1; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = snippetStep * jsscnt - snippetStepLineXOffset - H1;
+                    int snippetStepLineYY = snippetStep * row - snippetStepLineYOffset - H1;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = H1 * 5 + snippetStep * jotshs + snippetStepLineOffset;
+                        int snippetStepLineXX = H1 * 5 + snippetStep * col + snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -422,16 +420,16 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // canvas and is drawn by the left/right edge loop that follows.
             for (int lineDsgnIdx = 0; lineDsgnIdx < 2; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * lineDsgnIdx;                               int snippetStepLineXOffset = W1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * lineDsgnIdx;                               int snippetStepLineYOffset = W1 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = W1 * 2 + snippetStep * jsscnt - snippetStepLineXOffset;
+                    int snippetStepLineYY = W1 * 2 + snippetStep * row - snippetStepLineYOffset;
 
                     // Starts at column 1. Column 0 of this family is covered by the next loop.
-                    for (int jotshs = 1; jotshs < colVal; jotshs++)
+                    for (int col = 1; col < colVal; col++)
                     {
-                        int snippetStepLineXX = snippetStep * jotshs + snippetStepLineOffset - H1 * 2;
+                        int snippetStepLineXX = snippetStep * col + snippetStepLineXOffset - H1 * 2;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -483,11 +481,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // the same brush and the same jitter.
             for (int lineDsgnIdx = 0; lineDsgnIdx < 2; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * lineDsgnIdx;                           int snippetStepLineXOffset = W1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * lineDsgnIdx;                           int snippetStepLineYOffset = W1 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = W1 * 2 + snippetStep * jsscnt - snippetStepLineXOffset;
+                    int snippetStepLineYY = W1 * 2 + snippetStep * row - snippetStepLineYOffset;
 
                     int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -514,13 +512,13 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     {
                         // The left copy starts before the canvas origin at −2 × H1 + offset, so
                         // only part of it falls on the canvas.
-                        RectSnippet12.X = -H1 * 2 + snippetStepLineOffset;
+                        RectSnippet12.X = -H1 * 2 + snippetStepLineXOffset;
                         RectSnippet12.Y = snippetStepLineYY;
 
                         // Exactly snippetStep × colVal to the right of the left copy. For example,
                         // with H1 = 20 and colVal = 3 that is 840, so the two halves line up
                         // across the pattern's width.
-                        RectSnippet13.X = snippetStep * colVal - H1 * 2 + snippetStepLineOffset;
+                        RectSnippet13.X = snippetStep * colVal - H1 * 2 + snippetStepLineXOffset;
                         RectSnippet13.Y = snippetStepLineYY;
 
                     // The jitter is applied to both copies alike, so their spacing is always the
@@ -550,11 +548,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // the origin and one a full pattern height lower, in a single visual.
             for (int lineDsgnIdx = 0; lineDsgnIdx < 2; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * 5 * lineDsgnIdx;                       int snippetStepLineXOffset = H1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * 5 * lineDsgnIdx;                       int snippetStepLineYOffset = H1 * lineDsgnIdx;
 
-                for (int jotshs = 0; jotshs < colVal; jotshs++)
+                for (int col = 0; col < colVal; col++)
                 {
-                    int snippetStepLineXX = H1 * 5 + snippetStep * jotshs + snippetStepLineOffset;
+                    int snippetStepLineXX = H1 * 5 + snippetStep * col + snippetStepLineXOffset;
 
                     int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -581,11 +579,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     {
                         RectSnippet12.X = snippetStepLineXX;
                         // Matches row 0 of the fifth family's Y formula, −H1 − offset.
-                        RectSnippet12.Y = -(H1 + snippetStepLineXOffset);
+                        RectSnippet12.Y = -(H1 + snippetStepLineYOffset);
 
                         RectSnippet13.X = snippetStepLineXX;
                         // One pattern height (snippetStep × rowVal) below the top copy.
-                        RectSnippet13.Y = snippetStep * rowVal - (H1 + snippetStepLineXOffset);
+                        RectSnippet13.Y = snippetStep * rowVal - (H1 + snippetStepLineYOffset);
 
                         if (chaosOffsetX > 1)
                         {
@@ -612,15 +610,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // 0).
             for (int lineDsgnIdx = 0; lineDsgnIdx < 4; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * lineDsgnIdx;                           int snippetStepLineXOffset = W1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * lineDsgnIdx;                           int snippetStepLineYOffset = W1 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = W1 + snippetStep * jotshs - snippetStepLineOffset;
+                        int snippetStepLineXX = W1 + snippetStep * col - snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -671,15 +669,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             for (int lineDsgnIdx = 0; lineDsgnIdx < 4; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * lineDsgnIdx;                           int snippetStepLineXOffset = W1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * lineDsgnIdx;                           int snippetStepLineYOffset = W1 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = H1 * 2 + snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = H1 * 2 + snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = H1 * 7 + snippetStep * jotshs - snippetStepLineOffset;
+                        int snippetStepLineXX = H1 * 7 + snippetStep * col - snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -727,15 +725,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             for (int lineDsgnIdx = 0; lineDsgnIdx < 4; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * lineDsgnIdx;                           int snippetStepLineXOffset = W1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * lineDsgnIdx;                           int snippetStepLineYOffset = W1 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = H1 + snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = H1 + snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = H1 * 12 + snippetStep * jotshs - snippetStepLineOffset;
+                        int snippetStepLineXX = H1 * 12 + snippetStep * col - snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -783,13 +781,13 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             // A single W4 tile per block at (−H1, 12 × H1). Column 0 would start left of the
             // canvas origin and is drawn by the left/right edge loop further down.
-            for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+            for (int row = 0; row < rowVal; row++)
             {
-                int snippetStepLineYY = H1 * 12 + snippetStep * jsscnt;
+                int snippetStepLineYY = H1 * 12 + snippetStep * row;
 
-                for (int jotshs = 1; jotshs < colVal; jotshs++)
+                for (int col = 1; col < colVal; col++)
                 {
-                    int snippetStepLineXX = snippetStep * jotshs - H1;
+                    int snippetStepLineXX = snippetStep * col - H1;
 
                     int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -836,13 +834,13 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             // W4 tiles at (8 × H1, −H1) in each block. Row 0 would start above the canvas and is
             // drawn by the top/bottom edge loop further down.
-            for (int jsscnt = 1; jsscnt < rowVal; jsscnt++)
+            for (int row = 1; row < rowVal; row++)
             {
-                int snippetStepLineYY = snippetStep * jsscnt - H1;
+                int snippetStepLineYY = snippetStep * row - H1;
 
-                for (int jotshs = 0; jotshs < colVal; jotshs++)
+                for (int col = 0; col < colVal; col++)
                 {
-                    int snippetStepLineXX = H1 * 8 + snippetStep * jotshs;
+                    int snippetStepLineXX = H1 * 8 + snippetStep * col;
 
                     int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -889,9 +887,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             // Left/right edge copies of W4 tiles at Y = 12 × H1, spaced one pattern width apart in
             // a single visual.
-            for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+            for (int row = 0; row < rowVal; row++)
             {
-                int snippetStepLineYY = H1 * 12 + snippetStep * jsscnt;
+                int snippetStepLineYY = H1 * 12 + snippetStep * row;
 
                 int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -945,9 +943,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             }
 
             // Top/bottom edge copies standing in for row 0 of the W4 family at (8 × H1, −H1).
-            for (int jotshs = 0; jotshs < colVal; jotshs++)
+            for (int col = 0; col < colVal; col++)
             {
-                int snippetStepLineXX = H1 * 8 + snippetStep * jotshs;
+                int snippetStepLineXX = H1 * 8 + snippetStep * col;
 
                 int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -1004,15 +1002,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // left H1 and down W1.
             for (int lineDsgnIdx = 0; lineDsgnIdx < 4; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * lineDsgnIdx;                           int snippetStepLineXOffset = W1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * lineDsgnIdx;                           int snippetStepLineYOffset = W1 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = H1 * 2 + snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = H1 * 2 + snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = W1 + snippetStep * jotshs - snippetStepLineOffset;
+                        int snippetStepLineXX = W1 + snippetStep * col - snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -1064,15 +1062,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // Second W3 family: five steps from (8 × H1, H1).
             for (int lineDsgnIdx = 0; lineDsgnIdx < 5; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * lineDsgnIdx;                           int snippetStepLineXOffset = W1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * lineDsgnIdx;                           int snippetStepLineYOffset = W1 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = H1 + snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = H1 + snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = H1 * 8 + snippetStep * jotshs - snippetStepLineOffset;
+                        int snippetStepLineXX = H1 * 8 + snippetStep * col - snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
@@ -1123,15 +1121,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // earlier.
             for (int lineDsgnIdx = 0; lineDsgnIdx < 5; lineDsgnIdx++)
             {
-                int snippetStepLineOffset = H1 * lineDsgnIdx;                           int snippetStepLineXOffset = W1 * lineDsgnIdx;
+                int snippetStepLineXOffset = H1 * lineDsgnIdx;                           int snippetStepLineYOffset = W1 * lineDsgnIdx;
 
-                for (int jsscnt = 0; jsscnt < rowVal; jsscnt++)
+                for (int row = 0; row < rowVal; row++)
                 {
-                    int snippetStepLineYY = snippetStep * jsscnt + snippetStepLineXOffset;
+                    int snippetStepLineYY = snippetStep * row + snippetStepLineYOffset;
 
-                    for (int jotshs = 0; jotshs < colVal; jotshs++)
+                    for (int col = 0; col < colVal; col++)
                     {
-                        int snippetStepLineXX = H1 * 13 + snippetStep * jotshs - snippetStepLineOffset;
+                        int snippetStepLineXX = H1 * 13 + snippetStep * col - snippetStepLineXOffset;
 
                         int chaosOffset11X = chaosRndm.Next(chaosOffsetX);                  int chaosOffset11Y = chaosRndm.Next(chaosOffsetY);
 
