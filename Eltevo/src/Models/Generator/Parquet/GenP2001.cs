@@ -126,14 +126,14 @@ namespace Eltevo.Models.Generator.Parquet
                             // The upper bound is exclusive, so cropFactor is 1 to 4.
                             var cropFactor = rndPattern.Next(1, 5);
 
-                            var bitmapCroppedQzPpM = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, cropFactor, selectedSourceUseIdx, 1, 1);
+                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, cropFactor, selectedSourceUseIdx, 1, 1);
                             // Freezing makes the bitmap and brush immutable, so the same object
                             // can be held by the visual without WPF tracking changes.
-                            bitmapCroppedQzPpM.Freeze();
+                            croppedBitmap.Freeze();
 
                             brushImg = new ImageBrush
                             {
-                                ImageSource = bitmapCroppedQzPpM,
+                                ImageSource = croppedBitmap,
                                 TileMode = TileMode.None,
                                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransf, rndFlip, false)
                             };
@@ -185,12 +185,12 @@ namespace Eltevo.Models.Generator.Parquet
                             var cropYHor = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
                             var cropFactor = rndPattern.Next(1, 5);
 
-                            var bitmapCroppedQzPpM = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, cropFactor, selectedSourceUseIdx, 2, 1);
-                            bitmapCroppedQzPpM.Freeze();
+                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, cropFactor, selectedSourceUseIdx, 2, 1);
+                            croppedBitmap.Freeze();
 
                             brushImg = new ImageBrush
                             {
-                                ImageSource = bitmapCroppedQzPpM,
+                                ImageSource = croppedBitmap,
                                 TileMode = TileMode.None,
                                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransf, rndFlip, false)
                             };
@@ -238,12 +238,12 @@ namespace Eltevo.Models.Generator.Parquet
                             var cropYVer = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
                             var cropFactor = rndPattern.Next(1, 5);
 
-                            var bitmapCroppedQzPpM = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXVer, cropYVer, cropFactor, selectedSourceUseIdx, 2, 2);
-                            bitmapCroppedQzPpM.Freeze();
+                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXVer, cropYVer, cropFactor, selectedSourceUseIdx, 2, 2);
+                            croppedBitmap.Freeze();
 
                             brushImg = new ImageBrush
                             {
-                                ImageSource = bitmapCroppedQzPpM,
+                                ImageSource = croppedBitmap,
                                 TileMode = TileMode.None,
                                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransf, rndFlip, true)
                             };
@@ -288,12 +288,12 @@ namespace Eltevo.Models.Generator.Parquet
                             var cropYVer = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
                             var cropFactor = rndPattern.Next(1, 5);
 
-                            var bitmapCroppedQzPpM = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXVer, cropYVer, cropFactor, selectedSourceUseIdx, 1, 2);
-                            bitmapCroppedQzPpM.Freeze();
+                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXVer, cropYVer, cropFactor, selectedSourceUseIdx, 1, 2);
+                            croppedBitmap.Freeze();
 
                             brushImg = new ImageBrush
                             {
-                                ImageSource = bitmapCroppedQzPpM,
+                                ImageSource = croppedBitmap,
                                 TileMode = TileMode.None,
                                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransf, rndFlip, true)
                             };
