@@ -102,11 +102,11 @@ namespace Eltevo.Models.Generator.Parquet
                     // Y comes from the row index and X from the column index. For example, blockW
                     // 100, r = 1, c = 2 and i = 0 give Y = 200 and X = 400. The second horizontal
                     // pass adds blockW to both, filling the diagonal neighbours.
-                    int xHor = blockW * 2 * r + h;
+                    int yHor = blockW * 2 * r + h;
 
                     for (int c = 0; c < cols; c++)
                     {
-                        int yHor = (blockW) * 2 * c;
+                        int xHor = (blockW) * 2 * c;
 
                         // Both offsets are drawn on every plank, even when they are not applied
                         // below, so the chaos sequence stays in step. rndChaos has its own
@@ -147,8 +147,8 @@ namespace Eltevo.Models.Generator.Parquet
 
                         using (var dc = visual.RenderOpen())
                         {
-                            rectCropHorRec.X = yHor;
-                            rectCropHorRec.Y = xHor;
+                            rectCropHorRec.X = xHor;
+                            rectCropHorRec.Y = yHor;
 
                             // With an offset range of 1, Next(1) already returns 0, so only ranges
                             // above 1 move the plank.
@@ -170,11 +170,11 @@ namespace Eltevo.Models.Generator.Parquet
 
                 for (int r = 0; r < rows; r++)
                 {
-                    int xHor = blockW * 2 * r + h + blockW;
+                    int yHor = blockW * 2 * r + h + blockW;
 
                     for (int c = 0; c < cols; c++)
                     {
-                        int yHor = blockW * 2 * c + blockW;
+                        int xHor = blockW * 2 * c + blockW;
 
                         var chaosOffX = rndChaos.Next(chaosOffsetX);
                         var chaosOffY = rndChaos.Next(chaosOffsetY);
@@ -201,8 +201,8 @@ namespace Eltevo.Models.Generator.Parquet
 
                         using (var dc = visual.RenderOpen())
                         {
-                            rectCropHorRec.X = yHor;
-                            rectCropHorRec.Y = xHor;
+                            rectCropHorRec.X = xHor;
+                            rectCropHorRec.Y = yHor;
 
                             if (chaosOffsetX > 1) rectCropHorRec.X += chaosOffX;
                             if (chaosOffsetY > 1) rectCropHorRec.Y += chaosOffY;
@@ -223,11 +223,11 @@ namespace Eltevo.Models.Generator.Parquet
                 {
                     // The vertical planks take the element shift on X instead of Y. The second
                     // vertical pass offsets Y by blockW, interleaving with the first.
-                    int xVer = blockW * 2 * r;
+                    int yVer = blockW * 2 * r;
 
                     for (int c = 0; c < cols; c++)
                     {
-                        int yVer = blockW * 2 * c + blockW + h;
+                        int xVer = blockW * 2 * c + blockW + h;
 
                         var chaosOffX = rndChaos.Next(chaosOffsetX);
                         var chaosOffY = rndChaos.Next(chaosOffsetY);
@@ -254,8 +254,8 @@ namespace Eltevo.Models.Generator.Parquet
 
                         using (var dc = visual.RenderOpen())
                         {
-                            rectCropVerRec.X = yVer;
-                            rectCropVerRec.Y = xVer;
+                            rectCropVerRec.X = xVer;
+                            rectCropVerRec.Y = yVer;
 
                             if (chaosOffsetX > 1) rectCropVerRec.X += chaosOffX;
                             if (chaosOffsetY > 1) rectCropVerRec.Y += chaosOffY;
@@ -273,11 +273,11 @@ namespace Eltevo.Models.Generator.Parquet
 
                 for (int r = 0; r < rows; r++)
                 {
-                    int xVer = blockW * 2 * r + blockW;
+                    int yVer = blockW * 2 * r + blockW;
 
                     for (int c = 0; c < cols; c++)
                     {
-                        int yVer = blockW * 2 * c + h;
+                        int xVer = blockW * 2 * c + h;
 
                         var chaosOffX = rndChaos.Next(chaosOffsetX);
                         var chaosOffY = rndChaos.Next(chaosOffsetY);
@@ -304,8 +304,8 @@ namespace Eltevo.Models.Generator.Parquet
 
                         using (var dc = visual.RenderOpen())
                         {
-                            rectCropVerRec.X = yVer;
-                            rectCropVerRec.Y = xVer;
+                            rectCropVerRec.X = xVer;
+                            rectCropVerRec.Y = yVer;
 
                             if (chaosOffsetX > 1) rectCropVerRec.X += chaosOffX;
                             if (chaosOffsetY > 1) rectCropVerRec.Y += chaosOffY;
