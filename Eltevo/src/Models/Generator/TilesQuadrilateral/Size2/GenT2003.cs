@@ -104,7 +104,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
 
             // Top
-            int fullRowHeight = blockW * 2;
+            int colPitch = blockW * 2;
             // A pair of square tiles, the second one blockH lower, placed at the left of each
             // column repeat.
             for (int t = 0; t < 2; t++)
@@ -112,13 +112,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                 int rowY = blockH * t;
                 for (int r = 0; r < rowVal; r++)
                 {
-                    // Despite the names, rowsFirstX1 is the Y position and rowsFirstY2 is the X
-                    // position. With blockW 100, blockH 50, r 2 and t 1, Y is 250.
-                    int rowsFirstX1 = blockW * r + rowY;
+                    // With blockW 100, blockH 50, r 2 and t 1, Y is 250.
+                    int rowsFirstY = blockW * r + rowY;
 
                     for (int c = 0; c < colVal; c++)
                     {
-                        int rowsFirstY2 = fullRowHeight * c;
+                        int rowsFirstX = colPitch * c;
                         int chaosX = chaosSeedRand.Next(chaosOffsetX);
                         int chaosY = chaosSeedRand.Next(chaosOffsetY);
 
@@ -160,8 +159,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                         using (var dc = visTop.RenderOpen())
                         {
-                            rectMiddle.X = rowsFirstY2;
-                            rectMiddle.Y = rowsFirstX1;
+                            rectMiddle.X = rowsFirstX;
+                            rectMiddle.Y = rowsFirstY;
 
                             if (chaosOffsetX > 1)
                             {
@@ -192,8 +191,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // Rows First and Last
             for (int c = 0; c < colVal; c++)
             {
-                // With blockH 50 and fullRowHeight 200, column c starts at 50 + 200c.
-                int colStep = blockH + fullRowHeight * c;
+                // With blockH 50 and colPitch 200, column c starts at 50 + 200c.
+                int colStep = blockH + colPitch * c;
                 int chaosX = chaosSeedRand.Next(chaosOffsetX);
                 int chaosY = chaosSeedRand.Next(chaosOffsetY);
 
@@ -282,9 +281,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                 int rowIntervals = blockW * m;
                 for (int c = 0; c < colVal; c++)
                 {
-                    // Despite the name, this value is the X position. It is the same column as
-                    // colStep above.
-                    int chaosRowY = blockH + fullRowHeight * c;
+                    // The same column as colStep above.
+                    int colX = blockH + colPitch * c;
                     int chaosX = chaosSeedRand.Next(chaosOffsetX);
                     int chaosY = chaosSeedRand.Next(chaosOffsetY);
 
@@ -323,7 +321,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                     using (var dc = visTop.RenderOpen())
                     {
-                        rectRowsFirst.X = chaosRowY;
+                        rectRowsFirst.X = colX;
                         rectRowsFirst.Y = rowIntervals - rowShift;
 
                         if (chaosOffsetX > 1)
@@ -361,8 +359,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     int wideY = blockW * r + rowOffset;
                     for (int c = 0; c < colVal; c++)
                     {
-                        // With blockW 100 and fullRowHeight 200, column c starts at 100 + 200c.
-                        int wideX = blockW + fullRowHeight * c;
+                        // With blockW 100 and colPitch 200, column c starts at 100 + 200c.
+                        int wideX = blockW + colPitch * c;
                         int chaosX = chaosSeedRand.Next(chaosOffsetX);
                         int chaosY = chaosSeedRand.Next(chaosOffsetY);
 
