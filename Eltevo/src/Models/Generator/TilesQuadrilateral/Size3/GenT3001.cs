@@ -67,12 +67,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             Rect recH2 = new Rect(0, 0, h_Rect, h_Rect);
             Rect recLine = new Rect(0, 0, w_Rect, h_Rect);
 
-            int offsetWHYTemp, offsetWHY;
+            int colPitch, rowPitch;
 
             // One pattern repeat is 5 blocks of height wide and 2 blocks of height tall. With
             // blockH 50, columns step by 250 and rows by 100.
-            offsetWHYTemp = blockHInt * 5;
-            offsetWHY = blockHInt * 2;
+            colPitch = blockHInt * 5;
+            rowPitch = blockHInt * 2;
 
             // Row shifts are percentages of the block width. For example, 25 with blockW 100 gives
             // 25 units, truncated to an int.
@@ -82,11 +82,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // !!! WH !!!
             for (var ySpawn = 1; ySpawn < rowVal; ySpawn++)
             {
-                int spawnY = offsetWHY * ySpawn - rowShift1Num;
+                int spawnY = rowPitch * ySpawn - rowShift1Num;
 
                 for (int xSpawn = 0; xSpawn < colVal; xSpawn++)
                 {
-                    int spawnX = blockHInt + offsetWHYTemp * xSpawn;
+                    int spawnX = blockHInt + colPitch * xSpawn;
                     // Random.Next(n) returns a value from 0 to n-1 and returns 0 for n of 0 or 1,
                     // and a negative n throws. Both values are drawn for every piece even when
                     // jitter is off, so a given chaos seed keeps the same sequence. Reordering any
@@ -145,7 +145,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // !!! U !!!
             for (int xSpawn = 0; xSpawn < colVal; xSpawn++)
             {
-                int spawnX = blockHInt + offsetWHYTemp * xSpawn;
+                int spawnX = blockHInt + colPitch * xSpawn;
                 int spawnChaosX = rndChaos.Next(chaosOffsetX);
                 int spawnChaosY = rndChaos.Next(chaosOffsetY);
 
@@ -176,11 +176,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 {
                     recWH1.X = spawnX;
                     // The top square sits above the canvas by the row shift. The bottom one starts
-                    // offsetWHY * rowVal lower, which closes the column left open by the loop
+                    // rowPitch * rowVal lower, which closes the column left open by the loop
                     // above.
                     recWH1.Y = -rowShift1Num;
                     recWH2.X = spawnX;
-                    recWH2.Y = offsetWHY * rowVal - rowShift1Num;
+                    recWH2.Y = rowPitch * rowVal - rowShift1Num;
 
                     // The same jitter is applied to both halves so the pair moves together.
                     if (chaosOffsetX > 1) { recWH1.X += spawnChaosX; recWH2.X += spawnChaosX; }
@@ -199,11 +199,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 int offsetBlock = (blockWInt + blockHInt) * xOffset;
                 for (int yOffset = 0; yOffset < rowVal; yOffset++)
                 {
-                    int spawnY = offsetWHY * yOffset;
+                    int spawnY = rowPitch * yOffset;
 
                     for (int xSpawn = 0; xSpawn < colVal; xSpawn++)
                     {
-                        int spawnX = offsetWHYTemp * xSpawn + offsetBlock;
+                        int spawnX = colPitch * xSpawn + offsetBlock;
                         int spawnChaosX = rndChaos.Next(chaosOffsetX);
                         int spawnChaosY = rndChaos.Next(chaosOffsetY);
 
@@ -258,7 +258,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 {
                     // For example, blockW 100, blockH 50 and column 1 give an X of 200 + 250 =
                     // 450.
-                    int spawnX = blockWInt * 2 + offsetWHYTemp * xSpawn;
+                    int spawnX = blockWInt * 2 + colPitch * xSpawn;
                     int spawnChaosX = rndChaos.Next(chaosOffsetX);
                     int spawnChaosY = rndChaos.Next(chaosOffsetY);
 
@@ -293,8 +293,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         recW.Y = -rowShift2Num + offsetStart;
                         recH2.X = spawnX;
                         // recH2 has the same h_Rect square size as recW. It is placed at the
-                        // bottom edge, offsetWHY * rowVal below the top one.
-                        recH2.Y = offsetWHY * rowVal - rowShift2Num + offsetStart;
+                        // bottom edge, rowPitch * rowVal below the top one.
+                        recH2.Y = rowPitch * rowVal - rowShift2Num + offsetStart;
 
                         if (chaosOffsetX > 1) { recW.X += spawnChaosX; recH2.X += spawnChaosX; }
                         if (chaosOffsetY > 1) { recW.Y += spawnChaosY; recH2.Y += spawnChaosY; }
@@ -312,16 +312,14 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             for (int yOffset = 0; yOffset < 2; yOffset++)
             {
                 int offsetBlock = blockHInt * yOffset;
-                // rowStart holds the horizontal position and colStart the vertical one. They are
-                // assigned to X and Y below.
                 for (int yStart = 1; yStart < rowVal; yStart++)
                 {
-                    // Squares in each row step by offsetWHY, with the same second row shift as the
+                    // Squares in each row step by rowPitch, with the same second row shift as the
                     // end pieces above. The two passes are one block height apart.
-                    int colStart = offsetWHY * yStart + offsetBlock - rowShift2Num;
+                    int spawnY = rowPitch * yStart + offsetBlock - rowShift2Num;
                     for (int xStart = 0; xStart < colVal; xStart++)
                     {
-                        int rowStart = blockWInt * 2 + offsetWHYTemp * xStart;
+                        int spawnX = blockWInt * 2 + colPitch * xStart;
                         int spawnChaosX = rndChaos.Next(chaosOffsetX);
                         int spawnChaosY = rndChaos.Next(chaosOffsetY);
 
@@ -352,8 +350,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
                         using (DrawingContext dc = thisVisual.RenderOpen())
                         {
-                            recW.X = rowStart;
-                            recW.Y = colStart;
+                            recW.X = spawnX;
+                            recW.Y = spawnY;
 
                             if (chaosOffsetX > 1) { recW.X += spawnChaosX; }
                             if (chaosOffsetY > 1) { recW.Y += spawnChaosY; }
