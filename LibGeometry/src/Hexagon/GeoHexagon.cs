@@ -29,8 +29,8 @@ namespace LibGeometry.Hexagon
             
             // The top edge runs from left + length to left + 3 * length. Each point is taken from
             // the rect corner nearest to it.
-            var pToppRight = new Point(rect.TopLeft.X + length, rect.TopLeft.Y);
-            var pTopl = new Point(pToppRight.X + length * 2, rect.TopLeft.Y);
+            var pTopLeft = new Point(rect.TopLeft.X + length, rect.TopLeft.Y);
+            var pTopRight = new Point(pTopLeft.X + length * 2, rect.TopLeft.Y);
             var pRt = new Point(rect.TopRight.X, rect.TopRight.Y + height);
             var pBtmRight = new Point(rect.BottomRight.X - length, rect.BottomRight.Y);
             var pBtmLeft = new Point(rect.BottomLeft.X + length, rect.BottomLeft.Y);
@@ -41,9 +41,9 @@ namespace LibGeometry.Hexagon
             {
                 // The figure is closed, so the last vertex joins back to the start without an
                 // explicit LineTo.
-                z.BeginFigure(pToppRight, isFilled: brush != null, isClosed: true);
+                z.BeginFigure(pTopLeft, isFilled: brush != null, isClosed: true);
                 
-                z.LineTo(pTopl, isPen, isSmoothJoin);
+                z.LineTo(pTopRight, isPen, isSmoothJoin);
                 z.LineTo(pRt, isPen, isSmoothJoin);
                 z.LineTo(pBtmRight, isPen, isSmoothJoin);
                 z.LineTo(pBtmLeft, isPen, isSmoothJoin);
@@ -88,8 +88,8 @@ namespace LibGeometry.Hexagon
                 r = length - 1;
             }
             
-            var pToppRight = new Point(rect.TopLeft.X + length, rect.TopLeft.Y);
-            var pTopl = new Point(pToppRight.X + length * 2, rect.TopLeft.Y);
+            var pTopLeft = new Point(rect.TopLeft.X + length, rect.TopLeft.Y);
+            var pTopRight = new Point(pTopLeft.X + length * 2, rect.TopLeft.Y);
             var pRt = new Point(rect.TopRight.X, rect.TopRight.Y + height);
             var pBtmRight = new Point(rect.BottomRight.X - length, rect.BottomRight.Y);
             var pBtmLeft = new Point(rect.BottomLeft.X + length, rect.BottomLeft.Y);
@@ -97,10 +97,10 @@ namespace LibGeometry.Hexagon
                 
             // Each vertex gets two points at distance r along its adjacent edges. Points named q4
             // are extra inward points used only by Cutout.
-            var q1To = MathHelper.CornerPoint(r, 120, pToppRight.X, pToppRight.Y);
-            var q1T = new Point(pToppRight.X + r, pToppRight.Y);
-            var q1P = new Point(pTopl.X - r, pTopl.Y);
-            var q1Pt = MathHelper.CornerPoint(r, 60, pTopl.X, pTopl.Y);
+            var q1To = MathHelper.CornerPoint(r, 120, pTopLeft.X, pTopLeft.Y);
+            var q1T = new Point(pTopLeft.X + r, pTopLeft.Y);
+            var q1P = new Point(pTopRight.X - r, pTopRight.Y);
+            var q1Pt = MathHelper.CornerPoint(r, 60, pTopRight.X, pTopRight.Y);
             var q2To = MathHelper.CornerPoint(r, 240, pRt.X, pRt.Y);
             var q2P = MathHelper.CornerPoint(r, 120, pRt.X, pRt.Y);
             var q2St = MathHelper.CornerPoint(r, 300, pBtmRight.X, pBtmRight.Y);
@@ -109,8 +109,8 @@ namespace LibGeometry.Hexagon
             var q3P = MathHelper.CornerPoint(r, 240, pBtmLeft.X, pBtmLeft.Y);
             var q3S = MathHelper.CornerPoint(r, 60, pLeft.X, pLeft.Y);
             var q3U = MathHelper.CornerPoint(r, 300, pLeft.X, pLeft.Y);
-            var q4Tr = MathHelper.CornerPoint(r, 60, pToppRight.X, pToppRight.Y);
-            var q4Bl = MathHelper.CornerPoint(r, 120, pTopl.X, pTopl.Y);
+            var q4Tr = MathHelper.CornerPoint(r, 60, pTopLeft.X, pTopLeft.Y);
+            var q4Bl = MathHelper.CornerPoint(r, 120, pTopRight.X, pTopRight.Y);
             var q4Rt = new Point(pRt.X - r, pRt.Y);
             var q4Tl = MathHelper.CornerPoint(r, 240, pBtmRight.X, pBtmRight.Y);
             var q4Ur = MathHelper.CornerPoint(r, 300, pBtmLeft.X, pBtmLeft.Y);
@@ -129,9 +129,9 @@ namespace LibGeometry.Hexagon
                     {
                         case CornType.Rounded:
                             //Q1
-                            z.BezierTo(q1To, pToppRight, q1T, isPen, isSmoothJoin);
+                            z.BezierTo(q1To, pTopLeft, q1T, isPen, isSmoothJoin);
                             z.LineTo(q1P, isPen, isSmoothJoin);
-                            z.BezierTo(q1P, pTopl, q1Pt, isPen, isSmoothJoin);
+                            z.BezierTo(q1P, pTopRight, q1Pt, isPen, isSmoothJoin);
                             //Q2
                             z.LineTo(q2To, isPen, isSmoothJoin);
                             z.BezierTo(q2To, pRt, q2P, isPen, isSmoothJoin);
@@ -210,9 +210,9 @@ namespace LibGeometry.Hexagon
                 }
                 else
                 {
-                    z.BeginFigure(pToppRight, isFilled: brush != null, isClosed: true);
+                    z.BeginFigure(pTopLeft, isFilled: brush != null, isClosed: true);
                     
-                    z.LineTo(pTopl, isPen, isSmoothJoin);
+                    z.LineTo(pTopRight, isPen, isSmoothJoin);
                     z.LineTo(pRt, isPen, isSmoothJoin);
                     z.LineTo(pBtmRight, isPen, isSmoothJoin);
                     z.LineTo(pBtmLeft, isPen, isSmoothJoin);
