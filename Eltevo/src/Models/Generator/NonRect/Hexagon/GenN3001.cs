@@ -66,12 +66,12 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
             // Each generator has its own seed, so the pattern, transform and chaos sequences can
             // be fixed or varied independently. A fixed seed reproduces the layout only while the
             // draw order below stays the same.
-            Random rgmn = UtilsRandom.SeedRandom(patternSeed, patternSeedAuto);
-            // rgsuv and rgsu are built from the same seed and flag. With a fixed seed they produce
-            // identical sequences.
-            Random rgsuv = UtilsRandom.SeedRandom((transformSeed), (transformSeedAuto));
-            Random rgsu = UtilsRandom.SeedRandom((transformSeed), (transformSeedAuto));
-            Random rgco = UtilsRandom.SeedRandom((chaosSeed), (chaosSeedAuto));
+            Random patternRnd = UtilsRandom.SeedRandom(patternSeed, patternSeedAuto);
+            // transformRnd1 and transformRnd2 are built from the same seed and flag. With a fixed
+            // seed they produce identical sequences.
+            Random transformRnd1 = UtilsRandom.SeedRandom((transformSeed), (transformSeedAuto));
+            Random transformRnd2 = UtilsRandom.SeedRandom((transformSeed), (transformSeedAuto));
+            Random chaosRnd = UtilsRandom.SeedRandom((chaosSeed), (chaosSeedAuto));
 
             // The cropper is static and created only for full renders. Preview mode never calls
             // it, so it can stay unset there.
@@ -112,25 +112,25 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                 {
                     int posCol = blockW * i;
                     // Offsets are drawn for every tile even when they are not applied. This keeps
-                    // rgco's sequence independent of the thresholds below. Next throws if
+                    // chaosRnd's sequence independent of the thresholds below. Next throws if
                     // chaosOffsetX or chaosOffsetY is negative, and returns values from 0 up to
                     // but not including the limit.
-                    int offsetX = rgco.Next(chaosOffsetX);
-                    int offsetY = rgco.Next(chaosOffsetY);
+                    int offsetX = chaosRnd.Next(chaosOffsetX);
+                    int offsetY = chaosRnd.Next(chaosOffsetY);
 
                     if (!isPreview)
                     {
                         // The crop origin stays at least 10 px inside the larger map. The map must
                         // be wider and taller than gardenW + 20, or Next throws because its upper
                         // bound falls below 10.
-                        int randX = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
-                        int randY = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
+                        int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
+                        int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
                         // This picks one of four transform cases, from 1 to 4 inclusive.
-                        int trans = rgmn.Next(1, 5);
+                        int trans = patternRnd.Next(1, 5);
 
                         // The last argument is the column index. The final edge loop passes colVal
                         // instead.
-                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rgsuv, rgsu, i);
+                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
                         // Freezing the bitmap and brush makes them immutable, so rendering does
                         // not track changes to them.
                         transBitmap.Freeze();
@@ -186,16 +186,16 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                 for (int i = 0; i < colVal; i++)
                 {
                     int posCol = blockW * i;
-                    int offsetX = rgco.Next(chaosOffsetX);
-                    int offsetY = rgco.Next(chaosOffsetY);
+                    int offsetX = chaosRnd.Next(chaosOffsetX);
+                    int offsetY = chaosRnd.Next(chaosOffsetY);
 
                     if (!isPreview)
                     {
-                        int randX = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
-                        int randY = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                        int trans = rgmn.Next(1, 5);
+                        int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
+                        int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
+                        int trans = patternRnd.Next(1, 5);
 
-                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rgsuv, rgsu, i);
+                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
                         transBitmap.Freeze();
 
                         patternImgBrush = new ImageBrush()
@@ -237,16 +237,16 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
             for (int i = 0; i < colVal; i++)
             {
                 int posCol = blockW * i;
-                int offsetX = rgco.Next(chaosOffsetX);
-                int offsetY = rgco.Next(chaosOffsetY);
+                int offsetX = chaosRnd.Next(chaosOffsetX);
+                int offsetY = chaosRnd.Next(chaosOffsetY);
 
                 if (!isPreview)
                 {
-                    int randX = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
-                    int randY = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                    int trans = rgmn.Next(1, 5);
+                    int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
+                    int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
+                    int trans = patternRnd.Next(1, 5);
 
-                    TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rgsuv, rgsu, i);
+                    TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
                     transBitmap.Freeze();
 
                     patternImgBrush = new ImageBrush()
@@ -312,16 +312,16 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                     for (int i = 1; i < colVal; i++)
                     {
                         int posCol = blockW * i;
-                        int offsetX = rgco.Next(chaosOffsetX);
-                        int offsetY = rgco.Next(chaosOffsetY);
+                        int offsetX = chaosRnd.Next(chaosOffsetX);
+                        int offsetY = chaosRnd.Next(chaosOffsetY);
 
                         if (!isPreview)
                         {
-                            int randX = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
-                            int randY = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                            int trans = rgmn.Next(1, 5);
+                            int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
+                            int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
+                            int trans = patternRnd.Next(1, 5);
 
-                            TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rgsuv, rgsu, i);
+                            TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
                             transBitmap.Freeze();
 
                             patternImgBrush = new ImageBrush()
@@ -371,17 +371,17 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                 for (int k = 0; k < rowVal; k++)
                 {
                     int posRow = blockH * k + subRowPos;
-                    int offsetX = rgco.Next(chaosOffsetX);
-                    int offsetY = rgco.Next(chaosOffsetY);
+                    int offsetX = chaosRnd.Next(chaosOffsetX);
+                    int offsetY = chaosRnd.Next(chaosOffsetY);
 
                     if (!isPreview)
                     {
-                        int randX = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
-                        int randY = rgmn.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                        int trans = rgmn.Next(1, 5);
+                        int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
+                        int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
+                        int trans = patternRnd.Next(1, 5);
 
                         // colVal is passed where the other loops pass the column index i.
-                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rgsuv, rgsu, colVal);
+                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, colVal);
                         transBitmap.Freeze();
 
                         patternImgBrush = new ImageBrush()
