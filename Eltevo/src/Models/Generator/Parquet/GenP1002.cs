@@ -83,7 +83,7 @@ internal static class GenP1002
             {
                 int currY = 0;
                 currY = blockH * 2 * i;
-                int abckX = blockW * colVal;
+                int backX = blockW * colVal;
                 // Both chaos values are drawn on every iteration, even when the offset is not
                 // applied. This keeps the rndChaos sequence the same whatever chaosOffsetX and
                 // chaosOffsetY are.
@@ -125,14 +125,14 @@ internal static class GenP1002
                 {
                     frontRect.X = 0;
                     frontRect.Y = k == 0 ? currY : currY + blockH;
-                    backRect.X = abckX;
+                    backRect.X = backX;
                     backRect.Y = k == 0 ? currY : currY + blockH;
                 }
                 else
                 {
                     frontRect.X = -rowShift;
                     frontRect.Y = k == 0 ? currY : currY + blockH;
-                    backRect.X = abckX - rowShift;
+                    backRect.X = backX - rowShift;
                     backRect.Y = k == 0 ? currY : currY + blockH;
                 }
 
