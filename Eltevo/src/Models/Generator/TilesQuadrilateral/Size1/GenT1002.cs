@@ -134,8 +134,6 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size1
       {
         // Im rettangolo big verticali
         int diminiModAndR = blockW + (diminiMod * r);
-        // Despite the name, cordx holds the column pitch of two block widths.
-        int cordx = bigModLen;
 
         // ── GRANDI MOD VERTICALI (m per ogni nR-esima grande mod verticale) ──
         for (int c = 0; c < colVal; c++)
@@ -143,7 +141,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size1
           // Big tiles of this pass start blockW below the row origin and are never shifted by
           // offsetShiftMod.
           int ori2OverCorY = diminiModAndR;
-          int ori2OverCorX = cordx * c;
+          int ori2OverCorX = bigModLen * c;
 
           // Rinnovo casuale dell'offset di chaos PER riga/colonna
           int chaosXRow = chaosRand.Next(chaosOffsetX);
@@ -234,7 +232,6 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size1
       {
         // Im rettangolo big verticali SETTIMANE
         int diminiModAndR = (diminiMod * r);
-        int cordx = bigModLen;
 
         for (int c = 0; c < colVal; c++)
         {
@@ -244,7 +241,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size1
           // Visualizzati dopo le grandi così sovrappongono il lato sinistro
           int ori2VerticalCorY = diminiModAndR;
           // x is blockW into each two-block column pitch, the slot left free by the first pass.
-          int ori2VerticalCorX = blockW + cordx * c;
+          int ori2VerticalCorX = blockW + bigModLen * c;
 
           // Rinnovo casuale dell'offset di chaos PER riga/colonna
           int chaosXRow = chaosRand.Next(chaosOffsetX);   //vvedovo x muro
