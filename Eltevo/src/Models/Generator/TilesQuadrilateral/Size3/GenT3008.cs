@@ -189,7 +189,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
         for (int r = 0; r < rowVal; r++)
         {
-          var rowTotalT3004 = blockH + rectJump5 * r + rectJumpA4;
+          var rowTotalY = blockH + rectJump5 * r + rectJumpA4;
 
           for (int c = 0; c < colVal; c++)
           {
@@ -231,7 +231,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             using (DrawingContext dc = canvasPrompt.RenderOpen())
             {
               blockThemeR.X = rowTotalX;
-              blockThemeR.Y = rowTotalT3004;
+              blockThemeR.Y = rowTotalY;
 
               // Chaos
               if (chaosOffsetX > 1)
@@ -324,7 +324,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
       // Row Theme Up + Down
       for (int j = 0; j < rowVal; j++)
       {
-        var rowTotalT3004 = (blockH * 5) + rectJump5 * j;
+        var rowTotalY = (blockH * 5) + rectJump5 * j;
 
         // Starts at column 1 for the same reason: column 0 would give x = −blockH. The left edge
         // is covered by the "Left && Right" edge section.
@@ -366,7 +366,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           using (DrawingContext dc = canvasPrompt.RenderOpen())
           {
             blockThemeR.X = colTotalT3008;
-            blockThemeR.Y = rowTotalT3004;
+            blockThemeR.Y = rowTotalY;
 
             // Chaos
             if (chaosOffsetX > 1)
