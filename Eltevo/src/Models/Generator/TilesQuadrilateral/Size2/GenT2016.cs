@@ -226,8 +226,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                         // As with the large tiles, both jitter values are drawn for every square,
                         // so the chaos sequence does not depend on whether jitter is applied.
-                        int stepDivX = chaosRnd.Next(chaosOffsetX);
-                        int stepRndX = chaosRnd.Next(chaosOffsetY);
+                        int stepColChaosX = chaosRnd.Next(chaosOffsetX);
+                        int stepRowChaosY = chaosRnd.Next(chaosOffsetY);
 
                         if (isPreview == false)
                         {
@@ -268,11 +268,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                             if (chaosOffsetX > 1)
                             {
-                                r2.X += stepDivX;
+                                r2.X += stepColChaosX;
                             }
                             if (chaosOffsetY > 1)
                             {
-                                r2.Y += stepRndX;
+                                r2.Y += stepRowChaosY;
                             }
 
                             LibGeometry.Rectangles.GeoRectangle.RoundRect(
@@ -311,8 +311,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int stepCol = blockW + (stepX * col) + stepBlock;
 
-                        int stepDivX = chaosRnd.Next(chaosOffsetX);
-                        int stepRndX = chaosRnd.Next(chaosOffsetY);
+                        int stepColChaosX = chaosRnd.Next(chaosOffsetX);
+                        int stepRowChaosY = chaosRnd.Next(chaosOffsetY);
 
                         if (isPreview == false)
                         {
@@ -351,11 +351,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                             if (chaosOffsetX > 1)
                             {
-                                r2.X += stepDivX;
+                                r2.X += stepColChaosX;
                             }
                             if (chaosOffsetY > 1)
                             {
-                                r2.Y += stepRndX;
+                                r2.Y += stepRowChaosY;
                             }
 
                             LibGeometry.Rectangles.GeoRectangle.RoundRect(
@@ -394,8 +394,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int stepCol = blockW + (stepX * col) + stepBlock;
 
-                        int stepDivX = chaosRnd.Next(chaosOffsetX);
-                        int stepRndX = chaosRnd.Next(chaosOffsetY);
+                        int stepColChaosX = chaosRnd.Next(chaosOffsetX);
+                        int stepRowChaosY = chaosRnd.Next(chaosOffsetY);
 
                         if (isPreview == false)
                         {
@@ -434,11 +434,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                             if (chaosOffsetX > 1)
                             {
-                                r2.X += stepDivX;
+                                r2.X += stepColChaosX;
                             }
                             if (chaosOffsetY > 1)
                             {
-                                r2.Y += stepRndX;
+                                r2.Y += stepRowChaosY;
                             }
 
                             LibGeometry.Rectangles.GeoRectangle.RoundRect(
@@ -479,8 +479,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int stepCol = stepX * col + stepBlock;
 
-                        int stepDivX = chaosRnd.Next(chaosOffsetX);
-                        int stepRndX = chaosRnd.Next(chaosOffsetY);
+                        int stepColChaosX = chaosRnd.Next(chaosOffsetX);
+                        int stepRowChaosY = chaosRnd.Next(chaosOffsetY);
 
                         if (isPreview == false)
                         {
@@ -519,11 +519,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                             if (chaosOffsetX > 1)
                             {
-                                r2.X += stepDivX;
+                                r2.X += stepColChaosX;
                             }
                             if (chaosOffsetY > 1)
                             {
-                                r2.Y += stepRndX;
+                                r2.Y += stepRowChaosY;
                             }
 
                             LibGeometry.Rectangles.GeoRectangle.RoundRect(
@@ -562,8 +562,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int stepCol = stepX * col + stepBlock;
 
-                        int stepDivX = chaosRnd.Next(chaosOffsetX);
-                        int stepRndX = chaosRnd.Next(chaosOffsetY);
+                        int stepColChaosX = chaosRnd.Next(chaosOffsetX);
+                        int stepRowChaosY = chaosRnd.Next(chaosOffsetY);
 
                         if (isPreview == false)
                         {
@@ -602,11 +602,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                             if (chaosOffsetX > 1)
                             {
-                                r2.X += stepDivX;
+                                r2.X += stepColChaosX;
                             }
                             if (chaosOffsetY > 1)
                             {
-                                r2.Y += stepRndX;
+                                r2.Y += stepRowChaosY;
                             }
 
                             LibGeometry.Rectangles.GeoRectangle.RoundRect(
@@ -648,8 +648,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int stepCol = stepX * col + stepBlock;
 
-                        int stepDivX = chaosRnd.Next(chaosOffsetX);
-                        int stepRndX = chaosRnd.Next(chaosOffsetY);
+                        int stepColChaosX = chaosRnd.Next(chaosOffsetX);
+                        int stepRowChaosY = chaosRnd.Next(chaosOffsetY);
 
                         if (isPreview == false)
                         {
@@ -688,11 +688,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                             if (chaosOffsetX > 1)
                             {
-                                r2.X += stepDivX;
+                                r2.X += stepColChaosX;
                             }
                             if (chaosOffsetY > 1)
                             {
-                                r2.Y += stepRndX;
+                                r2.Y += stepRowChaosY;
                             }
 
                             LibGeometry.Rectangles.GeoRectangle.RoundRect(
