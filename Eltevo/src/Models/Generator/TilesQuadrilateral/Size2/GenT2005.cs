@@ -82,10 +82,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             Rect rect5 = new Rect(0, 0, rectW2, rectH2);
             Rect rect6 = new Rect(0, 0, rectW2, rectH2);
 
-            // pipeOut is the repeat period of the whole layout in both directions, so every row
-            // and column step moves by this amount. For example, blockH2 = 64 gives a period of
-            // 512.
-            int pipeOut = blockH2 * 8;
+            // layoutPeriod is the repeat period of the whole layout in both directions, so every
+            // row and column step moves by this amount. For example, blockH2 = 64 gives a period
+            // of 512.
+            int layoutPeriod = blockH2 * 8;
             #endregion
 
             #region Square Tiles
@@ -95,15 +95,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                // In each of the diagonal groups, one step of i moves the plank by blockW2 +
                // blockH2 on one axis and blockH2 on the other, producing the staircase of planks
                // inside one period.
-               int offsetXIsland = (blockW2 + blockH2) * i;
-               int offsetYIsland = blockH2 * i;
+               int offsetYIsland = (blockW2 + blockH2) * i;
+               int offsetXIsland = blockH2 * i;
 
                for (int row = 0; row < rowVal; row++)
                {
-                  int positionY = (pipeOut * row) + offsetXIsland;
+                  int positionY = (layoutPeriod * row) + offsetYIsland;
                   for (int col = 0; col < colVal; col++)
                   {
-                     int positionX = (pipeOut * col) + offsetYIsland;
+                     int positionX = (layoutPeriod * col) + offsetXIsland;
                      // Both jitter values are drawn for every tile even when jitter is off, so the
                      // chaos stream advances by the same count on every call. Random.Next(n)
                      // returns a value in [0, n), returns 0 for n of 0, and throws for a negative
@@ -160,15 +160,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 2. Squares, two diagonal offsets
             for (int i = 0; i < 2; i++)
             {
-               int offsetXIsland = (blockW2 + blockH2) * i;
-               int offsetYIsland = blockH2 * i;
+               int offsetYIsland = (blockW2 + blockH2) * i;
+               int offsetXIsland = blockH2 * i;
 
                for (int row = 0; row < rowVal; row++)
                {
-                  int positionY = blockH2 + (pipeOut * row) + offsetXIsland;
+                  int positionY = blockH2 + (layoutPeriod * row) + offsetYIsland;
                   for (int col = 0; col < colVal; col++)
                   {
-                     int positionX = blockW2 + blockH2 + (pipeOut * col) + offsetYIsland;
+                     int positionX = blockW2 + blockH2 + (layoutPeriod * col) + offsetXIsland;
                      int internalOffsetX = rngC.Next(chaosOffsetX);
                      int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -201,10 +201,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 3. Squares, third column
             for (int row = 0; row < rowVal; row++)
             {
-               int positionY = blockW2 + (pipeOut * row);
+               int positionY = blockW2 + (layoutPeriod * row);
                for (int col = 0; col < colVal; col++)
                {
-                  int positionX = blockW2 * 3 + (pipeOut * col);
+                  int positionX = blockW2 * 3 + (layoutPeriod * col);
                   int internalOffsetX = rngC.Next(chaosOffsetX);
                   int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -236,10 +236,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 4. Squares between rows
             for (int row = 1; row < rowVal; row++)
             {
-               int positionY = (pipeOut * row) - blockH2;
+               int positionY = (layoutPeriod * row) - blockH2;
                for (int col = 0; col < colVal; col++)
                {
-                  int positionX = (blockW2 * 2) + blockH2 + (pipeOut * col);
+                  int positionX = (blockW2 * 2) + blockH2 + (layoutPeriod * col);
                   int internalOffsetX = rngC.Next(chaosOffsetX);
                   int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -271,12 +271,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 5. Squares between columns
             for (int row = 0; row < rowVal; row++)
             {
-               int positionY = (blockW2 * 2) + blockH2 + (pipeOut * row);
+               int positionY = (blockW2 * 2) + blockH2 + (layoutPeriod * row);
                // This starts at column 1 because the column 0 square on this y is drawn by the
                // left edge group, at x = -blockH2.
                for (int col = 1; col < colVal; col++)
                {
-                  int positionX = (pipeOut * col) - blockH2;
+                  int positionX = (layoutPeriod * col) - blockH2;
                   int internalOffsetX = rngC.Next(chaosOffsetX);
                   int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -308,7 +308,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 6. Edge squares, left and right
             for (int row = 0; row < rowVal; row++)
             {
-               int positionY = (blockW2 * 2) + blockH2 + (pipeOut * row);
+               int positionY = (blockW2 * 2) + blockH2 + (layoutPeriod * row);
                int internalOffsetX = rngC.Next(chaosOffsetX);
                int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -329,11 +329,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                PqVisual visual = new PqVisual { Id = Guid.NewGuid(), W = rect1.Width, H = rect1.Height };
                using (DrawingContext drawingContext = visual.RenderOpen())
                {
-                  // x = -blockH2 puts the left square half outside the field, and pipeOut * colVal
-                  // - blockH2 puts its twin at the same phase one full field width to the right.
+                  // x = -blockH2 puts the left square half outside the field, and
+                  // layoutPeriod * colVal - blockH2 puts its twin at the same phase one full field
+                  // width to the right.
                   rect1.X = -blockH2;
                   rect1.Y = positionY;
-                  rect2.X = (pipeOut * colVal) - blockH2;
+                  rect2.X = (layoutPeriod * colVal) - blockH2;
                   rect2.Y = positionY;
                   if (chaosOffsetX > 1) { rect1.X += internalOffsetX; rect2.X += internalOffsetX; }
                   if (chaosOffsetY > 1) { rect1.Y += internalOffsetY; rect2.Y += internalOffsetY; }
@@ -348,7 +349,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 7. Edge squares, top and bottom
             for (int col = 0; col < colVal; col++)
             {
-               int positionX = (blockW2 * 2) + blockH2 + (pipeOut * col);
+               int positionX = (blockW2 * 2) + blockH2 + (layoutPeriod * col);
                int internalOffsetX = rngC.Next(chaosOffsetX);
                int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -368,11 +369,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                {
                   rect1.X = positionX;
                   // The top square sits at -blockH2, and its twin sits one full field height lower
-                  // at pipeOut * rowVal - blockH2. Both use the x of the between-rows squares,
+                  // at layoutPeriod * rowVal - blockH2. Both use the x of the between-rows squares,
                   // which fills row 0 and the last row.
                   rect1.Y = -blockH2;
                   rect2.X = positionX;
-                  rect2.Y = (pipeOut * rowVal) - blockH2;
+                  rect2.Y = (layoutPeriod * rowVal) - blockH2;
                   if (chaosOffsetX > 1) { rect1.X += internalOffsetX; rect2.X += internalOffsetX; }
                   if (chaosOffsetY > 1) { rect1.Y += internalOffsetY; rect2.Y += internalOffsetY; }
 
@@ -395,10 +396,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                {
                   // Horizontal planks use rect5, and their crop height margin uses blockH2 instead
                   // of blockW2 to match the plank's shorter side.
-                  int positionY = blockW2 + (pipeOut * row) + offsetYIsland;
+                  int positionY = blockW2 + (layoutPeriod * row) + offsetYIsland;
                   for (int col = 0; col < colVal; col++)
                   {
-                     int positionX = blockH2 + (pipeOut * col) + offsetXIsland;
+                     int positionX = blockH2 + (layoutPeriod * col) + offsetXIsland;
                      int internalOffsetX = rngC.Next(chaosOffsetX);
                      int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -439,10 +440,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 
                for (int row = 0; row < rowVal; row++)
                {
-                  int positionY = (pipeOut * row) + offsetYIsland;
+                  int positionY = (layoutPeriod * row) + offsetYIsland;
                   for (int col = 0; col < colVal; col++)
                   {
-                     int positionX = blockW2 + blockH2 + (pipeOut * col) + offsetXIsland;
+                     int positionX = blockW2 + blockH2 + (layoutPeriod * col) + offsetXIsland;
                      int internalOffsetX = rngC.Next(chaosOffsetX);
                      int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -484,10 +485,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                {
                   // The base y is one period minus blockH2, and i moves upward by blockH2, so both
                   // planks sit just above the joint to the next row.
-                  int positionY = pipeOut - blockH2 + (pipeOut * row) - offsetYIsland;
+                  int positionY = layoutPeriod - blockH2 + (layoutPeriod * row) - offsetYIsland;
                   for (int col = 0; col < colVal; col++)
                   {
-                     int positionX = (pipeOut * col) + offsetXIsland;
+                     int positionX = (layoutPeriod * col) + offsetXIsland;
                      int internalOffsetX = rngC.Next(chaosOffsetX);
                      int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -520,12 +521,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 11. Horizontal tiles between columns
             for (int row = 0; row < rowVal; row++)
             {
-               int positionY = (blockW2 * 2) + (pipeOut * row);
+               int positionY = (blockW2 * 2) + (layoutPeriod * row);
                // This starts at column 1 because column 0 is covered by the left edge plank of
                // group 13 at x = -blockH2, which uses the same y.
                for (int col = 1; col < colVal; col++)
                {
-                  int positionX = (pipeOut * col) - blockH2;
+                  int positionX = (layoutPeriod * col) - blockH2;
                   int internalOffsetX = rngC.Next(chaosOffsetX);
                   int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -557,10 +558,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 12. Horizontal tiles below the squares
             for (int row = 0; row < rowVal; row++)
             {
-               int positionY = (blockW2 * 2) + blockH2 + (pipeOut * row);
+               int positionY = (blockW2 * 2) + blockH2 + (layoutPeriod * row);
                for (int col = 0; col < colVal; col++)
                {
-                  int positionX = blockW2 + (pipeOut * col);
+                  int positionX = blockW2 + (layoutPeriod * col);
                   int internalOffsetX = rngC.Next(chaosOffsetX);
                   int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -592,7 +593,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 13. Edge horizontal tiles, left and right
             for (int row = 0; row < rowVal; row++)
             {
-               int positionY = (blockW2 * 2) + (pipeOut * row);
+               int positionY = (blockW2 * 2) + (layoutPeriod * row);
                int internalOffsetX = rngC.Next(chaosOffsetX);
                int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -614,7 +615,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                {
                   rect5.X = -blockH2;
                   rect5.Y = positionY;
-                  rect6.X = (pipeOut * colVal) - blockH2;
+                  rect6.X = (layoutPeriod * colVal) - blockH2;
                   rect6.Y = positionY;
                   if (chaosOffsetX > 1) { rect5.X += internalOffsetX; rect6.X += internalOffsetX; }
                   if (chaosOffsetY > 1) { rect5.Y += internalOffsetY; rect6.Y += internalOffsetY; }
@@ -631,15 +632,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 14. Vertical tiles, two diagonal offsets
             for (int i = 0; i < 2; i++)
             {
-               int offsetXIsland = (blockW2 + blockH2) * i;
-               int offsetYIsland = blockH2 * i;
+               int offsetYIsland = (blockW2 + blockH2) * i;
+               int offsetXIsland = blockH2 * i;
 
                for (int row = 0; row < rowVal; row++)
                {
-                  int positionY = blockW2 + (pipeOut * row) + offsetXIsland;
+                  int positionY = blockW2 + (layoutPeriod * row) + offsetYIsland;
                   for (int col = 0; col < colVal; col++)
                   {
-                     int positionX = (pipeOut * col) + offsetYIsland;
+                     int positionX = (layoutPeriod * col) + offsetXIsland;
                      int internalOffsetX = rngC.Next(chaosOffsetX);
                      int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -677,15 +678,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 15. Vertical tiles, three diagonal offsets
             for (int i = 0; i < 3; i++)
             {
-               int offsetXIsland = (blockW2 + blockH2) * i;
-               int offsetYIsland = blockH2 * i;
+               int offsetYIsland = (blockW2 + blockH2) * i;
+               int offsetXIsland = blockH2 * i;
 
                for (int row = 0; row < rowVal; row++)
                {
-                  int positionY = (pipeOut * row) + offsetXIsland;
+                  int positionY = (layoutPeriod * row) + offsetYIsland;
                   for (int col = 0; col < colVal; col++)
                   {
-                     int positionX = blockW2 + (pipeOut * col) + offsetYIsland;
+                     int positionX = blockW2 + (layoutPeriod * col) + offsetXIsland;
                      int internalOffsetX = rngC.Next(chaosOffsetX);
                      int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -718,15 +719,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 16. Vertical tiles, two diagonal offsets beside the squares
             for (int i = 0; i < 2; i++)
             {
-               int offsetXIsland = (blockW2 + blockH2) * i;
-               int offsetYIsland = blockH2 * i;
+               int offsetYIsland = (blockW2 + blockH2) * i;
+               int offsetXIsland = blockH2 * i;
 
                for (int row = 0; row < rowVal; row++)
                {
-                  int positionY = blockH2 + (pipeOut * row) + offsetXIsland;
+                  int positionY = blockH2 + (layoutPeriod * row) + offsetYIsland;
                   for (int col = 0; col < colVal; col++)
                   {
-                     int positionX = (blockW2 * 2) + blockH2 + (pipeOut * col) + offsetYIsland;
+                     int positionX = (blockW2 * 2) + blockH2 + (layoutPeriod * col) + offsetXIsland;
                      int internalOffsetX = rngC.Next(chaosOffsetX);
                      int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -759,10 +760,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 17. Vertical tiles between rows
             for (int row = 1; row < rowVal; row++)
             {
-               int positionY = (pipeOut * row) - blockH2;
+               int positionY = (layoutPeriod * row) - blockH2;
                for (int col = 0; col < colVal; col++)
                {
-                  int positionX = pipeOut - blockH2 + (pipeOut * col);
+                  int positionX = layoutPeriod - blockH2 + (layoutPeriod * col);
                   int internalOffsetX = rngC.Next(chaosOffsetX);
                   int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -794,7 +795,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
             // 18. Edge vertical tiles, top and bottom
             for (int col = 0; col < colVal; col++)
             {
-               int positionX = pipeOut - blockH2 + (pipeOut * col);
+               int positionX = layoutPeriod - blockH2 + (layoutPeriod * col);
                int internalOffsetX = rngC.Next(chaosOffsetX);
                int internalOffsetY = rngC.Next(chaosOffsetY);
 
@@ -818,7 +819,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                   rect3.X = positionX;
                   rect3.Y = -blockH2;
                   rect4.X = positionX;
-                  rect4.Y = (pipeOut * rowVal) - blockH2;
+                  rect4.Y = (layoutPeriod * rowVal) - blockH2;
                   if (chaosOffsetX > 1) { rect3.X += internalOffsetX; rect4.X += internalOffsetX; }
                   if (chaosOffsetY > 1) { rect3.Y += internalOffsetY; rect4.Y += internalOffsetY; }
 
