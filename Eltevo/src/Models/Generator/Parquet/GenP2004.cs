@@ -129,13 +129,13 @@ internal static class GenP2004
             {
                 // The pattern repeats every iBlockW + 2 * iBlockH units on both axes. With 100 and
                 // 20 that is 140, so the rows start at y = 0, 140, 280 and so on, plus iTop.
-                int iTopTemp1 = (iBlockW + iBlockH * 2) * i1 + iTop;
+                int pieceY = (iBlockW + iBlockH * 2) * i1 + iTop;
 
                 for (int i2 = 0; i2 < colVal; i2++)
                 {
                     // First horizontal group: x starts 2 * iBlockH into each period. With 100 and
                     // 20 that gives x = 40, 180, 320.
-                    int iTopTemp2 = (iBlockW + iBlockH * 2) * i2 + iBlockH * 2;
+                    int pieceX = (iBlockW + iBlockH * 2) * i2 + iBlockH * 2;
                     // Both offsets are drawn before the mode and threshold checks, so the chaos
                     // sequence advances the same way whether or not the offset is applied. Next(0)
                     // and Next(1) both return 0.
@@ -186,8 +186,8 @@ internal static class GenP2004
 
                     // The position is set after the crop. The crop call receives rect1 still
                     // holding the previous piece's position, or 0,0 on the first piece.
-                    rect1.X = iTopTemp2;
-                    rect1.Y = iTopTemp1;
+                    rect1.X = pieceX;
+                    rect1.Y = pieceY;
 
                     // desplazamiento caótico
                     if (chaosOffsetX > 1)
@@ -225,11 +225,11 @@ internal static class GenP2004
                 // Second horizontal group: x at the start of each period and y one block width
                 // further down. With 100 and 20 that gives y = 100, 240 for iTop 0, and y = 120,
                 // 260 for iTop 20.
-                int iTopTemp1 = (iBlockW + iBlockH * 2) * i1 + iBlockW + iTop;
+                int pieceY = (iBlockW + iBlockH * 2) * i1 + iBlockW + iTop;
 
                 for (int i2 = 0; i2 < colVal; i2++)
                 {
-                    int iTopTemp2 = (iBlockW + iBlockH * 2) * i2;
+                    int pieceX = (iBlockW + iBlockH * 2) * i2;
                     int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                     int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -268,8 +268,8 @@ internal static class GenP2004
                     // is the same order as the using declarations elsewhere.
                     using (DrawingContext dc = pqVisual.RenderOpen())
                     {
-                        rect1.X = iTopTemp2;
-                        rect1.Y = iTopTemp1;
+                        rect1.X = pieceX;
+                        rect1.Y = pieceY;
 
                         // desplazamiento caótico
                         if (chaosOffsetX > 1)
@@ -300,13 +300,13 @@ internal static class GenP2004
             {
                 // First upright group: y at the start of each period and x shifted by iTop, so the
                 // two passes sit side by side at x = 0 and x = 20.
-                int iTopTemp1 = (iBlockW + iBlockH * 2) * i1;
+                int pieceY = (iBlockW + iBlockH * 2) * i1;
 
                 for (int i2 = 0; i2 < colVal; i2++)
                 {
                     // For upright planks the band offset iTop moves x instead of y, which mirrors
                     // the horizontal groups.
-                    int iTopTemp2 = (iBlockW + iBlockH * 2) * i2 + iTop;
+                    int pieceX = (iBlockW + iBlockH * 2) * i2 + iTop;
                     int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                     int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -346,8 +346,8 @@ internal static class GenP2004
                     using DrawingContext dc = pqVisual.RenderOpen();
 
                     // rect2 keeps its swapped size. Only its position changes per piece.
-                    rect2.X = iTopTemp2;
-                    rect2.Y = iTopTemp1;
+                    rect2.X = pieceX;
+                    rect2.Y = pieceY;
 
                     // desplazamiento caótico
                     if (chaosOffsetX > 1)
@@ -377,11 +377,11 @@ internal static class GenP2004
             {
                 // Second upright group: y starts 2 * iBlockH into each period and x one block
                 // width in. With 100 and 20 that gives x = 100 or 120 and y = 40, 180.
-                int iTopTemp1 = iBlockH * 2 + (iBlockW + iBlockH * 2) * i1;
+                int pieceY = iBlockH * 2 + (iBlockW + iBlockH * 2) * i1;
 
                 for (int i2 = 0; i2 < colVal; i2++)
                 {
-                    int iTopTemp2 = iBlockW + (iBlockW + iBlockH * 2) * i2 + iTop;
+                    int pieceX = iBlockW + (iBlockW + iBlockH * 2) * i2 + iTop;
                     int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                     int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -418,8 +418,8 @@ internal static class GenP2004
                     PqVisual pqVisual = new PqVisual { Id = Guid.NewGuid(), W = rect2.Width, H = rect2.Height };
                     using DrawingContext dc = pqVisual.RenderOpen();
 
-                    rect2.X = iTopTemp2;
-                    rect2.Y = iTopTemp1;
+                    rect2.X = pieceX;
+                    rect2.Y = pieceY;
 
                     // desplazamiento caótico
                     if (chaosOffsetX > 1)
@@ -490,10 +490,10 @@ internal static class GenP2004
                     {
                         // Inner square at (iDz, iDz) in each double period. The strip offset iTop
                         // moves x, so these pieces stand upright side by side.
-                        int iTopTemp1 = iDz + iDx * i1;
+                        int pieceY = iDz + iDx * i1;
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDz + iDx * i2 + iTop;
+                            int pieceX = iDz + iDx * i2 + iTop;
                             // Drawn before the threshold checks so the chaos sequence keeps the
                             // same length per piece whether or not jitter is applied.
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
@@ -535,8 +535,8 @@ internal static class GenP2004
                             PqVisual pqVisualA = new PqVisual { Id = Guid.NewGuid(), W = rect4.Width, H = rect4.Height };
                             using (DrawingContext dc = pqVisualA.RenderOpen())
                             {
-                                rect4.X = iTopTemp2;
-                                rect4.Y = iTopTemp1;
+                                rect4.X = pieceX;
+                                rect4.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -557,11 +557,11 @@ internal static class GenP2004
                     {
                         // Square at (iDy, iDy), with the strip offset moving y, so the horizontal
                         // pieces stack downward.
-                        int iTopTemp1 = iDy + iDx * i1 + iTop;
+                        int pieceY = iDy + iDx * i1 + iTop;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDy + iDx * i2;
+                            int pieceX = iDy + iDx * i2;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -599,8 +599,8 @@ internal static class GenP2004
                             PqVisual pqVisualB = new PqVisual { Id = Guid.NewGuid(), W = rect3.Width, H = rect3.Height };
                             using (DrawingContext dc = pqVisualB.RenderOpen())
                             {
-                                rect3.X = iTopTemp2;
-                                rect3.Y = iTopTemp1;
+                                rect3.X = pieceX;
+                                rect3.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -621,11 +621,11 @@ internal static class GenP2004
                     {
                         // Square with x at iDy and y at iDz. The strip offset moves y here, so the
                         // pieces stack horizontally.
-                        int iTopTemp1 = iDz + iDx * i1 + iTop;
+                        int pieceY = iDz + iDx * i1 + iTop;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDy + iDx * i2;
+                            int pieceX = iDy + iDx * i2;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -663,8 +663,8 @@ internal static class GenP2004
 
                             using (DrawingContext dc = pqVisualC.RenderOpen())
                             {
-                                rect3.X = iTopTemp2;
-                                rect3.Y = iTopTemp1;
+                                rect3.X = pieceX;
+                                rect3.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -685,11 +685,11 @@ internal static class GenP2004
                     {
                         // Square with x at iDz and y at iDy. The strip offset moves x here, so the
                         // pieces stand upright.
-                        int iTopTemp1 = iDy + iDx * i1;
+                        int pieceY = iDy + iDx * i1;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDz + iDx * i2 + iTop;
+                            int pieceX = iDz + iDx * i2 + iTop;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -726,8 +726,8 @@ internal static class GenP2004
                             PqVisual pqVisualD = new PqVisual { Id = Guid.NewGuid(), W = rect4.Width, H = rect4.Height };
                             using (DrawingContext dc = pqVisualD.RenderOpen())
                             {
-                                rect4.X = iTopTemp2;
-                                rect4.Y = iTopTemp1;
+                                rect4.X = pieceX;
+                                rect4.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -754,11 +754,11 @@ internal static class GenP2004
 
                     for (int i1 = 0; i1 < iGapRows; i1++)
                     {
-                        int iTopTemp1 = iDz + iDx * i1;
+                        int pieceY = iDz + iDx * i1;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDz + iDx * i2 + iTop;
+                            int pieceX = iDz + iDx * i2 + iTop;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -795,8 +795,8 @@ internal static class GenP2004
                             PqVisual pqVisualA = new PqVisual { Id = Guid.NewGuid(), W = rect4.Width, H = rect4.Height };
                             using (DrawingContext dc = pqVisualA.RenderOpen())
                             {
-                                rect4.X = iTopTemp2;
-                                rect4.Y = iTopTemp1;
+                                rect4.X = pieceX;
+                                rect4.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -815,13 +815,13 @@ internal static class GenP2004
 
                     for (int i1 = 0; i1 < iGapRows; i1++)
                     {
-                        int iTopTemp1 = iDy + iDx * i1;
+                        int pieceY = iDy + iDx * i1;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
                             // The strip offset moves x in this group, unlike direction 1, so both
                             // diagonal squares stand upright.
-                            int iTopTemp2 = iDy + iDx * i2 + iTop;
+                            int pieceX = iDy + iDx * i2 + iTop;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -858,8 +858,8 @@ internal static class GenP2004
                             PqVisual pqVisualB = new PqVisual { Id = Guid.NewGuid(), W = rect4.Width, H = rect4.Height };
                             using (DrawingContext dc = pqVisualB.RenderOpen())
                             {
-                                rect4.X = iTopTemp2;
-                                rect4.Y = iTopTemp1;
+                                rect4.X = pieceX;
+                                rect4.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -878,11 +878,11 @@ internal static class GenP2004
 
                     for (int i1 = 0; i1 < iGapRows; i1++)
                     {
-                        int iTopTemp1 = iDz + iDx * i1 + iTop;
+                        int pieceY = iDz + iDx * i1 + iTop;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDy + iDx * i2;
+                            int pieceX = iDy + iDx * i2;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -919,8 +919,8 @@ internal static class GenP2004
                             PqVisual pqVisualC = new PqVisual { Id = Guid.NewGuid(), W = rect3.Width, H = rect3.Height };
                             using (DrawingContext dc = pqVisualC.RenderOpen())
                             {
-                                rect3.X = iTopTemp2;
-                                rect3.Y = iTopTemp1;
+                                rect3.X = pieceX;
+                                rect3.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -941,11 +941,11 @@ internal static class GenP2004
                     {
                         // The strip offset moves y, so this off-diagonal square stacks horizontal
                         // pieces.
-                        int iTopTemp1 = iDy + iDx * i1 + iTop;
+                        int pieceY = iDy + iDx * i1 + iTop;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDz + iDx * i2;
+                            int pieceX = iDz + iDx * i2;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -982,8 +982,8 @@ internal static class GenP2004
                             PqVisual pqVisualD = new PqVisual { Id = Guid.NewGuid(), W = rect3.Width, H = rect3.Height };
                             using (DrawingContext dc = pqVisualD.RenderOpen())
                             {
-                                rect3.X = iTopTemp2;
-                                rect3.Y = iTopTemp1;
+                                rect3.X = pieceX;
+                                rect3.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -1010,11 +1010,11 @@ internal static class GenP2004
 
                     for (int i1 = 0; i1 < iGapRows; i1++)
                     {
-                        int iTopTemp1 = iDz + iDx * i1;
+                        int pieceY = iDz + iDx * i1;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDz + iDx * i2 + iTop;
+                            int pieceX = iDz + iDx * i2 + iTop;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -1051,8 +1051,8 @@ internal static class GenP2004
                             PqVisual pqVisualA = new PqVisual { Id = Guid.NewGuid(), W = rect4.Width, H = rect4.Height };
                             using (DrawingContext dc = pqVisualA.RenderOpen())
                             {
-                                rect4.X = iTopTemp2;
-                                rect4.Y = iTopTemp1;
+                                rect4.X = pieceX;
+                                rect4.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -1071,11 +1071,11 @@ internal static class GenP2004
 
                     for (int i1 = 0; i1 < iGapRows; i1++)
                     {
-                        int iTopTemp1 = iDy + iDx * i1;
+                        int pieceY = iDy + iDx * i1;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDy + iDx * i2 + iTop;
+                            int pieceX = iDy + iDx * i2 + iTop;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -1112,8 +1112,8 @@ internal static class GenP2004
                             PqVisual pqVisualB = new PqVisual { Id = Guid.NewGuid(), W = rect4.Width, H = rect4.Height };
                             using (DrawingContext dc = pqVisualB.RenderOpen())
                             {
-                                rect4.X = iTopTemp2;
-                                rect4.Y = iTopTemp1;
+                                rect4.X = pieceX;
+                                rect4.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -1134,11 +1134,11 @@ internal static class GenP2004
                     {
                         // Square with x at iDy and y at iDz, upright here because the strip offset
                         // moves x.
-                        int iTopTemp1 = iDz + iDx * i1;
+                        int pieceY = iDz + iDx * i1;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDy + iDx * i2 + iTop;
+                            int pieceX = iDy + iDx * i2 + iTop;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -1175,8 +1175,8 @@ internal static class GenP2004
                             PqVisual pqVisualC = new PqVisual { Id = Guid.NewGuid(), W = rect4.Width, H = rect4.Height };
                             using (DrawingContext dc = pqVisualC.RenderOpen())
                             {
-                                rect4.X = iTopTemp2;
-                                rect4.Y = iTopTemp1;
+                                rect4.X = pieceX;
+                                rect4.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
@@ -1196,11 +1196,11 @@ internal static class GenP2004
                     for (int i1 = 0; i1 < iGapRows; i1++)
                     {
                         // Square with x at iDz and y at iDy, also upright.
-                        int iTopTemp1 = iDy + iDx * i1;
+                        int pieceY = iDy + iDx * i1;
 
                         for (int i2 = 0; i2 < iGapCols; i2++)
                         {
-                            int iTopTemp2 = iDz + iDx * i2 + iTop;
+                            int pieceX = iDz + iDx * i2 + iTop;
                             int iOffsetX = seededRndChaos.Next(chaosOffsetX);
                             int iOffsetY = seededRndChaos.Next(chaosOffsetY);
 
@@ -1237,8 +1237,8 @@ internal static class GenP2004
                             PqVisual pqVisualD = new PqVisual { Id = Guid.NewGuid(), W = rect4.Width, H = rect4.Height };
                             using (DrawingContext dc = pqVisualD.RenderOpen())
                             {
-                                rect4.X = iTopTemp2;
-                                rect4.Y = iTopTemp1;
+                                rect4.X = pieceX;
+                                rect4.Y = pieceY;
                                 // desplazamiento caótico
                                 if (chaosOffsetX > 1)
                                 {
