@@ -102,14 +102,14 @@ internal static class GenP2003
         {
             // The pattern repeats every width + height in both axes. With width 100 and height 20,
             // row 2 starts at Y = 240.
-            var T1O1 = (width + height) * rs1;
+            var rowY = (width + height) * rs1;
 
             // Visual 1: horizontal planks. Each is shifted right by height so it sits beside the
             // vertical plank of Visual 3 in the same cell.
             for (var cs1 = 0; cs1 < colVal; ++cs1)
             {
                 // For example, column 1 gives X = 20 + 120 = 140.
-                var LF1O1 = height + (width + height) * cs1;
+                var colX = height + (width + height) * cs1;
 
                 // *** chaos
                 var chaosAddX = coR.Next(chaosOffsetX);
@@ -161,8 +161,8 @@ internal static class GenP2003
                 using (var dc = v.RenderOpen())
                 {
                     // change rect values
-                    rectSour.X = LF1O1;
-                    rectSour.Y = T1O1;
+                    rectSour.X = colX;
+                    rectSour.Y = rowY;
 
                     // An offset of 0 or 1 is ignored. Next(1) always returns 0 anyway, so only
                     // values of 2 or more can move a plank.
@@ -193,11 +193,11 @@ internal static class GenP2003
         {
             // Visual 2: horizontal planks placed with X from the column and Y from the row,
             // shifted down by width. For example, row 1 gives Y = 100 + 120 = 220.
-            var L1N2 = width + (width + height) * rs2;
+            var rowY = width + (width + height) * rs2;
 
             for (var cs2 = 0; cs2 < colVal; ++cs2)
             {
-                var T1N2 = (width + height) * cs2;
+                var colX = (width + height) * cs2;
 
                 // *** chaos
                 var chaosAddX = coR.Next(chaosOffsetX);
@@ -230,8 +230,8 @@ internal static class GenP2003
                 using (var dc = v.RenderOpen())
                 {
                     // change rect values
-                    rectSour.X = T1N2;
-                    rectSour.Y = L1N2;
+                    rectSour.X = colX;
+                    rectSour.Y = rowY;
 
                     if (chaosOffsetX > 1)
                     {
@@ -260,11 +260,11 @@ internal static class GenP2003
         {
             // Visual 3: vertical planks in rectDest, placed at the top-left of each width + height
             // cell.
-            var N1N3 = (height + width) * rs3;
+            var rowY = (height + width) * rs3;
 
             for (var cs3 = 0; cs3 < colVal; ++cs3)
             {
-                var LF1N3 = (width + height) * cs3;
+                var colX = (width + height) * cs3;
 
                 // *** chaos
                 var chaosAddX = coR.Next(chaosOffsetX);
@@ -295,8 +295,8 @@ internal static class GenP2003
                 using (var dc = v.RenderOpen())
                 {
                     // change rect values
-                    rectDest.X = LF1N3;
-                    rectDest.Y = N1N3;
+                    rectDest.X = colX;
+                    rectDest.Y = rowY;
 
                     if (chaosOffsetX > 1)
                     {
@@ -324,11 +324,11 @@ internal static class GenP2003
         {
             // Visual 4: vertical planks offset by width in X and height in Y, filling the last
             // quarter of each cell. For example, cell (1, 1) starts at X = 220, Y = 140.
-            var L2N4 = height + (width + height) * rs4;
+            var rowY = height + (width + height) * rs4;
 
             for (var cs4 = 0; cs4 < colVal; ++cs4)
             {
-                var T2N4 = width + (width + height) * cs4;
+                var colX = width + (width + height) * cs4;
 
                 // *** chaos
                 var chaosAddX = coR.Next(chaosOffsetX);
@@ -359,8 +359,8 @@ internal static class GenP2003
                 using (var dc = v.RenderOpen())
                 {
                     // change rect values
-                    rectDest.X = T2N4;
-                    rectDest.Y = L2N4;
+                    rectDest.X = colX;
+                    rectDest.Y = rowY;
 
                     if (chaosOffsetX > 1)
                     {
