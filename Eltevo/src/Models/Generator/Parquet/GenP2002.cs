@@ -77,14 +77,14 @@ namespace Eltevo.Models.Generator.Parquet
             int gapw = (int)gapX1;
 
             // randomLine picks texture crop positions and is drawn only outside preview.
-            // randomCrazy is a separate generator drawn for every board in both modes, so chaos
+            // randomChaos is a separate generator drawn for every board in both modes, so chaos
             // offsets for a given seed match between preview and final render.
             Random randomLine = UtilsRandom.SeedRandom(patternSeed, patternSeedAuto);
             // Two transform generators are created from the same seed inputs and passed as a pair
             // to every TransformRandom call.
             Random randomRotateMasterX = UtilsRandom.SeedRandom(transformSeed, transformSeedAuto);
             Random randomRotateMasterY = UtilsRandom.SeedRandom(transformSeed, transformSeedAuto);
-            Random randomCrazy = UtilsRandom.SeedRandom(chaosSeed, chaosSeedAuto);
+            Random randomChaos = UtilsRandom.SeedRandom(chaosSeed, chaosSeedAuto);
             
             // Integer halving, then the increment below: rowVal 7 gives 3 + 1 = 4 strip rows, and
             // rowVal 8 gives 4 + 1 = 5.
@@ -128,10 +128,10 @@ namespace Eltevo.Models.Generator.Parquet
                     {
                         int colLine = blockH + blockW * 2 * b;
                         // Chaos values are drawn for every board even when the offset is not
-                        // applied. This keeps randomCrazy in step however the offsets are set.
+                        // applied. This keeps randomChaos in step however the offsets are set.
                         // Random.Next(0) and Next(1) return 0, and a negative bound throws.
-                        int chaosX = randomCrazy.Next(chaosOffsetX);
-                        int chaosY = randomCrazy.Next(chaosOffsetY);
+                        int chaosX = randomChaos.Next(chaosOffsetX);
+                        int chaosY = randomChaos.Next(chaosOffsetY);
 
                         if (!isPreview)
                         {
@@ -139,13 +139,13 @@ namespace Eltevo.Models.Generator.Parquet
                             // bound is the map size minus the block size minus 10, so a map
                             // narrower than blockW + 20 (or shorter than blockH + 20) makes Next
                             // throw because max falls below min.
-                            int maxPixelX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                            int maxPixelY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                            int cropX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
+                            int cropY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
                             // Upper bound is exclusive, so this yields 1 to 4.
-                            int maxIndex = randomLine.Next(1, 5);
+                            int mapPick = randomLine.Next(1, 5);
 
-                            CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect, maxPixelX, maxPixelY,
-                                                                             maxIndex, selectedSourceUseIdx, 1, 1);
+                            CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect, cropX, cropY,
+                                                                             mapPick, selectedSourceUseIdx, 1, 1);
                             // Freezing makes the bitmap and brush read-only, which lets WPF render
                             // them without change tracking and share them across threads.
                             croppedBmp.Freeze();
@@ -162,14 +162,14 @@ namespace Eltevo.Models.Generator.Parquet
 
                         // W and H come from the size only. The Rect position is set afterwards,
                         // inside the drawing block.
-                        PqVisual tmpLImg = new PqVisual
+                        PqVisual boardVisual = new PqVisual
                         {
                             Id = Guid.NewGuid(),
                             W = horzRect.Width,
                             H = horzRect.Height
                         };
 
-                        using (DrawingContext dc = tmpLImg.RenderOpen())
+                        using (DrawingContext dc = boardVisual.RenderOpen())
                         {
                             // horzRect is a struct reused across iterations. Only X and Y change
                             // per board, and the size set above stays fixed.
@@ -184,7 +184,7 @@ namespace Eltevo.Models.Generator.Parquet
                                                   isPreview, cornerRadius, lockCorners, joinCorners,
                                                   cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-                            drawCanvas.AddVisual(tmpLImg);
+                            drawCanvas.AddVisual(boardVisual);
                         }
                         // Resetting keeps the next board from picking up this board's brush.
                         tmpImgBr = null;
@@ -200,17 +200,17 @@ namespace Eltevo.Models.Generator.Parquet
                     for (int b = 0; b < colVal1; b++)
                     {
                         int colLine = blockH + blockW * 2 * b + blockW;
-                        int chaosX = randomCrazy.Next(chaosOffsetX);
-                        int chaosY = randomCrazy.Next(chaosOffsetY);
+                        int chaosX = randomChaos.Next(chaosOffsetX);
+                        int chaosY = randomChaos.Next(chaosOffsetY);
 
                         if (!isPreview)
                         {
-                            int maxPixelX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                            int maxPixelY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int maxIndex = randomLine.Next(1, 5);
+                            int cropX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
+                            int cropY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                            int mapPick = randomLine.Next(1, 5);
 
-                            CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect, maxPixelX, maxPixelY,
-                                                                             maxIndex, selectedSourceUseIdx, 1, 2);
+                            CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect, cropX, cropY,
+                                                                             mapPick, selectedSourceUseIdx, 1, 2);
                             croppedBmp.Freeze();
 
                             tmpImgBr = new ImageBrush
@@ -223,14 +223,14 @@ namespace Eltevo.Models.Generator.Parquet
                             tmpImgBr.Freeze();
                         }
 
-                        PqVisual tmpLImg = new PqVisual
+                        PqVisual boardVisual = new PqVisual
                         {
                             Id = Guid.NewGuid(),
                             W = horzRect.Width,
                             H = horzRect.Height
                         };
 
-                        using (DrawingContext dc = tmpLImg.RenderOpen())
+                        using (DrawingContext dc = boardVisual.RenderOpen())
                         {
                             horzRect.X = colLine;
                             horzRect.Y = rowLine;
@@ -241,7 +241,7 @@ namespace Eltevo.Models.Generator.Parquet
                                                   isPreview, cornerRadius, lockCorners, joinCorners,
                                                   cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-                            drawCanvas.AddVisual(tmpLImg);
+                            drawCanvas.AddVisual(boardVisual);
                         }
                         tmpImgBr = null;
                     }
@@ -256,17 +256,17 @@ namespace Eltevo.Models.Generator.Parquet
                     for (int b = 0; b < colVal1; b++)
                     {
                         int colLine = blockH + blockW * 2 * b + blockW + rowLine1;
-                        int chaosX = randomCrazy.Next(chaosOffsetX);
-                        int chaosY = randomCrazy.Next(chaosOffsetY);
+                        int chaosX = randomChaos.Next(chaosOffsetX);
+                        int chaosY = randomChaos.Next(chaosOffsetY);
 
                         if (!isPreview)
                         {
-                            int maxPixelX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                            int maxPixelY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int maxIndex = randomLine.Next(1, 5);
+                            int cropX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
+                            int cropY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                            int mapPick = randomLine.Next(1, 5);
 
-                            CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect, maxPixelX, maxPixelY,
-                                                                             maxIndex, selectedSourceUseIdx, 1, 3);
+                            CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect, cropX, cropY,
+                                                                             mapPick, selectedSourceUseIdx, 1, 3);
                             croppedBmp.Freeze();
 
                             tmpImgBr = new ImageBrush
@@ -279,14 +279,14 @@ namespace Eltevo.Models.Generator.Parquet
                             tmpImgBr.Freeze();
                         }
 
-                        PqVisual tmpLImg = new PqVisual
+                        PqVisual boardVisual = new PqVisual
                         {
                             Id = Guid.NewGuid(),
                             W = vertRect.Width,
                             H = vertRect.Height
                         };
 
-                        using (DrawingContext dc = tmpLImg.RenderOpen())
+                        using (DrawingContext dc = boardVisual.RenderOpen())
                         {
                             vertRect.X = colLine;
                             vertRect.Y = rowLine;
@@ -297,7 +297,7 @@ namespace Eltevo.Models.Generator.Parquet
                                                   isPreview, cornerRadius, lockCorners, joinCorners,
                                                   cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-                            drawCanvas.AddVisual(tmpLImg);
+                            drawCanvas.AddVisual(boardVisual);
                         }
                         tmpImgBr = null;
                     }
@@ -312,17 +312,17 @@ namespace Eltevo.Models.Generator.Parquet
                     for (int b = 0; b < colVal1; b++)
                     {
                         int colLine = blockH + blockW * 2 * b + rowLine1;
-                        int chaosX = randomCrazy.Next(chaosOffsetX);
-                        int chaosY = randomCrazy.Next(chaosOffsetY);
+                        int chaosX = randomChaos.Next(chaosOffsetX);
+                        int chaosY = randomChaos.Next(chaosOffsetY);
 
                         if (!isPreview)
                         {
-                            int maxPixelX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                            int maxPixelY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int maxIndex = randomLine.Next(1, 5);
+                            int cropX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
+                            int cropY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                            int mapPick = randomLine.Next(1, 5);
 
-                            CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect, maxPixelX, maxPixelY,
-                                                                             maxIndex, selectedSourceUseIdx, 1, 4);
+                            CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect, cropX, cropY,
+                                                                             mapPick, selectedSourceUseIdx, 1, 4);
                             croppedBmp.Freeze();
 
                             tmpImgBr = new ImageBrush
@@ -335,14 +335,14 @@ namespace Eltevo.Models.Generator.Parquet
                             tmpImgBr.Freeze();
                         }
 
-                        PqVisual tmpLImg = new PqVisual
+                        PqVisual boardVisual = new PqVisual
                         {
                             Id = Guid.NewGuid(),
                             W = vertRect.Width,
                             H = vertRect.Height
                         };
 
-                        using (DrawingContext dc = tmpLImg.RenderOpen())
+                        using (DrawingContext dc = boardVisual.RenderOpen())
                         {
                             vertRect.X = colLine;
                             vertRect.Y = rowLine;
@@ -353,7 +353,7 @@ namespace Eltevo.Models.Generator.Parquet
                                                   isPreview, cornerRadius, lockCorners, joinCorners,
                                                   cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-                            drawCanvas.AddVisual(tmpLImg);
+                            drawCanvas.AddVisual(boardVisual);
                         }
                         tmpImgBr = null;
                     }
@@ -383,18 +383,18 @@ namespace Eltevo.Models.Generator.Parquet
                 for (int b = 0; b < colVal1; b++)
                 {
                     int colLine = blockW * b;
-                    int chaosX = randomCrazy.Next(chaosOffsetX);
-                    int chaosY = randomCrazy.Next(chaosOffsetY);
+                    int chaosX = randomChaos.Next(chaosOffsetX);
+                    int chaosY = randomChaos.Next(chaosOffsetY);
 
                     if (!isPreview)
                     {
-                        int maxPixelX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                        int maxPixelY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int maxIndex = randomLine.Next(1, 5);
+                        int cropX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
+                        int cropY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                        int mapPick = randomLine.Next(1, 5);
 
                         // Filler crops pass null for the two indices that the long boards fill
                         // with 1 and 1 to 4, and pass the cell column and row instead.
-                        CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect1, maxPixelX, maxPixelY, maxIndex, 
+                        CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect1, cropX, cropY, mapPick, 
                                                                          selectedSourceUseIdx, null, null, b, a);
                         croppedBmp.Freeze();
 
@@ -408,14 +408,14 @@ namespace Eltevo.Models.Generator.Parquet
                         tmpImgBr.Freeze();
                     }
 
-                    PqVisual tmpLImg = new PqVisual
+                    PqVisual boardVisual = new PqVisual
                     {
                         Id = Guid.NewGuid(),
                         W = horzRect1.Width,
                         H = horzRect1.Height
                     };
 
-                    using (DrawingContext dc = tmpLImg.RenderOpen())
+                    using (DrawingContext dc = boardVisual.RenderOpen())
                     {
                         horzRect1.X = colLine;
                         horzRect1.Y = rowLine;
@@ -426,7 +426,7 @@ namespace Eltevo.Models.Generator.Parquet
                                               isPreview, cornerRadius, lockCorners, joinCorners,
                                               cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-                        drawCanvas.AddVisual(tmpLImg);
+                        drawCanvas.AddVisual(boardVisual);
                     }
                     tmpImgBr = null;
                 }
@@ -445,16 +445,16 @@ namespace Eltevo.Models.Generator.Parquet
                     // Shifted one blockH right and past maxKnt vertically, so these fill the
                     // opposite side of each cell from loop 5.
                     int colLine = blockW * b + blockH;
-                    int chaosX = randomCrazy.Next(chaosOffsetX);
-                    int chaosY = randomCrazy.Next(chaosOffsetY);
+                    int chaosX = randomChaos.Next(chaosOffsetX);
+                    int chaosY = randomChaos.Next(chaosOffsetY);
 
                     if (!isPreview)
                     {
-                        int maxPixelX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                        int maxPixelY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int maxIndex = randomLine.Next(1, 5);
+                        int cropX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
+                        int cropY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                        int mapPick = randomLine.Next(1, 5);
 
-                        CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect1, maxPixelX, maxPixelY, maxIndex, 
+                        CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect1, cropX, cropY, mapPick, 
                                                                          selectedSourceUseIdx, null, null, b, a);
                         croppedBmp.Freeze();
 
@@ -468,14 +468,14 @@ namespace Eltevo.Models.Generator.Parquet
                         tmpImgBr.Freeze();
                     }
 
-                    PqVisual tmpLImg = new PqVisual
+                    PqVisual boardVisual = new PqVisual
                     {
                         Id = Guid.NewGuid(),
                         W = horzRect1.Width,
                         H = horzRect1.Height
                     };
 
-                    using (DrawingContext dc = tmpLImg.RenderOpen())
+                    using (DrawingContext dc = boardVisual.RenderOpen())
                     {
                         horzRect1.X = colLine;
                         horzRect1.Y = rowLine;
@@ -486,7 +486,7 @@ namespace Eltevo.Models.Generator.Parquet
                                               isPreview, cornerRadius, lockCorners, joinCorners,
                                               cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-                        drawCanvas.AddVisual(tmpLImg);
+                        drawCanvas.AddVisual(boardVisual);
                     }
                     tmpImgBr = null;
                 }
@@ -500,16 +500,16 @@ namespace Eltevo.Models.Generator.Parquet
                 for (int b = 0; b < colVal1; b++)
                 {
                     int colLine = blockW * b;
-                    int chaosX = randomCrazy.Next(chaosOffsetX);
-                    int chaosY = randomCrazy.Next(chaosOffsetY);
+                    int chaosX = randomChaos.Next(chaosOffsetX);
+                    int chaosY = randomChaos.Next(chaosOffsetY);
 
                     if (!isPreview)
                     {
-                        int maxPixelX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                        int maxPixelY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int maxIndex = randomLine.Next(1, 5);
+                        int cropX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
+                        int cropY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                        int mapPick = randomLine.Next(1, 5);
 
-                        CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect1, maxPixelX, maxPixelY, maxIndex, 
+                        CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect1, cropX, cropY, mapPick, 
                                                                          selectedSourceUseIdx, null, null, b, a);
                         croppedBmp.Freeze();
 
@@ -523,14 +523,14 @@ namespace Eltevo.Models.Generator.Parquet
                         tmpImgBr.Freeze();
                     }
 
-                    PqVisual tmpLImg = new PqVisual
+                    PqVisual boardVisual = new PqVisual
                     {
                         Id = Guid.NewGuid(),
                         W = vertRect1.Width,
                         H = vertRect1.Height
                     };
 
-                    using (DrawingContext dc = tmpLImg.RenderOpen())
+                    using (DrawingContext dc = boardVisual.RenderOpen())
                     {
                         vertRect1.X = colLine;
                         vertRect1.Y = rowLine;
@@ -541,7 +541,7 @@ namespace Eltevo.Models.Generator.Parquet
                                               isPreview, cornerRadius, lockCorners, joinCorners,
                                               cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-                        drawCanvas.AddVisual(tmpLImg);
+                        drawCanvas.AddVisual(boardVisual);
                     }
                     tmpImgBr = null;
                 }
@@ -555,16 +555,16 @@ namespace Eltevo.Models.Generator.Parquet
                 {
                     // Placed past maxKnt horizontally, on the far side of each cell from loop 7.
                     int colLine = blockW * b + maxKnt;
-                    int chaosX = randomCrazy.Next(chaosOffsetX);
-                    int chaosY = randomCrazy.Next(chaosOffsetY);
+                    int chaosX = randomChaos.Next(chaosOffsetX);
+                    int chaosY = randomChaos.Next(chaosOffsetY);
 
                     if (!isPreview)
                     {
-                        int maxPixelX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
-                        int maxPixelY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int maxIndex = randomLine.Next(1, 5);
+                        int cropX = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
+                        int cropY = randomLine.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
+                        int mapPick = randomLine.Next(1, 5);
 
-                        CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect1, maxPixelX, maxPixelY, maxIndex, 
+                        CroppedBitmap croppedBmp = _cropBitmap.CropP2002(map1, map2, horzRect1, cropX, cropY, mapPick, 
                                                                          selectedSourceUseIdx, null, null, b, a);
                         croppedBmp.Freeze();
 
@@ -578,14 +578,14 @@ namespace Eltevo.Models.Generator.Parquet
                         tmpImgBr.Freeze();
                     }
 
-                    PqVisual tmpLImg = new PqVisual
+                    PqVisual boardVisual = new PqVisual
                     {
                         Id = Guid.NewGuid(),
                         W = vertRect1.Width,
                         H = vertRect1.Height
                     };
 
-                    using (DrawingContext dc = tmpLImg.RenderOpen())
+                    using (DrawingContext dc = boardVisual.RenderOpen())
                     {
                         vertRect1.X = colLine;
                         vertRect1.Y = rowLine;
@@ -596,7 +596,7 @@ namespace Eltevo.Models.Generator.Parquet
                                               isPreview, cornerRadius, lockCorners, joinCorners,
                                               cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-                        drawCanvas.AddVisual(tmpLImg);
+                        drawCanvas.AddVisual(boardVisual);
                     }
                     tmpImgBr = null;
                 }
