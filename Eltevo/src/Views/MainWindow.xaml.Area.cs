@@ -189,8 +189,8 @@ namespace Eltevo.Views
             {
                 // This pattern adds no gap to the cell or the block.
                 int gridW = (int)System.Math.Round((double)BoardW / (double)InteriorElRatio);
-                BlockW = (int)(gridW) * InteriorElRatio;
-                BlockH = (int)gridW;
+                BlockW = gridW * InteriorElRatio;
+                BlockH = gridW;
                 // The edge is the block width minus two cell heights. With gridW 20 and ratio 5,
                 // BlockW is 100, the edge is 60, and each column adds 160.
                 double edge = BlockW - (BlockH * 2);

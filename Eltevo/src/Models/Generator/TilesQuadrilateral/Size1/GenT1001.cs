@@ -71,7 +71,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size1 {
             int stepH = patternH + patternW, stepV = patternH * 4;
             // rowShift1 is a percentage of the piece width. For example, 25 with W 100 gives 25
             // px.
-            int rowShift = (int)(((double)rowShift1 / 100) * patternW);
+            int rowShift = (int)((rowShift1 / 100) * patternW);
 
             // First pass: the four stacked lying pieces in each repeat, with the standing pieces
             // to their right.

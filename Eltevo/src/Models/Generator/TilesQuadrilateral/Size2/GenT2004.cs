@@ -143,11 +143,11 @@ internal static class GenT2004
                         // room for one tile. For a 1000 px wide source and blockW1 = 100, X falls
                         // in 10 to 889. Each source must be wider and taller than the block width
                         // plus 20 px, or the range is empty.
-                        var randomX = (int)patternRnd.Next(10, (int)(maxSourceWidth - (blockWidth + 10)));
-                        var randomY = (int)patternRnd.Next(10, (int)(maxSourceHeight - (blockWidth + 10)));
+                        var randomX = patternRnd.Next(10, maxSourceWidth - (blockWidth + 10));
+                        var randomY = patternRnd.Next(10, maxSourceHeight - (blockWidth + 10));
                         // Picks the source variant index from 1 to 4, because the upper bound of
                         // Next is exclusive.
-                        var randomSource = (int)patternRnd.Next(1, 5);
+                        var randomSource = patternRnd.Next(1, 5);
                         // Only baseRect's size matters for the crop here, since its X and Y are
                         // overwritten before drawing. The false flag marks a large-tile crop.
                         var croppedBitmap = _cropBitmap.CropT2004(map1, map2,
@@ -220,9 +220,9 @@ internal static class GenT2004
                 {
                     var maxSourceWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2);
                     var maxSourceHeight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2);
-                    var randomX = (int)patternRnd.Next(10, (int)(maxSourceWidth - (blockWidth + 10)));
-                    var randomY = (int)patternRnd.Next(10, (int)(maxSourceHeight - (blockWidth + 10)));
-                    var randomSource = (int)patternRnd.Next(1, 5);
+                    var randomX = patternRnd.Next(10, maxSourceWidth - (blockWidth + 10));
+                    var randomY = patternRnd.Next(10, maxSourceHeight - (blockWidth + 10));
+                    var randomSource = patternRnd.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropT2004(map1, map2,
                         baseRect, randomX, randomY, randomSource, selectedSourceUseIdx, false);
                     croppedBitmap.Freeze();
@@ -280,9 +280,9 @@ internal static class GenT2004
                 {
                     var maxSourceWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2);
                     var maxSourceHeight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2);
-                    var randomX = (int)patternRnd.Next(10, (int)(maxSourceWidth - (blockWidth + 10)));
-                    var randomY = (int)patternRnd.Next(10, (int)(maxSourceHeight - (blockWidth + 10)));
-                    var randomSource = (int)patternRnd.Next(1, 5);
+                    var randomX = patternRnd.Next(10, maxSourceWidth - (blockWidth + 10));
+                    var randomY = patternRnd.Next(10, maxSourceHeight - (blockWidth + 10));
+                    var randomSource = patternRnd.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropT2004(map1, map2,
                         baseRect, randomX, randomY, randomSource, selectedSourceUseIdx, false);
                     croppedBitmap.Freeze();
@@ -339,9 +339,9 @@ internal static class GenT2004
                 {
                     var maxSourceWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2);
                     var maxSourceHeight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2);
-                    var randomX = (int)patternRnd.Next(10, (int)(maxSourceWidth - (blockWidth + 10)));
-                    var randomY = (int)patternRnd.Next(10, (int)(maxSourceHeight - (blockWidth + 10)));
-                    var randomSource = (int)patternRnd.Next(1, 5);
+                    var randomX = patternRnd.Next(10, maxSourceWidth - (blockWidth + 10));
+                    var randomY = patternRnd.Next(10, maxSourceHeight - (blockWidth + 10));
+                    var randomSource = patternRnd.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropT2004(map1, map2,
                         baseRect, randomX, randomY, randomSource, selectedSourceUseIdx, false);
                     croppedBitmap.Freeze();
@@ -398,9 +398,9 @@ internal static class GenT2004
             {
                 var maxSourceWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2);
                 var maxSourceHeight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2);
-                var randomX = (int)patternRnd.Next(10, (int)(maxSourceWidth - (blockWidth + 10)));
-                var randomY = (int)patternRnd.Next(10, (int)(maxSourceHeight - (blockWidth + 10)));
-                var randomSource = (int)patternRnd.Next(1, 5);
+                var randomX = patternRnd.Next(10, maxSourceWidth - (blockWidth + 10));
+                var randomY = patternRnd.Next(10, maxSourceHeight - (blockWidth + 10));
+                var randomSource = patternRnd.Next(1, 5);
                 var croppedBitmap = _cropBitmap.CropT2004(map1, map2,
                     baseRect, randomX, randomY, randomSource, selectedSourceUseIdx, false);
                 croppedBitmap.Freeze();
@@ -466,9 +466,9 @@ internal static class GenT2004
             {
                 var maxSourceWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2);
                 var maxSourceHeight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2);
-                var randomX = (int)patternRnd.Next(10, (int)(maxSourceWidth - (blockWidth + 10)));
-                var randomY = (int)patternRnd.Next(10, (int)(maxSourceHeight - (blockWidth + 10)));
-                var randomSource = (int)patternRnd.Next(1, 5);
+                var randomX = patternRnd.Next(10, maxSourceWidth - (blockWidth + 10));
+                var randomY = patternRnd.Next(10, maxSourceHeight - (blockWidth + 10));
+                var randomSource = patternRnd.Next(1, 5);
                 var croppedBitmap = _cropBitmap.CropT2004(map1, map2,
                     baseRect, randomX, randomY, randomSource, selectedSourceUseIdx, false);
                 croppedBitmap.Freeze();
@@ -548,9 +548,9 @@ internal static class GenT2004
                         var maxSourceHeight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2);
                         // Small-tile crops reserve room for the block height rather than the block
                         // width. The true flag marks a small-tile crop.
-                        var randomX = (int)patternRnd.Next(10, (int)(maxSourceWidth - (blockHeight + 10)));
-                        var randomY = (int)patternRnd.Next(10, (int)(maxSourceHeight - (blockHeight + 10)));
-                        var randomSource = (int)patternRnd.Next(1, 5);
+                        var randomX = patternRnd.Next(10, maxSourceWidth - (blockHeight + 10));
+                        var randomY = patternRnd.Next(10, maxSourceHeight - (blockHeight + 10));
+                        var randomSource = patternRnd.Next(1, 5);
                         var croppedBitmap = _cropBitmap.CropT2004(map1, map2,
                             baseRectX, randomX, randomY, randomSource, selectedSourceUseIdx, true);
                         croppedBitmap.Freeze();
@@ -621,9 +621,9 @@ internal static class GenT2004
                     {
                         var maxSourceWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2);
                         var maxSourceHeight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2);
-                        var randomX = (int)patternRnd.Next(10, (int)(maxSourceWidth - (blockHeight + 10)));
-                        var randomY = (int)patternRnd.Next(10, (int)(maxSourceHeight - (blockHeight + 10)));
-                        var randomSource = (int)patternRnd.Next(1, 5);
+                        var randomX = patternRnd.Next(10, maxSourceWidth - (blockHeight + 10));
+                        var randomY = patternRnd.Next(10, maxSourceHeight - (blockHeight + 10));
+                        var randomSource = patternRnd.Next(1, 5);
                         var croppedBitmap = _cropBitmap.CropT2004(map1, map2,
                             baseRectX, randomX, randomY, randomSource, selectedSourceUseIdx, true);
                         croppedBitmap.Freeze();

@@ -69,7 +69,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2 {
             int stepH = patternH * 2, stepV = patternH * 4;
             // rowShift1 is a percentage of the piece width. For example, 25 with W 100 gives 25
             // px.
-            int rowShift = (int)(((double)rowShift1 / 100) * patternW);
+            int rowShift = (int)((rowShift1 / 100) * patternW);
 
             // Left standing piece of each pair, without a shift.
             for (int i = 0; i < rowVal; i++) {
