@@ -20,8 +20,7 @@ namespace Eltevo.Templates {
         /// JsonException.
         /// </summary>
         public static TClass ToClass<TClass>(string data, JsonSerializerOptions options = null) where TClass : class {
-            TClass clas = default;
-            return !string.IsNullOrEmpty(data) ? JsonSerializer.Deserialize<TClass>(data, options) : clas;
+            return !string.IsNullOrEmpty(data) ? JsonSerializer.Deserialize<TClass>(data, options) : default;
         }
     }
 }

@@ -71,10 +71,7 @@ namespace Eltevo.Utilities {
             if(x >= maxX) x = maxX;
             if(y >= maxY) y = maxY;
 
-            var sel_x = (int)x;
-            var sel_y = (int)y;
-
-            return new(sel_x, sel_y);
+            return new((int)x, (int)y);
         }
         public static IEnumerable<T> FindVisualChildren<T>(DependencyObject depObj) where T : DependencyObject {
             if(depObj != null) {

@@ -51,8 +51,7 @@ namespace Eltevo.Utilities {
             int clmW = areaW / columns;
             for(int i = 1; i < columns; i++){
                 var colX1 = clmW *i;
-                var colX2 = clmW *i;
-                Line colSeg1 = MarkerLine(colX1, colX2, 0, areaH, scaleFactor, markerColor);
+                Line colSeg1 = MarkerLine(colX1, colX1, 0, areaH, scaleFactor, markerColor);
                 markCanvas.Children.Add(colSeg1);
             }
 
@@ -67,8 +66,7 @@ namespace Eltevo.Utilities {
             int rowH = areaH / rows;
             for (int i = 1; i < rows; i++){
                 var rowY1 = rowH * i;
-                var rowY2 = rowH * i;
-                Line rowSeg1 = MarkerLine(0, areaW, rowY1, rowY2, scaleFactor, markerColor);
+                Line rowSeg1 = MarkerLine(0, areaW, rowY1, rowY1, scaleFactor, markerColor);
                 markCanvas.Children.Add(rowSeg1);
             }
 

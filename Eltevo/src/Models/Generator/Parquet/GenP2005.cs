@@ -102,8 +102,8 @@ namespace Eltevo.Models.Generator.Parquet
             // Example values with blockW1 120, blockH1 30, interiorEl 4: interior run 120, cell
             // pitch 120 + 120 = 240, row pitch 2 * 120 = 240.
             int blockWorH2Interior = blockWorH2Floored * interiorEl;
-            int blockWorH12Interior = blockWorH1Floored + blockWorH2Floored * interiorEl;
-            int blockWorH2Interior2 = blockWorH2Floored * interiorEl * 2;
+            int blockWorH12Interior = blockWorH1Floored + blockWorH2Interior;
+            int blockWorH2Interior2 = blockWorH2Interior * 2;
             // i picks which plank within a group. indexC = 30*i steps across the planks at one
             // block height each.
             for (i = 0; i < interiorEl; i++)

@@ -551,7 +551,7 @@ namespace Eltevo.Models.Generator.NonRect.Pentagon
             // bottom like 2b.
             for (int drawColIdx = 0; drawColIdx < colVal; drawColIdx++)
             {
-                int drawPosX = blockW * drawColIdx + (halfPb * 2) + (gap * 2);
+                int drawPosX = blockW * drawColIdx + halfPb2 + (gap * 2);
 
                 int offsetX = chaosRnd.Next(chaosOffsetX);
                 int offsetY = chaosRnd.Next(chaosOffsetY);
@@ -624,7 +624,7 @@ namespace Eltevo.Models.Generator.NonRect.Pentagon
 
                 for (int drawColIdx = 0; drawColIdx < colVal; drawColIdx++)
                 {
-                    int drawPosX = blockW * drawColIdx + (halfPb * 2) + (gap * 2);
+                    int drawPosX = blockW * drawColIdx + halfPb2 + (gap * 2);
 
                     int offsetX = chaosRnd.Next(chaosOffsetX);
                     int offsetY = chaosRnd.Next(chaosOffsetY);
