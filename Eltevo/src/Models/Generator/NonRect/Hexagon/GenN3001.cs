@@ -125,12 +125,13 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                         // bound falls below 10.
                         int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
                         int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                        // This picks one of four transform cases, from 1 to 4 inclusive.
-                        int trans = patternRnd.Next(1, 5);
+                        // This picks the source map, from 1 to 4 inclusive: in TransBitmapN3001's
+                        // random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+                        int mapPick = patternRnd.Next(1, 5);
 
                         // The last argument is the column index. The final edge loop passes colVal
                         // instead.
-                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
+                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
                         // Freezing the bitmap and brush makes them immutable, so rendering does
                         // not track changes to them.
                         transBitmap.Freeze();
@@ -193,9 +194,9 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                     {
                         int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
                         int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                        int trans = patternRnd.Next(1, 5);
+                        int mapPick = patternRnd.Next(1, 5);
 
-                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
+                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
                         transBitmap.Freeze();
 
                         patternImgBrush = new ImageBrush()
@@ -244,9 +245,9 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                 {
                     int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
                     int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                    int trans = patternRnd.Next(1, 5);
+                    int mapPick = patternRnd.Next(1, 5);
 
-                    TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
+                    TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
                     transBitmap.Freeze();
 
                     patternImgBrush = new ImageBrush()
@@ -319,9 +320,9 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                         {
                             int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
                             int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                            int trans = patternRnd.Next(1, 5);
+                            int mapPick = patternRnd.Next(1, 5);
 
-                            TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
+                            TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, i);
                             transBitmap.Freeze();
 
                             patternImgBrush = new ImageBrush()
@@ -378,10 +379,10 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                     {
                         int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
                         int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                        int trans = patternRnd.Next(1, 5);
+                        int mapPick = patternRnd.Next(1, 5);
 
                         // colVal is passed where the other loops pass the column index i.
-                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, trans, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, colVal);
+                        TransformedBitmap transBitmap = _cropBitmap.TransBitmapN3001(map1, map2, patternRect, randX, randY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, rot90Cw, rot90Ccw, transformRnd1, transformRnd2, colVal);
                         transBitmap.Freeze();
 
                         patternImgBrush = new ImageBrush()
