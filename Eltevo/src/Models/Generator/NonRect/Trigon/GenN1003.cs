@@ -75,7 +75,7 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 		int triGapX = sH + gapX;
 		// Odd-row shift as a percentage of half the triangle width plus the gap. For example,
 		// rowShift1 50 with sBH 50 and gapX 10 gives 30 px.
-		int fakeSW = (int)((rowShift1 / 100) * (sBH + gapX));	
+		int oddRowShift = (int)((rowShift1 / 100) * (sBH + gapX));	
 		int centerX = sH / 2;	
 
 		//=============================================
@@ -103,14 +103,12 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 				int cropY = patternRandom.Next(10, 
 										UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (pH + 10));
 				//-----
-				int scale = patternRandom.Next(1, 5);
+				int mapPick = patternRandom.Next(1, 5);
 
-				// Every tile uses the same selected source index; no random choice is made here.
-				int ranIndex = selectedSourceUseIdx;
 				// Always passed rectL, whose size never changes, so the crop size matches sH by pH
 				// in both passes. The last argument marks which pass the tile is in.
 				TransformedBitmap bitmapSource = _cropBitmap.TransBitmapN1001
-						(map1, map2, rectL, cropX, cropY, scale, ranIndex, flipHor, flipVer, rot180, 
+						(map1, map2, rectL, cropX, cropY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, 
 						false, false, transRandom, transRandom2, rV, 0);
 				// Frozen so the bitmap and brush can be shared and rendered without change
 				// tracking.
@@ -132,7 +130,7 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 
 			using (DrawingContext ctx = visual.RenderOpen()) 
 			{	
-				// Even rows start at the board edge. Odd rows add fakeSW, which makes the
+				// Even rows start at the board edge. Odd rows add oddRowShift, which makes the
 				// alternating offset.
 				if (rV % 2 == 0)
 				{		
@@ -146,10 +144,10 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 				}
 				else
 				{		
-					rectL2.X = -centerX + fakeSW;	
+					rectL2.X = -centerX + oddRowShift;	
 					rectL2.Y = offY;	
 
-					rectR.X = (blockW * colVal) - centerX + fakeSW;	
+					rectR.X = (blockW * colVal) - centerX + oddRowShift;	
 					rectR.Y = offY;
 				}
 				//*****
@@ -207,11 +205,10 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 					int cropY = patternRandom.Next(10, 
 											UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (pH + 10));
 					//-----
-					int scale = patternRandom.Next(1, 5);
+					int mapPick = patternRandom.Next(1, 5);
 
-					int ranIndex = selectedSourceUseIdx;
 					TransformedBitmap bitmapSource = _cropBitmap.TransBitmapN1001
-						(map1, map2, rectL, cropX, cropY, scale, ranIndex, flipHor, flipVer, rot180, 
+						(map1, map2, rectL, cropX, cropY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, 
 						false, false, transRandom, transRandom2, rV, 0);
 					bitmapSource.Freeze();
 					iBrush = new ImageBrush { ImageSource = bitmapSource, TileMode = TileMode.None, Stretch = Stretch.UniformToFill };
@@ -238,7 +235,7 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 					}
 					else
 					{		
-						rectL2.X = offX - centerX + fakeSW;	
+						rectL2.X = offX - centerX + oddRowShift;	
 						rectL2.Y = offY;	
 					}
 					//*****
@@ -287,11 +284,10 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 				int cropY = patternRandom.Next(10, 
 										UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (pH + 10));
 				//-----
-				int scale = patternRandom.Next(1, 5);
+				int mapPick = patternRandom.Next(1, 5);
 
-				int ranIndex = selectedSourceUseIdx;
 				TransformedBitmap bitmapSource = _cropBitmap.TransBitmapN1001
-						(map1, map2, rectL, cropX, cropY, scale, ranIndex, flipHor, flipVer, rot180, 
+						(map1, map2, rectL, cropX, cropY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, 
 						false, false, transRandom, transRandom2, rV, 1);
 				bitmapSource.Freeze();
 				iBrush = new ImageBrush { ImageSource = bitmapSource, TileMode = TileMode.None, Stretch = Stretch.UniformToFill };
@@ -323,10 +319,10 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 				}
 				else
 				{		
-					rectR2.X = -(triGapX) + fakeSW;	
+					rectR2.X = -(triGapX) + oddRowShift;	
 					rectR2.Y = offY;	
 
-					rectTemp.X = (blockW * colVal) - triGapX + fakeSW;	
+					rectTemp.X = (blockW * colVal) - triGapX + oddRowShift;	
 					rectTemp.Y = offY;
 				}
 				//*****
@@ -380,11 +376,10 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 					int cropY = patternRandom.Next(10, 
 											UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (pH + 10));
 					//-----
-					int scale = patternRandom.Next(1, 5);
+					int mapPick = patternRandom.Next(1, 5);
 
-					int ranIndex = selectedSourceUseIdx;
 					TransformedBitmap bitmapSource = _cropBitmap.TransBitmapN1001
-						(map1, map2, rectL, cropX, cropY, scale, ranIndex, flipHor, flipVer, rot180, 
+						(map1, map2, rectL, cropX, cropY, mapPick, selectedSourceUseIdx, flipHor, flipVer, rot180, 
 						false, false, transRandom, transRandom2, rV, 1);
 					bitmapSource.Freeze();
 					iBrush = new ImageBrush { ImageSource = bitmapSource, TileMode = TileMode.None, Stretch = Stretch.UniformToFill };
@@ -411,7 +406,7 @@ namespace Eltevo.Models.Generator.NonRect.Trigon
 					}
 					else
 					{		
-						rectR2.X = offX - triGapX + fakeSW;	
+						rectR2.X = offX - triGapX + oddRowShift;	
 						rectR2.Y = offY;	
 					}
 					//*****
