@@ -97,10 +97,10 @@ internal static class GenP1002
                     // range passed to Next becomes invalid.
                     int x = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int y = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    int blur = rndPattern.Next(1, 5);
+                    int mapPick = rndPattern.Next(1, 5);
                     // frontRect is passed before it is moved for this plank, so only its unchanged
                     // size matters to the crop.
-                    CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, blur, selectedSourceUseIdx);
+                    CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, mapPick, selectedSourceUseIdx);
                     croppedBitmap.Freeze();
                     imgBrush = new ImageBrush
                     {
@@ -175,8 +175,8 @@ internal static class GenP1002
                     {
                         int x = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int blur = rndPattern.Next(1, 5);
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, blur, selectedSourceUseIdx);
+                        int mapPick = rndPattern.Next(1, 5);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, mapPick, selectedSourceUseIdx);
                         croppedBitmap.Freeze();
                         imgBrush = new ImageBrush
                         {
