@@ -87,10 +87,10 @@ internal static class GenP1003
                 // full block. The maps must exceed the block size plus 20 pixels.
                 int x = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                 int y = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                int blur = rndPattern.Next(1, 5);
+                int mapPick = rndPattern.Next(1, 5);
                 // frontRect still holds the previous plank's position here; only its fixed size is
                 // relevant to the crop.
-                CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, blur, selectedSourceUseIdx);
+                CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, mapPick, selectedSourceUseIdx);
                 croppedBitmap.Freeze();
                 imgBrush = new ImageBrush
                 {
@@ -155,8 +155,8 @@ internal static class GenP1003
                 {
                     int x = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int y = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    int blur = rndPattern.Next(1, 5);
-                    CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, blur, selectedSourceUseIdx);
+                    int mapPick = rndPattern.Next(1, 5);
+                    CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, mapPick, selectedSourceUseIdx);
                     croppedBitmap.Freeze();
                     imgBrush = new ImageBrush
                     {
@@ -211,8 +211,8 @@ internal static class GenP1003
             {
                 int x = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                 int y = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                int blur = rndPattern.Next(1, 5);
-                CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, blur, selectedSourceUseIdx);
+                int mapPick = rndPattern.Next(1, 5);
+                CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, mapPick, selectedSourceUseIdx);
                 croppedBitmap.Freeze();
                 imgBrush = new ImageBrush
                 {
@@ -274,8 +274,8 @@ internal static class GenP1003
                 {
                     int x = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int y = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    int blur = rndPattern.Next(1, 5);
-                    CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, blur, selectedSourceUseIdx);
+                    int mapPick = rndPattern.Next(1, 5);
+                    CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, mapPick, selectedSourceUseIdx);
                     croppedBitmap.Freeze();
                     imgBrush = new ImageBrush
                     {
@@ -328,8 +328,8 @@ internal static class GenP1003
             {
                 int x = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                 int y = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                int blur = rndPattern.Next(1, 5);
-                CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, blur, selectedSourceUseIdx);
+                int mapPick = rndPattern.Next(1, 5);
+                CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, mapPick, selectedSourceUseIdx);
                 croppedBitmap.Freeze();
                 imgBrush = new ImageBrush
                 {
@@ -393,8 +393,8 @@ internal static class GenP1003
                 {
                     int x = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int y = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    int blur = rndPattern.Next(1, 5);
-                    CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, blur, selectedSourceUseIdx);
+                    int mapPick = rndPattern.Next(1, 5);
+                    CroppedBitmap croppedBitmap = _cropBitmap.CropP1001(map1, map2, frontRect, x, y, mapPick, selectedSourceUseIdx);
                     croppedBitmap.Freeze();
                     imgBrush = new ImageBrush
                     {
