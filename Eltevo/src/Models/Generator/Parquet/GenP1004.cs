@@ -123,7 +123,7 @@ namespace Eltevo.Models.Generator.Parquet
 
             // Total width shared by the colVal - 1 inner boards of a row. For example, (120 - 4) *
             // (5 - 1) = 464. A colVal of 1 gives 0.
-            var totalCutMinusGaps = (blockW - gapX) * (colVal - 1);
+            var totalCutMinusGaps = blockPatternW * (colVal - 1);
             for (var j = 0; j < rowVal; j++)
             {
                 // Reassigned on every pass, so all rows use the last split list. The earlier
@@ -154,9 +154,10 @@ namespace Eltevo.Models.Generator.Parquet
                     // that is, when the larger map is narrower than blockW + 20.
                     int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    // The upper bound is exclusive, so zoom is 1 to 4.
-                    int zoom = rndPatternSeed.Next(1, 5);
-                    var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY, zoom,
+                    // The upper bound is exclusive, so mapPick is 1 to 4. It picks the source map:
+                    // in CropP1001's random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+                    int mapPick = rndPatternSeed.Next(1, 5);
+                    var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY, mapPick,
                         selectedSourceUseIdx);
                     // Frozen, so the bitmap and brush are read-only once built.
                     croppedBitmap.Freeze();
@@ -234,8 +235,8 @@ namespace Eltevo.Models.Generator.Parquet
                         // The crop margin follows this board's split width rather than blockW.
                         int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - ((int)splittedRect.Width + 20));
                         int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int zoom = rndPatternSeed.Next(1, 5);
-                        var croppedBitmap = _cropBitmap.CropP1001(map1, map2, splittedRect, randMapX, randMapY, zoom,
+                        int mapPick = rndPatternSeed.Next(1, 5);
+                        var croppedBitmap = _cropBitmap.CropP1001(map1, map2, splittedRect, randMapX, randMapY, mapPick,
                             selectedSourceUseIdx);
                         croppedBitmap.Freeze();
 
