@@ -118,9 +118,9 @@ namespace Eltevo.Models.Generator.Parquet
                     // plus 20.
                     int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - ((int)rect1.Height + 10));
-                    int zoom = rndPatternSeed.Next(1, 5);
+                    int mapPick = rndPatternSeed.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY,
-                        zoom, selectedSourceUseIdx);
+                        mapPick, selectedSourceUseIdx);
                     croppedBitmap.Freeze();
 
                     drawingBrush = new ImageBrush()
@@ -214,8 +214,8 @@ namespace Eltevo.Models.Generator.Parquet
                         int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         // The vertical margin uses this row's height, not blockH.
                         int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - ((int)rect1.Height + 10));
-                        int zoom = rndPatternSeed.Next(1, 5);
-                        var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY, zoom,
+                        int mapPick = rndPatternSeed.Next(1, 5);
+                        var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY, mapPick,
                             selectedSourceUseIdx);
                         croppedBitmap.Freeze();
 
