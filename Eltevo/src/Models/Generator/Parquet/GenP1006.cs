@@ -151,10 +151,12 @@ namespace Eltevo.Models.Generator.Parquet
                     // Needs a map at least blockW + 20 wide, or Next throws.
                     int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - ((int)rect1.Height + 10));
-                    // Zoom ranges from 1 to 4, because the upper bound is exclusive.
-                    int zoom = rndPatternSeed.Next(1, 5);
+                    // mapPick ranges from 1 to 4, because the upper bound is exclusive. It picks
+                    // the source map: in CropP1001's random mode 1 or 3 crops map1, and 2 or 4
+                    // crops map2.
+                    int mapPick = rndPatternSeed.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY,
-                        zoom, selectedSourceUseIdx);
+                        mapPick, selectedSourceUseIdx);
                     croppedBitmap.Freeze();
 
                     drawingBrush = new ImageBrush()
@@ -238,8 +240,8 @@ namespace Eltevo.Models.Generator.Parquet
                         int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - ((int)rect1.Width + 20));
                         // The vertical margin uses the row height plus 10.
                         int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - ((int)rect1.Height + 10));
-                        int zoom = rndPatternSeed.Next(1, 5);
-                        var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY, zoom,
+                        int mapPick = rndPatternSeed.Next(1, 5);
+                        var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY, mapPick,
                             selectedSourceUseIdx);
                         croppedBitmap.Freeze();
 
