@@ -123,10 +123,12 @@ namespace Eltevo.Models.Generator.Parquet
                             // next line). The crop origin then falls in [10, max).
                             var cropXHor = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             var cropYHor = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            // The upper bound is exclusive, so cropFactor is 1 to 4.
-                            var cropFactor = rndPattern.Next(1, 5);
+                            // The upper bound is exclusive, so mapPick is 1 to 4. It picks the
+                            // source map: in CropP2001's random mode 1 or 3 crops map1, and 2 or 4
+                            // crops map2.
+                            var mapPick = rndPattern.Next(1, 5);
 
-                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, cropFactor, selectedSourceUseIdx, 1, 1);
+                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, mapPick, selectedSourceUseIdx, 1, 1);
                             // Freezing makes the bitmap and brush immutable, so the same object
                             // can be held by the visual without WPF tracking changes.
                             croppedBitmap.Freeze();
@@ -183,9 +185,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             var cropXHor = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             var cropYHor = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            var cropFactor = rndPattern.Next(1, 5);
+                            var mapPick = rndPattern.Next(1, 5);
 
-                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, cropFactor, selectedSourceUseIdx, 2, 1);
+                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, mapPick, selectedSourceUseIdx, 2, 1);
                             croppedBitmap.Freeze();
 
                             brushImg = new ImageBrush
@@ -236,9 +238,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             var cropXVer = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             var cropYVer = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            var cropFactor = rndPattern.Next(1, 5);
+                            var mapPick = rndPattern.Next(1, 5);
 
-                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXVer, cropYVer, cropFactor, selectedSourceUseIdx, 2, 2);
+                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXVer, cropYVer, mapPick, selectedSourceUseIdx, 2, 2);
                             croppedBitmap.Freeze();
 
                             brushImg = new ImageBrush
@@ -286,9 +288,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             var cropXVer = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             var cropYVer = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            var cropFactor = rndPattern.Next(1, 5);
+                            var mapPick = rndPattern.Next(1, 5);
 
-                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXVer, cropYVer, cropFactor, selectedSourceUseIdx, 1, 2);
+                            var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXVer, cropYVer, mapPick, selectedSourceUseIdx, 1, 2);
                             croppedBitmap.Freeze();
 
                             brushImg = new ImageBrush
