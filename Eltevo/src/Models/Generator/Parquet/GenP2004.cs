@@ -155,10 +155,10 @@ internal static class GenP2004
                         int x = seededRndPattern.Next(10, (iMax1 - (iBlockW + 10)));
                         int y = seededRndPattern.Next(10, (iMax2 - (iBlockH + 10)));
                         // elección de cuatro posibles formatos del bitmap de trabajo
-                        int xx = seededRndPattern.Next(1, 5);
+                        int mapPick = seededRndPattern.Next(1, 5);
                         // crea el bitmap de trabajo
                         CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect1, x, y, xx, selectedSourceUseIdx, null, null, i2, i1);
+                                    rect1, x, y, mapPick, selectedSourceUseIdx, null, null, i2, i1);
                         // A frozen bitmap cannot be changed, which lets WPF skip change tracking
                         // and share it with the brush and the render thread.
                         cropedBitmap.Freeze();
@@ -242,10 +242,10 @@ internal static class GenP2004
                         int x = seededRndPattern.Next(10, (iMax1 - (iBlockW + 10)));
                         int y = seededRndPattern.Next(10, (iMax2 - (iBlockH + 10)));
                         // elección de cuatro posibles formatos del bitmap de trabajo
-                        int xx = seededRndPattern.Next(1, 5);
+                        int mapPick = seededRndPattern.Next(1, 5);
                         // crea el bitmap de trabajo
                         CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect1, x, y, xx, selectedSourceUseIdx, null, null, i2, i1);
+                                    rect1, x, y, mapPick, selectedSourceUseIdx, null, null, i2, i1);
                         cropedBitmap.Freeze();
                         iBrushByRef = new ImageBrush
                         {
@@ -321,10 +321,10 @@ internal static class GenP2004
                         int x = seededRndPattern.Next(10, (iMax1 - (iBlockW + 10)));
                         int y = seededRndPattern.Next(10, (iMax2 - (iBlockH + 10)));
                         // elección de cuatro posibles formatos del bitmap de trabajo
-                        int xx = seededRndPattern.Next(1, 5);
+                        int mapPick = seededRndPattern.Next(1, 5);
                         // crea el bitmap de trabajo
                         CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect1, x, y, xx, selectedSourceUseIdx, null, null, i2, i1);
+                                    rect1, x, y, mapPick, selectedSourceUseIdx, null, null, i2, i1);
                         cropedBitmap.Freeze();
                         iBrushByRef = new ImageBrush
                         {
@@ -394,10 +394,10 @@ internal static class GenP2004
                         int x = seededRndPattern.Next(10, (iMax1 - (iBlockW + 10)));
                         int y = seededRndPattern.Next(10, (iMax2 - (iBlockH + 10)));
                         // elección de cuatro posibles formatos del bitmap de trabajo
-                        int xx = seededRndPattern.Next(1, 5);
+                        int mapPick = seededRndPattern.Next(1, 5);
                         // crea el bitmap de trabajo
                         CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect1, x, y, xx, selectedSourceUseIdx, null, null, i2, i1);
+                                    rect1, x, y, mapPick, selectedSourceUseIdx, null, null, i2, i1);
                         cropedBitmap.Freeze();
                         iBrushByRef = new ImageBrush
                         {
@@ -510,10 +510,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 1, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 1, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -574,10 +574,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 2, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 2, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -638,10 +638,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 3, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 3, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -702,10 +702,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 4, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 4, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -771,10 +771,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 1, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 1, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -834,10 +834,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 2, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 2, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -895,10 +895,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 3, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 3, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -958,10 +958,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 4, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 4, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -1027,10 +1027,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 1, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 1, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -1088,10 +1088,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 2, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 2, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -1151,10 +1151,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 3, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 3, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
@@ -1213,10 +1213,10 @@ internal static class GenP2004
                                 int xa = seededRndPattern.Next(10, (iMax3 - (iBlockW + 10)));
                                 int ya = seededRndPattern.Next(10, (iMax4 - (iBlockH + 10)));
                                 // elección de cuatro posibles formatos del bitmap de trabajo
-                                int xxa = seededRndPattern.Next(1, 5);
+                                int mapPick = seededRndPattern.Next(1, 5);
                                 // crea el bitmap de trabajo
                                 CroppedBitmap cropedBitmap = _cropBitmap.CropP2002(map1, map2, 
-                                    rect3, xa, ya, xxa, selectedSourceUseIdx, 1, 4, null, null);
+                                    rect3, xa, ya, mapPick, selectedSourceUseIdx, 1, 4, null, null);
                                 cropedBitmap.Freeze();
                                 iBrushByRef = new ImageBrush
                                 {
