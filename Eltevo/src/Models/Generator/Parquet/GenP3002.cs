@@ -77,9 +77,9 @@ namespace Eltevo.Models.Generator.Parquet
             int blockH = (int)blockH1;
             int gapX = (int)gapX1;
 
-            // Separate generators keep the streams apart. pRandom feeds the crop origin and zoom,
-            // the transform pair feeds flips and turns, and chaosRandom feeds jitter. With fixed
-            // seeds, changing one setting does not shift the draws of the others.
+            // Separate generators keep the streams apart. pRandom feeds the crop origin and map
+            // pick, the transform pair feeds flips and turns, and chaosRandom feeds jitter. With
+            // fixed seeds, changing one setting does not shift the draws of the others.
             var pRandom = UtilsRandom.SeedRandom(patternSeed, patternSeedAuto);
             var transRandom = UtilsRandom.SeedRandom(transformSeed, transformSeedAuto);
             var transformRandom = UtilsRandom.SeedRandom(transformSeed, transformSeedAuto);
@@ -140,13 +140,13 @@ namespace Eltevo.Models.Generator.Parquet
                             // block. The bound comes from MaxMapPixelWidth of both maps: a width
                             // of 1000 with blockW 120 gives 870. The maps must be at least blockW
                             // + 20 wide and blockH + 20 tall, or the range would start above its
-                            // end. The per-board draw order x, y, zoom must stay fixed to
+                            // end. The per-board draw order x, y, mapPick must stay fixed to
                             // reproduce a pattern seed.
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             // A frozen bitmap and brush cannot change, so WPF need not track them
                             // and can share them with the render thread.
                             cropMap1.Freeze();
@@ -211,9 +211,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -268,9 +268,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -325,9 +325,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -382,9 +382,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -439,9 +439,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -497,9 +497,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -554,9 +554,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -613,9 +613,9 @@ namespace Eltevo.Models.Generator.Parquet
                     {
                         int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int zoomScale = pRandom.Next(1, 5);
+                        int mapPick = pRandom.Next(1, 5);
 
-                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                         cropMap1.Freeze();
 
                         imgBrush1 = new ImageBrush
@@ -683,9 +683,9 @@ namespace Eltevo.Models.Generator.Parquet
                     {
                         int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int zoomScale = pRandom.Next(1, 5);
+                        int mapPick = pRandom.Next(1, 5);
 
-                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                         cropMap1.Freeze();
 
                         imgBrush1 = new ImageBrush
@@ -752,11 +752,11 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
                             // Upright boards pass true here and to TransformRandom, while lying
                             // boards pass false. Each loop keeps the two flags equal.
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -810,9 +810,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -867,9 +867,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -924,9 +924,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -981,9 +981,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1035,9 +1035,9 @@ namespace Eltevo.Models.Generator.Parquet
                     {
                         int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int zoomScale = pRandom.Next(1, 5);
+                        int mapPick = pRandom.Next(1, 5);
 
-                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                         cropMap1.Freeze();
 
                         imgBrush1 = new ImageBrush
@@ -1091,9 +1091,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1148,9 +1148,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1205,9 +1205,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1263,9 +1263,9 @@ namespace Eltevo.Models.Generator.Parquet
                     {
                         int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int zoomScale = pRandom.Next(1, 5);
+                        int mapPick = pRandom.Next(1, 5);
 
-                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                         cropMap1.Freeze();
 
                         imgBrush1 = new ImageBrush
@@ -1329,9 +1329,9 @@ namespace Eltevo.Models.Generator.Parquet
                     {
                         int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int zoomScale = pRandom.Next(1, 5);
+                        int mapPick = pRandom.Next(1, 5);
 
-                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                         cropMap1.Freeze();
 
                         imgBrush1 = new ImageBrush
@@ -1455,9 +1455,9 @@ namespace Eltevo.Models.Generator.Parquet
                             // blockW + 20 by blockH + 20 for the range to be valid.
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1512,9 +1512,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1569,9 +1569,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1626,9 +1626,9 @@ namespace Eltevo.Models.Generator.Parquet
                     {
                         int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int zoomScale = pRandom.Next(1, 5);
+                        int mapPick = pRandom.Next(1, 5);
 
-                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, false);
+                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, false);
                         cropMap1.Freeze();
 
                         imgBrush1 = new ImageBrush
@@ -1694,10 +1694,10 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
                             // Upright boards pass true to both the crop and the transform.
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1751,9 +1751,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1808,9 +1808,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1865,9 +1865,9 @@ namespace Eltevo.Models.Generator.Parquet
                         {
                             int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int zoomScale = pRandom.Next(1, 5);
+                            int mapPick = pRandom.Next(1, 5);
 
-                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                            CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                             cropMap1.Freeze();
 
                             imgBrush1 = new ImageBrush
@@ -1921,9 +1921,9 @@ namespace Eltevo.Models.Generator.Parquet
                     {
                         int x = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = pRandom.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int zoomScale = pRandom.Next(1, 5);
+                        int mapPick = pRandom.Next(1, 5);
 
-                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, zoomScale, selectedSourceUseIdx, true);
+                        CroppedBitmap cropMap1 = _cropBitmap.CropP3001(map1, map2, rect, x, y, mapPick, selectedSourceUseIdx, true);
                         cropMap1.Freeze();
 
                         imgBrush1 = new ImageBrush
