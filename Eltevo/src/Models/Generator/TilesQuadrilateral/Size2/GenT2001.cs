@@ -175,11 +175,11 @@ internal static class GenT2001
                 {
                     int cropXPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                    int cropZoom = pat.Next(1, 5);
+                    int mapPick = pat.Next(1, 5);
 
                     // The column index goes to the crop call, and the last argument is false for
                     // squares and true for the rectangles.
-                    CroppedBitmap? strip = _cropBitmap!.CropT2001(map1, map2, a1RecHor, cropXPos, cropYPos, cropZoom, selectedSourceUseIdx, j, false);
+                    CroppedBitmap? strip = _cropBitmap!.CropT2001(map1, map2, a1RecHor, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, j, false);
                     strip.Freeze();
 
                     bgImageBrush = new ImageBrush()
@@ -237,10 +237,10 @@ internal static class GenT2001
             {
                 int cropXPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                 int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                int cropZoom = pat.Next(1, 5);
+                int mapPick = pat.Next(1, 5);
 
                 // One crop and one brush are used for both the top and bottom tile of this column.
-                CroppedBitmap? strip = _cropBitmap!.CropT2001(map1, map2, a4RecHor, cropXPos, cropYPos, cropZoom, selectedSourceUseIdx, i, true);
+                CroppedBitmap? strip = _cropBitmap!.CropT2001(map1, map2, a4RecHor, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, i, true);
                 strip.Freeze();
 
                 bgImageBrush = new ImageBrush()
@@ -326,11 +326,11 @@ internal static class GenT2001
                 {
                     int cropXPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    int cropZoom = pat.Next(1, 5);
+                    int mapPick = pat.Next(1, 5);
 
                     // The crop size comes from a4RecHor (innerW × innerH), while the drawn rect is
                     // innerH × innerW. The true flag is passed to the transform for these tiles.
-                    CroppedBitmap? strip = _cropBitmap!.CropT2001(map1, map2, a4RecHor, cropXPos, cropYPos, cropZoom, selectedSourceUseIdx, j, true);
+                    CroppedBitmap? strip = _cropBitmap!.CropT2001(map1, map2, a4RecHor, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, j, true);
                     strip.Freeze();
 
                     bgImageBrush = new ImageBrush()
