@@ -123,9 +123,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         // at least blockW2 + 20.
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW2 + 10));
-                        // Random.Next(1, 5) excludes the upper bound, so scale is 1, 2, 3 or 4.
-                        int scale = rngP.Next(1, 5);
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, scale, selectedSourceUseIdx, false, true);
+                        // Random.Next(1, 5) excludes the upper bound, so mapPick is 1, 2, 3 or 4.
+                        // It picks the source map: in CropT2005's random mode 1 or 3 crops map1,
+                        // and 2 or 4 crops map2.
+                        int mapPick = rngP.Next(1, 5);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, mapPick, selectedSourceUseIdx, false, true);
                         // Freezing makes the bitmap and brush unmodifiable in WPF, which lets the
                         // renderer share them without change tracking.
                         croppedBitmap.Freeze();
@@ -176,8 +178,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                      {
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW2 + 10));
-                        int scale = rngP.Next(1, 5);
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, scale, selectedSourceUseIdx, false, true);
+                        int mapPick = rngP.Next(1, 5);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, mapPick, selectedSourceUseIdx, false, true);
                         croppedBitmap.Freeze();
                         imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                         imgBrush.Freeze();
@@ -212,8 +214,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                   {
                      int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                      int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW2 + 10));
-                     int scale = rngP.Next(1, 5);
-                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, scale, selectedSourceUseIdx, false, true);
+                     int mapPick = rngP.Next(1, 5);
+                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, mapPick, selectedSourceUseIdx, false, true);
                      croppedBitmap.Freeze();
                      imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                      imgBrush.Freeze();
@@ -247,8 +249,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                   {
                      int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                      int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW2 + 10));
-                     int scale = rngP.Next(1, 5);
-                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, scale, selectedSourceUseIdx, false, true);
+                     int mapPick = rngP.Next(1, 5);
+                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, mapPick, selectedSourceUseIdx, false, true);
                      croppedBitmap.Freeze();
                      imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                      imgBrush.Freeze();
@@ -284,8 +286,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                   {
                      int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                      int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW2 + 10));
-                     int scale = rngP.Next(1, 5);
-                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, scale, selectedSourceUseIdx, false, true);
+                     int mapPick = rngP.Next(1, 5);
+                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, mapPick, selectedSourceUseIdx, false, true);
                      croppedBitmap.Freeze();
                      imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                      imgBrush.Freeze();
@@ -316,8 +318,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                {
                   int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                   int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW2 + 10));
-                  int scale = rngP.Next(1, 5);
-                  CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, scale, selectedSourceUseIdx, false, true);
+                  int mapPick = rngP.Next(1, 5);
+                  CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, mapPick, selectedSourceUseIdx, false, true);
                   croppedBitmap.Freeze();
                   imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                   imgBrush.Freeze();
@@ -357,8 +359,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                {
                   int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                   int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW2 + 10));
-                  int scale = rngP.Next(1, 5);
-                  CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, scale, selectedSourceUseIdx, false, true);
+                  int mapPick = rngP.Next(1, 5);
+                  CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, mapPick, selectedSourceUseIdx, false, true);
                   croppedBitmap.Freeze();
                   imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                   imgBrush.Freeze();
@@ -407,11 +409,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                      {
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                        int scale = rngP.Next(1, 5);
+                        int mapPick = rngP.Next(1, 5);
                         // The last two flags differ between the square, horizontal and vertical
                         // groups. Square groups pass false/true, horizontal groups pass
                         // false/false, and vertical groups pass true/false.
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, false, false);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, false, false);
                         croppedBitmap.Freeze();
                         imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                         imgBrush.Freeze();
@@ -451,8 +453,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                      {
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                        int scale = rngP.Next(1, 5);
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, false, false);
+                        int mapPick = rngP.Next(1, 5);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, false, false);
                         croppedBitmap.Freeze();
                         imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                         imgBrush.Freeze();
@@ -496,8 +498,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                      {
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                        int scale = rngP.Next(1, 5);
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, false, false);
+                        int mapPick = rngP.Next(1, 5);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, false, false);
                         croppedBitmap.Freeze();
                         imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                         imgBrush.Freeze();
@@ -534,8 +536,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                   {
                      int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                      int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                     int scale = rngP.Next(1, 5);
-                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, false, false);
+                     int mapPick = rngP.Next(1, 5);
+                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, false, false);
                      croppedBitmap.Freeze();
                      imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                      imgBrush.Freeze();
@@ -569,8 +571,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                   {
                      int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                      int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                     int scale = rngP.Next(1, 5);
-                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, false, false);
+                     int mapPick = rngP.Next(1, 5);
+                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, false, false);
                      croppedBitmap.Freeze();
                      imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                      imgBrush.Freeze();
@@ -601,8 +603,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                {
                   int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                   int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                  int scale = rngP.Next(1, 5);
-                  CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, false, false);
+                  int mapPick = rngP.Next(1, 5);
+                  CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, false, false);
                   croppedBitmap.Freeze();
                   imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, false) };
                   imgBrush.Freeze();
@@ -648,11 +650,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                      {
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                        int scale = rngP.Next(1, 5);
+                        int mapPick = rngP.Next(1, 5);
                         // Vertical planks crop in the horizontal shape rect5 and pass true to both
                         // the crop and the transform. The drawn rectangle is rect3, whose width
                         // and height are swapped relative to rect5.
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, true, false);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, true, false);
                         croppedBitmap.Freeze();
                         imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, true) };
                         imgBrush.Freeze();
@@ -694,8 +696,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                      {
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                        int scale = rngP.Next(1, 5);
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, true, false);
+                        int mapPick = rngP.Next(1, 5);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, true, false);
                         croppedBitmap.Freeze();
                         imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, true) };
                         imgBrush.Freeze();
@@ -735,8 +737,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                      {
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                        int scale = rngP.Next(1, 5);
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, true, false);
+                        int mapPick = rngP.Next(1, 5);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, true, false);
                         croppedBitmap.Freeze();
                         imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, true) };
                         imgBrush.Freeze();
@@ -771,8 +773,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                   {
                      int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                      int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                     int scale = rngP.Next(1, 5);
-                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, true, false);
+                     int mapPick = rngP.Next(1, 5);
+                     CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, true, false);
                      croppedBitmap.Freeze();
                      imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, true) };
                      imgBrush.Freeze();
@@ -803,8 +805,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                {
                   int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                   int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH2 + 10));
-                  int scale = rngP.Next(1, 5);
-                  CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, scale, selectedSourceUseIdx, true, false);
+                  int mapPick = rngP.Next(1, 5);
+                  CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect5, cropX, cropY, mapPick, selectedSourceUseIdx, true, false);
                   croppedBitmap.Freeze();
                   imgBrush = new ImageBrush { ImageSource = croppedBitmap, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rngMain, rngCopy, true) };
                   imgBrush.Freeze();
