@@ -132,11 +132,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 						// throws if the map is narrower than blockW + 20.
 						int xN1 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
 						int yN2 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-						// stride is in the range 1 to 4.
-						int stride = patternRnd.Next(1, 5);
+						// mapPick is in the range 1 to 4 and picks the source map: in CropT2006's
+						// random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+						int mapPick = patternRnd.Next(1, 5);
 
 						// ICropBitmapT2000
-						CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect, xN1, yN2, stride, selectedSourceUseIdx,
+						CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect, xN1, yN2, mapPick, selectedSourceUseIdx,
 							j, true);
 						// Freezing makes the bitmap and brush immutable, so they can be shared
 						// with the render thread.
@@ -200,10 +201,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 					{
 						int xN1 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
 						int yN2 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-						int stride = patternRnd.Next(1, 5);
+						int mapPick = patternRnd.Next(1, 5);
 
 						// ICropBitmapT2000
-						CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect, xN1, yN2, stride, selectedSourceUseIdx,
+						CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect, xN1, yN2, mapPick, selectedSourceUseIdx,
 							j, true);
 						cropBmp.Freeze();
 
@@ -257,10 +258,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 				{
 					int xN1 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
 					int yN2 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-					int stride = patternRnd.Next(1, 5);
+					int mapPick = patternRnd.Next(1, 5);
 
 					// ICropBitmapT2000
-					CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect, xN1, yN2, stride, selectedSourceUseIdx,
+					CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect, xN1, yN2, mapPick, selectedSourceUseIdx,
 						colVal, true);
 					cropBmp.Freeze();
 
@@ -331,10 +332,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 						int xN1 = patternRnd.Next(10,
 							UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10)); // 10 margin from image border
 						int yN2 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-						int stride = patternRnd.Next(1, 5);
+						int mapPick = patternRnd.Next(1, 5);
 
 						// ICropBitmapT2000
-						CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect3, xN1, yN2, stride, selectedSourceUseIdx,
+						CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect3, xN1, yN2, mapPick, selectedSourceUseIdx,
 							j, false);
 						cropBmp.Freeze();
 
@@ -391,10 +392,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 					{
 						int xN1 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
 						int yN2 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-						int stride = patternRnd.Next(1, 5);
+						int mapPick = patternRnd.Next(1, 5);
 
 						// ICropBitmapT2000
-						CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect3, xN1, yN2, stride, selectedSourceUseIdx,
+						CroppedBitmap cropBmp = _cropBitmap.CropT2006(map1, map2, rect3, xN1, yN2, mapPick, selectedSourceUseIdx,
 							j, false);
 						cropBmp.Freeze();
 
