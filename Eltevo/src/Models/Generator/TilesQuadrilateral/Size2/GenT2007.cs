@@ -131,10 +131,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 							// margins need a map at least blockW + 20 in each direction.
 							int xN1 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
 							int yN2 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-							int stride = patternRnd.Next(1, 5);
+							int mapPick = patternRnd.Next(1, 5);
 
 							// ICropBitmapT2000
-							CroppedBitmap cropBmp = _cropBitmap.CropT2007(map1, map2, rect, xN1, yN2, stride, selectedSourceUseIdx,
+							CroppedBitmap cropBmp = _cropBitmap.CropT2007(map1, map2, rect, xN1, yN2, mapPick, selectedSourceUseIdx,
 								j, true);
 
 							cropBmp.Freeze();
@@ -203,10 +203,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 							int xN1 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
 							// The crop uses blockH vertically, because rect2 is rw by rh.
 							int yN2 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-							int stride = patternRnd.Next(1, 5);
+							int mapPick = patternRnd.Next(1, 5);
 
 							// ICropBitmapT2000
-							CroppedBitmap cropBmp = _cropBitmap.CropT2007(map1, map2, rect2, xN1, yN2, stride, selectedSourceUseIdx,
+							CroppedBitmap cropBmp = _cropBitmap.CropT2007(map1, map2, rect2, xN1, yN2, mapPick, selectedSourceUseIdx,
 								j, false);
 
 							cropBmp.Freeze();
