@@ -138,10 +138,10 @@ public static class GenT2009
                 // pixels along either side.
                 int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (blockW + 10));
                 int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                int mapZ = padRand.Next(1, 5);
+                int mapPick = padRand.Next(1, 5);
                 // The same rect sizes the crop in every horizontal pass. Only its X and Y change
                 // between draws, and the crop reads only its size.
-                CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapZ, selectedSourceUseIdx, false, false);
+                CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapPick, selectedSourceUseIdx, false, false);
                 bmp.Freeze();
                 imageBrush = new ImageBrush
                 {
@@ -199,8 +199,8 @@ public static class GenT2009
                 {
                     int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (blockW + 10));
                     int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                    int mapZ = padRand.Next(1, 5);
-                    CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapZ, selectedSourceUseIdx, false, false);
+                    int mapPick = padRand.Next(1, 5);
+                    CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapPick, selectedSourceUseIdx, false, false);
                     bmp.Freeze();
                     imageBrush = new ImageBrush
                     {
@@ -245,8 +245,8 @@ public static class GenT2009
                 {
                     int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (blockW + 10));
                     int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                    int mapZ = padRand.Next(1, 5);
-                    CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapZ, selectedSourceUseIdx, false, false);
+                    int mapPick = padRand.Next(1, 5);
+                    CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapPick, selectedSourceUseIdx, false, false);
                     bmp.Freeze();
                     imageBrush = new ImageBrush
                     {
@@ -287,10 +287,10 @@ public static class GenT2009
             {
                 int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (blockW + 10));
                 int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                int mapZ = padRand.Next(1, 5);
+                int mapPick = padRand.Next(1, 5);
                 // The true flag and the true value passed to TransformRandom mark the vertical
                 // stones, both for the crop and for the transform.
-                CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapZ, selectedSourceUseIdx, true, false);
+                CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapPick, selectedSourceUseIdx, true, false);
                 bmp.Freeze();
                 imageBrush = new ImageBrush
                 {
@@ -341,8 +341,8 @@ public static class GenT2009
                 {
                     int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (blockW + 10));
                     int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                    int mapZ = padRand.Next(1, 5);
-                    CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapZ, selectedSourceUseIdx, true, false);
+                    int mapPick = padRand.Next(1, 5);
+                    CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapPick, selectedSourceUseIdx, true, false);
                     bmp.Freeze();
                     imageBrush = new ImageBrush
                     {
@@ -386,8 +386,8 @@ public static class GenT2009
                 {
                     int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (blockW + 10));
                     int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                    int mapZ = padRand.Next(1, 5);
-                    CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapZ, selectedSourceUseIdx, true, false);
+                    int mapPick = padRand.Next(1, 5);
+                    CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rect, mapX, mapY, mapPick, selectedSourceUseIdx, true, false);
                     bmp.Freeze();
                     imageBrush = new ImageBrush
                     {
@@ -440,8 +440,8 @@ public static class GenT2009
                             // Here the margin uses blockH, where the other stones use blockW.
                             int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (blockH + 10));
                             int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int mapZ = padRand.Next(1, 5);
-                            CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rectCenter, mapX, mapY, mapZ, selectedSourceUseIdx, false, true);
+                            int mapPick = padRand.Next(1, 5);
+                            CroppedBitmap bmp = _cropBitmap!.CropT2009(map1, map2, rectCenter, mapX, mapY, mapPick, selectedSourceUseIdx, false, true);
                             bmp.Freeze();
                             imageBrush = new ImageBrush
                             {
