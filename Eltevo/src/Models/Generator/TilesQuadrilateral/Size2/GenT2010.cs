@@ -112,10 +112,10 @@ public static class GenT2010
                     // the image is smaller than blockW + 20 pixels.
                     int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (blockW + 10));
                     int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                    int mapZ = padRand.Next(1, 5);
+                    int mapPick = padRand.Next(1, 5);
                     // The column index is passed to the cropper, so crops can vary from one column
                     // to the next.
-                    CroppedBitmap bmp = _cropBitmap!.CropT2010(map1, map2, rect, mapX, mapY, mapZ, selectedSourceUseIdx, col, false);
+                    CroppedBitmap bmp = _cropBitmap!.CropT2010(map1, map2, rect, mapX, mapY, mapPick, selectedSourceUseIdx, col, false);
                     bmp.Freeze();
                     imageBrush = new ImageBrush
                     {
@@ -164,8 +164,8 @@ public static class GenT2010
                         // The margin is sized by halfY, because only small crops are taken here.
                         int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (halfY + 10));
                         int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (halfY + 10));
-                        int mapZ = padRand.Next(1, 5);
-                        CroppedBitmap bmp = _cropBitmap!.CropT2010(map1, map2, rectVert, mapX, mapY, mapZ, selectedSourceUseIdx, col, true);
+                        int mapPick = padRand.Next(1, 5);
+                        CroppedBitmap bmp = _cropBitmap!.CropT2010(map1, map2, rectVert, mapX, mapY, mapPick, selectedSourceUseIdx, col, true);
                         bmp.Freeze();
                         imageBrush = new ImageBrush
                         {
@@ -214,8 +214,8 @@ public static class GenT2010
                     {
                         int mapX = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2)  - (halfY + 10));
                         int mapY = padRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (halfY + 10));
-                        int mapZ = padRand.Next(1, 5);
-                        CroppedBitmap bmp = _cropBitmap!.CropT2010(map1, map2, rectVert, mapX, mapY, mapZ, selectedSourceUseIdx, col, true);
+                        int mapPick = padRand.Next(1, 5);
+                        CroppedBitmap bmp = _cropBitmap!.CropT2010(map1, map2, rectVert, mapX, mapY, mapPick, selectedSourceUseIdx, col, true);
                         bmp.Freeze();
                         imageBrush = new ImageBrush
                         {
