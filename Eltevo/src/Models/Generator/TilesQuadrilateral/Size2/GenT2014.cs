@@ -98,13 +98,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             // from the map edges.
                             int minX = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int minY = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                            // The upper bound is exclusive, so the crop scale is 1 to 4.
-                            int cropScale = random.Next(1, 5);
+                            // The upper bound is exclusive, so mapPick is 1 to 4. It picks the
+                            // source map: in CropT2013's random mode 1 or 3 crops map1, and 2 or 4
+                            // crops map2.
+                            int mapPick = random.Next(1, 5);
                             // targetHalf is passed before its X and Y are set for this tile. It
                             // carries the size of the large tile, plus the position left over from
                             // the previous tile, or 0,0 on the first one.
                             var croppedBitmap = _cropBitmap.CropT2013(map1, map2, targetHalf, minX,
-                               minY, cropScale, selectedSourceUseIdx, col, row, true);
+                               minY, mapPick, selectedSourceUseIdx, col, row, true);
                             // Freezing makes the bitmap and the brush immutable. Many visuals can
                             // then share them, and WPF can render them without change tracking.
                             croppedBitmap.Freeze();
@@ -176,9 +178,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int minX = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int minY = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                            int cropScale = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
                             var croppedBitmap = _cropBitmap.CropT2013(map1, map2, targetHalf, minX,
-                               minY, cropScale, selectedSourceUseIdx, col, row, true);
+                               minY, mapPick, selectedSourceUseIdx, col, row, true);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -242,9 +244,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             // dimension must be at least blockH + 20 for these crops.
                             int minX = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
                             int minY = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int cropScale = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
                             var croppedBitmap = _cropBitmap.CropT2013(map1, map2, targetQuarter, minX,
-                               minY, cropScale, selectedSourceUseIdx, col, row, false);
+                               minY, mapPick, selectedSourceUseIdx, col, row, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -304,9 +306,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int minX = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
                             int minY = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int cropScale = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
                             var croppedBitmap = _cropBitmap.CropT2013(map1, map2, targetQuarter, minX,
-                               minY, cropScale, selectedSourceUseIdx, col, row, false);
+                               minY, mapPick, selectedSourceUseIdx, col, row, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -366,9 +368,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int minX = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
                             int minY = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int cropScale = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
                             var croppedBitmap = _cropBitmap.CropT2013(map1, map2, targetQuarter, minX,
-                               minY, cropScale, selectedSourceUseIdx, col, row, false);
+                               minY, mapPick, selectedSourceUseIdx, col, row, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -429,9 +431,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int minX = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
                             int minY = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int cropScale = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
                             var croppedBitmap = _cropBitmap.CropT2013(map1, map2, targetQuarter, minX,
-                               minY, cropScale, selectedSourceUseIdx, col, row, false);
+                               minY, mapPick, selectedSourceUseIdx, col, row, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -488,9 +490,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int minX = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
                         int minY = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int cropScale = random.Next(1, 5);
+                        int mapPick = random.Next(1, 5);
                         var croppedBitmap = _cropBitmap.CropT2013(map1, map2, targetQuarter, minX,
-                           minY, cropScale, selectedSourceUseIdx, col, row, false);
+                           minY, mapPick, selectedSourceUseIdx, col, row, false);
                         croppedBitmap.Freeze();
 
                         imgBrush = new ImageBrush
