@@ -103,10 +103,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             // plus 20 px, the upper bound drops below 10 and Random.Next throws.
                             int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            // The upper bound is exclusive, so flow is always between 1 and 4.
-                            int flow = patternRand.Next(1, 5);
+                            // The upper bound is exclusive, so mapPick is always between 1 and 4.
+                            // It picks the source map: in CropT2015's random mode 1 or 3 crops
+                            // map1, and 2 or 4 crops map2.
+                            int mapPick = patternRand.Next(1, 5);
 
-                            var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, flow, selectedSourceUseIdx);
+                            var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);
                             // Freezing makes the image and brush immutable, so WPF can render them
                             // without change tracking.
                             image.Freeze();
@@ -171,9 +173,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int flow = patternRand.Next(1, 5);
+                        int mapPick = patternRand.Next(1, 5);
 
-                        var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, flow, selectedSourceUseIdx);
+                        var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);
                         image.Freeze();
 
                         imgBrushArr = new ImageBrush
@@ -226,9 +228,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int flow = patternRand.Next(1, 5);
+                        int mapPick = patternRand.Next(1, 5);
 
-                        var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, flow, selectedSourceUseIdx);
+                        var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);
                         image.Freeze();
 
                         imgBrushArr = new ImageBrush
@@ -276,10 +278,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                 {
                     int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    int flow = patternRand.Next(1, 5);
+                    int mapPick = patternRand.Next(1, 5);
 
                     // One texture crop is used for both edge pieces of the row, so they match.
-                    var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, flow, selectedSourceUseIdx);
+                    var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);
                     image.Freeze();
 
                     imgBrushArr = new ImageBrush
@@ -358,9 +360,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int flow = patternRand.Next(1, 5);
+                            int mapPick = patternRand.Next(1, 5);
 
-                            var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, flow, selectedSourceUseIdx);
+                            var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);
                             image.Freeze();
 
                             imgBrushArr = new ImageBrush
@@ -411,9 +413,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int flow = patternRand.Next(1, 5);
+                        int mapPick = patternRand.Next(1, 5);
 
-                        var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, flow, selectedSourceUseIdx);
+                        var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);
                         image.Freeze();
 
                         imgBrushArr = new ImageBrush
@@ -461,9 +463,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                     {
                         int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int flow = patternRand.Next(1, 5);
+                        int mapPick = patternRand.Next(1, 5);
 
-                        var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, flow, selectedSourceUseIdx);
+                        var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);
                         image.Freeze();
 
                         imgBrushArr = new ImageBrush
@@ -511,9 +513,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                 {
                     int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    int flow = patternRand.Next(1, 5);
+                    int mapPick = patternRand.Next(1, 5);
 
-                    var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, flow, selectedSourceUseIdx);
+                    var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);
                     image.Freeze();
 
                     imgBrushArr = new ImageBrush
@@ -590,10 +592,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             // each side.
                             int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
                             int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            int flow = patternRand.Next(1, 5);
+                            int mapPick = patternRand.Next(1, 5);
 
                             // The extra true flag is passed only for the squares.
-                            var image = _cropBitmap.CropT2015(map1, map2, rectSq, x, y, flow, selectedSourceUseIdx, true);
+                            var image = _cropBitmap.CropT2015(map1, map2, rectSq, x, y, mapPick, selectedSourceUseIdx, true);
                             image.Freeze();
 
                             imgBrushArr = new ImageBrush
