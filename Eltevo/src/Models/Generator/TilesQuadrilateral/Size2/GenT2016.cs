@@ -121,14 +121,16 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             // 20 on either axis.
                             int x1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10)));
                             int y1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10)));
-                            // The upper bound of Random.Next is exclusive, so sizeRnd is 1 to 4.
-                            int sizeRnd = (patternRnd.Next(1, 5));
+                            // The upper bound of Random.Next is exclusive, so mapPick is 1 to 4. It
+                            // picks the source map: in CropT2013's random mode 1 or 3 crops map1,
+                            // and 2 or 4 crops map2.
+                            int mapPick = (patternRnd.Next(1, 5));
 
                             // The last argument is true only for the large tiles. All square tiles
                             // pass false.
                             System.Windows.Media.Imaging.CroppedBitmap cb1 = _cropBitmap!.CropT2013(
                                 map1, map2,
-                                r1, x1, y1, sizeRnd,
+                                r1, x1, y1, mapPick,
                                 selectedSourceUseIdx, col, row,
                                 true);
                             // Frozen Freezables are read-only and can be shared across threads.
@@ -235,11 +237,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             // map must be at least blockH + 20 pixels on each axis.
                             int x1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10)));
                             int y1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10)));
-                            int sizeRnd = (patternRnd.Next(1, 5));
+                            int mapPick = (patternRnd.Next(1, 5));
 
                             System.Windows.Media.Imaging.CroppedBitmap cb1 = _cropBitmap!.CropT2013(
                                 map1, map2,
-                                r2, x1, y1, sizeRnd,
+                                r2, x1, y1, mapPick,
                                 selectedSourceUseIdx, col, row,
                                 false);
                             cb1.Freeze();
@@ -318,11 +320,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int x1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10)));
                             int y1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10)));
-                            int sizeRnd = (patternRnd.Next(1, 5));
+                            int mapPick = (patternRnd.Next(1, 5));
 
                             System.Windows.Media.Imaging.CroppedBitmap cb1 = _cropBitmap!.CropT2013(
                                 map1, map2,
-                                r2, x1, y1, sizeRnd,
+                                r2, x1, y1, mapPick,
                                 selectedSourceUseIdx, col, row,
                                 false);
                             cb1.Freeze();
@@ -401,11 +403,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int x1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10)));
                             int y1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10)));
-                            int sizeRnd = (patternRnd.Next(1, 5));
+                            int mapPick = (patternRnd.Next(1, 5));
 
                             System.Windows.Media.Imaging.CroppedBitmap cb1 = _cropBitmap!.CropT2013(
                                 map1, map2,
-                                r2, x1, y1, sizeRnd,
+                                r2, x1, y1, mapPick,
                                 selectedSourceUseIdx, col, row,
                                 false);
                             cb1.Freeze();
@@ -486,11 +488,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int x1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10)));
                             int y1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10)));
-                            int sizeRnd = (patternRnd.Next(1, 5));
+                            int mapPick = (patternRnd.Next(1, 5));
 
                             System.Windows.Media.Imaging.CroppedBitmap cb1 = _cropBitmap!.CropT2013(
                                 map1, map2,
-                                r2, x1, y1, sizeRnd,
+                                r2, x1, y1, mapPick,
                                 selectedSourceUseIdx, col, row,
                                 false);
                             cb1.Freeze();
@@ -569,11 +571,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int x1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10)));
                             int y1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10)));
-                            int sizeRnd = (patternRnd.Next(1, 5));
+                            int mapPick = (patternRnd.Next(1, 5));
 
                             System.Windows.Media.Imaging.CroppedBitmap cb1 = _cropBitmap!.CropT2013(
                                 map1, map2,
-                                r2, x1, y1, sizeRnd,
+                                r2, x1, y1, mapPick,
                                 selectedSourceUseIdx, col, row,
                                 false);
                             cb1.Freeze();
@@ -655,11 +657,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         {
                             int x1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10)));
                             int y1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10)));
-                            int sizeRnd = (patternRnd.Next(1, 5));
+                            int mapPick = (patternRnd.Next(1, 5));
 
                             System.Windows.Media.Imaging.CroppedBitmap cb1 = _cropBitmap!.CropT2013(
                                 map1, map2,
-                                r2, x1, y1, sizeRnd,
+                                r2, x1, y1, mapPick,
                                 selectedSourceUseIdx, col, row,
                                 false);
                             cb1.Freeze();
