@@ -101,10 +101,11 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         // the upper bound and Next throws.
                         int xCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWInt + 10));
                         int yCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWInt + 10));
-                        // The crop offset is drawn from 1 to 4, because the upper bound of Next is
-                        // exclusive.
-                        int cropOffset = rndPattern.Next(1, 5);
-                        CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recWH1, xCrop, yCrop, cropOffset, selectedSourceUseIdx, xSpawn, false, true);
+                        // The map pick is drawn from 1 to 4, because the upper bound of Next is
+                        // exclusive. In CropT3001's random mode 1 or 3 crops map1, and 2 or 4 crops
+                        // map2.
+                        int mapPick = rndPattern.Next(1, 5);
+                        CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recWH1, xCrop, yCrop, mapPick, selectedSourceUseIdx, xSpawn, false, true);
                         // Frozen bitmaps and brushes are immutable and can be shared across
                         // visuals without being copied.
                         cb.Freeze();
@@ -153,8 +154,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 {
                     int xCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWInt + 10));
                     int yCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWInt + 10));
-                    int cropOffset = rndPattern.Next(1, 5);
-                    CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recWH1, xCrop, yCrop, cropOffset, selectedSourceUseIdx, xSpawn, false, true);
+                    int mapPick = rndPattern.Next(1, 5);
+                    CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recWH1, xCrop, yCrop, mapPick, selectedSourceUseIdx, xSpawn, false, true);
                     cb.Freeze();
                     brushBitmap = new ImageBrush
                     {
@@ -213,8 +214,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             // The vertical crop bound uses blockH here because this crop uses
                             // recLine, whose height comes from the block height.
                             int yCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockHInt + 10));
-                            int cropOffset = rndPattern.Next(1, 5);
-                            CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recLine, xCrop, yCrop, cropOffset, selectedSourceUseIdx, xSpawn, true, false);
+                            int mapPick = rndPattern.Next(1, 5);
+                            CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recLine, xCrop, yCrop, mapPick, selectedSourceUseIdx, xSpawn, true, false);
                             cb.Freeze();
                             brushBitmap = new ImageBrush
                             {
@@ -266,8 +267,8 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     {
                         int xCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockHInt + 10));
                         int yCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockHInt + 10));
-                        int cropOffset = rndPattern.Next(1, 5);
-                        CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recW, xCrop, yCrop, cropOffset, selectedSourceUseIdx, xSpawn, false, false);
+                        int mapPick = rndPattern.Next(1, 5);
+                        CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recW, xCrop, yCrop, mapPick, selectedSourceUseIdx, xSpawn, false, false);
                         cb.Freeze();
                         brushBitmap = new ImageBrush
                         {
@@ -327,10 +328,10 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int xCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockHInt + 10));
                             int yCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockHInt + 10));
-                            int cropOffset = rndPattern.Next(1, 5);
+                            int mapPick = rndPattern.Next(1, 5);
                             // This crop reuses recW, whose position still comes from the previous
                             // piece. Only its size is meant to matter to the cropper here.
-                            CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recW, xCrop, yCrop, cropOffset, selectedSourceUseIdx, xStart, false, false);
+                            CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recW, xCrop, yCrop, mapPick, selectedSourceUseIdx, xStart, false, false);
                             cb.Freeze();
                             brushBitmap = new ImageBrush
                             {
