@@ -179,12 +179,13 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             // maxWidth is below 10, so MaxMapPixelWidth must return at least
                             // minWidth + 10. The same holds for the height. Example: blockW 40
                             // gives minWidth 50, so the value must be at least 60. A width of 1000
-                            // gives maxWidth 950 and sW from 10 to 949, because the upper bound is
-                            // exclusive.
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            // Next(1, 5) excludes 5, so ActSSF is 1, 2, 3 or 4.
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            // gives maxWidth 950 and cropX from 10 to 949, because the upper bound
+                            // is exclusive.
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            // Next(1, 5) excludes 5, so mapPick is 1, 2, 3 or 4. In CropT3004's
+                            // random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             // CropT3004 receives rect3004c before this tile's X and Y are set
                             // below. It gets the tile size together with the previous tile's
                             // position, or 0,0 for the very first tile. The last two flags are
@@ -195,9 +196,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                                 map1,
                                 map2,
                                 rect3004c,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 false,
                                 true
@@ -289,17 +290,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = blockW + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004c,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 false,
                                 true
@@ -368,17 +369,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = blockW + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004c,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 false,
                                 true
@@ -443,17 +444,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = blockW + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004c,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             true
@@ -517,17 +518,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = blockW + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004c,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             true
@@ -593,17 +594,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = blockW + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004c,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             true
@@ -668,17 +669,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = blockW + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004c,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             true
@@ -743,17 +744,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = blockW + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004c,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             true
@@ -815,17 +816,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = blockW + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004c,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             true
@@ -886,17 +887,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = blockW + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004c,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         false,
                         true
@@ -967,17 +968,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = blockW + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004c,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         false,
                         true
@@ -1043,17 +1044,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = blockW + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004c,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         false,
                         true
@@ -1120,17 +1121,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = blockW + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004c,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         false,
                         true
@@ -1207,17 +1208,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = (blockH * 2) + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004e,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 true,
                                 false
@@ -1286,17 +1287,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = (blockH * 2) + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004e,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 true,
                                 false
@@ -1365,17 +1366,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = (blockH * 2) + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004e,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 true,
                                 false
@@ -1444,17 +1445,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = (blockH * 2) + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004e,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 true,
                                 false
@@ -1519,17 +1520,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = (blockH * 2) + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004e,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             true,
                             false
@@ -1593,17 +1594,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = (blockH * 2) + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004e,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             true,
                             false
@@ -1667,17 +1668,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = (blockH * 2) + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004e,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             true,
                             false
@@ -1736,17 +1737,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = (blockH * 2) + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004e,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         true,
                         false
@@ -1813,17 +1814,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = (blockH * 2) + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004e,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         true,
                         false
@@ -1889,17 +1890,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = (blockH * 2) + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004e,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         true,
                         false
@@ -1978,17 +1979,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = (blockH * 2) + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004a,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 false,
                                 false
@@ -2057,17 +2058,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = (blockH * 2) + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004a,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 false,
                                 false
@@ -2136,17 +2137,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = (blockH * 2) + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004a,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 false,
                                 false
@@ -2215,17 +2216,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int minHight = (blockH * 2) + 10; // min source height pixel
                             int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                             int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                            int sW = randPattern.Next(10, maxWidth); // source width pixel
-                            int sH = randPattern.Next(10, maxHight); // source height pixel
-                            int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                            int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                            int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                            int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             CroppedBitmap cropped = _cropBitmap.CropT3004
                             (
                                 map1,
                                 map2,
                                 rect3004a,
-                                sW,
-                                sH,
-                                ActSSF,
+                                cropX,
+                                cropY,
+                                mapPick,
                                 selectedSourceUseIdx,
                                 false,
                                 false
@@ -2290,17 +2291,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = (blockH * 2) + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004a,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             false
@@ -2364,17 +2365,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = (blockH * 2) + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004a,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             false
@@ -2438,17 +2439,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int minHight = (blockH * 2) + 10; // min source height pixel
                         int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                         int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                        int sW = randPattern.Next(10, maxWidth); // source width pixel
-                        int sH = randPattern.Next(10, maxHight); // source height pixel
-                        int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                        int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                        int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                        int mapPick = randPattern.Next(1, 5); // map pick (source map)
                         CroppedBitmap cropped = _cropBitmap.CropT3004
                         (
                             map1,
                             map2,
                             rect3004a,
-                            sW,
-                            sH,
-                            ActSSF,
+                            cropX,
+                            cropY,
+                            mapPick,
                             selectedSourceUseIdx,
                             false,
                             false
@@ -2507,17 +2508,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = (blockH * 2) + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004a,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         false,
                         false
@@ -2584,17 +2585,17 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     int minHight = (blockH * 2) + 10; // min source height pixel
                     int maxWidth = UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - minWidth; // max source width pixel
                     int maxHight = UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - minHight; // max source height pixel
-                    int sW = randPattern.Next(10, maxWidth); // source width pixel
-                    int sH = randPattern.Next(10, maxHight); // source height pixel
-                    int ActSSF = randPattern.Next(1, 5); // Source Size Factor 
+                    int cropX = randPattern.Next(10, maxWidth); // crop origin X
+                    int cropY = randPattern.Next(10, maxHight); // crop origin Y
+                    int mapPick = randPattern.Next(1, 5); // map pick (source map)
                     CroppedBitmap cropped = _cropBitmap.CropT3004
                     (
                         map1,
                         map2,
                         rect3004a,
-                        sW,
-                        sH,
-                        ActSSF,
+                        cropX,
+                        cropY,
+                        mapPick,
                         selectedSourceUseIdx,
                         false,
                         false
