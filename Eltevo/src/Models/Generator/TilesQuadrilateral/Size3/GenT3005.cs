@@ -48,7 +48,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int blocHheight = (int)blockH1;
             int gapX = (int)gapX1;
 
-            // Four separate random streams. random feeds only the crop start and crop seed. randT
+            // Four separate random streams. random feeds only the crop start and map pick. randT
             // and brushT feed only TransformRandom. chaos feeds only the jitter. A draw on one
             // stream therefore never shifts another stream's sequence.
             var random = UtilsRandom.SeedRandom(patternSeed, patternSeedAuto);
@@ -118,14 +118,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             // throws if the largest source is narrower than blockW + 20 pixels.
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            // Upper bound is exclusive, so the seed passed to CropT3004 is 1, 2, 3
-                            // or 4.
-                            int seed = random.Next(1, 5);
+                            // Upper bound is exclusive, so the map pick passed to CropT3004 is 1,
+                            // 2, 3 or 4. In its random mode 1 or 3 crops map1, and 2 or 4 crops
+                            // map2.
+                            int mapPick = random.Next(1, 5);
 
                             // The crop is cut with rectSmal2S (plank lying flat) even though this
                             // group draws rectSmal4S. The last TransformRandom argument is true
                             // only in the groups drawn with rectSmal4S/rectSmal5S.
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             // A frozen bitmap cannot change and can be reused by WPF rendering
                             // without change tracking.
                             croppedBitmap.Freeze();
@@ -194,9 +195,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -252,9 +253,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -310,9 +311,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -368,9 +369,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -422,9 +423,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     {
                         int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                         int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                        int seed = random.Next(1, 5);
+                        int mapPick = random.Next(1, 5);
 
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                         croppedBitmap.Freeze();
 
                         imgBrush = new ImageBrush
@@ -477,9 +478,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     {
                         int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                         int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                        int seed = random.Next(1, 5);
+                        int mapPick = random.Next(1, 5);
 
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                         croppedBitmap.Freeze();
 
                         imgBrush = new ImageBrush
@@ -529,9 +530,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 {
                     int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                     int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                    int seed = random.Next(1, 5);
+                    int mapPick = random.Next(1, 5);
 
-                    CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                    CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                     croppedBitmap.Freeze();
 
                     imgBrush = new ImageBrush
@@ -593,12 +594,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
                             // From this group on, rectSmal2S is also repositioned for each plank.
                             // CropT3004 therefore receives it still holding the previous plank's X
                             // and Y; only its size is the same every time.
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -654,9 +655,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -712,9 +713,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -770,9 +771,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -828,9 +829,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -887,9 +888,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -946,9 +947,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1001,9 +1002,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     {
                         int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                         int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                        int seed = random.Next(1, 5);
+                        int mapPick = random.Next(1, 5);
 
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                         croppedBitmap.Freeze();
 
                         imgBrush = new ImageBrush
@@ -1057,9 +1058,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                     {
                         int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                         int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                        int seed = random.Next(1, 5);
+                        int mapPick = random.Next(1, 5);
 
-                        CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                        CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                         croppedBitmap.Freeze();
 
                         imgBrush = new ImageBrush
@@ -1110,9 +1111,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 {
                     int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                     int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                    int seed = random.Next(1, 5);
+                    int mapPick = random.Next(1, 5);
 
-                    CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, seed, selectedSourceUseIdx, true, false);
+                    CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal2S, startX, startY, mapPick, selectedSourceUseIdx, true, false);
                     croppedBitmap.Freeze();
 
                     imgBrush = new ImageBrush
@@ -1174,12 +1175,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             // The vertical margin subtracts blockW because this crop (rectSmal1S)
                             // is W tall, not H.
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWitdh + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
                             // The square crop uses the flag pair (false, true). Groups that cut
                             // with rectSmal2S pass (true, false), and groups that cut with
                             // rectLargeS pass (false, false).
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, seed, selectedSourceUseIdx, false, true);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, true);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1235,9 +1236,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWitdh + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, seed, selectedSourceUseIdx, false, true);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, true);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1293,9 +1294,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWitdh + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, seed, selectedSourceUseIdx, false, true);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, true);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1354,9 +1355,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             // axes.
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blocHheight + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, seed, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1413,9 +1414,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blocHheight + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, seed, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1471,9 +1472,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blocHheight + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, seed, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1531,9 +1532,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blocHheight + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, seed, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1590,9 +1591,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blocHheight + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, seed, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1650,9 +1651,9 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blocHheight + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
-                            int seed = random.Next(1, 5);
+                            int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, seed, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
