@@ -116,18 +116,19 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             if (!isPreview)
             {
-              // Generate Random Pos & Pixel Size & Build Image Brush
+              // Generate Random Pos & Map Pick & Build Image Brush
               int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
               // The vertical crop range uses blockW because blockThemeR is blockW2 square. The
               // upper bound is exclusive, so the crop keeps at least a 10-pixel margin from each
               // side of the map.
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-              // Pixel size is drawn from 1 to 4. The upper bound 5 is exclusive.
-              int rndPixelSize = rndPattern.Next(1, 5);
+              // The map pick is drawn from 1 to 4. The upper bound 5 is exclusive. In CropT3007's
+              // random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+              int mapPick = rndPattern.Next(1, 5);
 
               // The crop is sized from blockThemeR, whose position is left over from the previous
               // block. Only its width and height are fixed.
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, true);
+              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
               // Freezing makes the bitmap and brush read-only. WPF can then share them without
               // change tracking or thread affinity.
               cropBitmapT3000.Freeze();
@@ -202,12 +203,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             if (!isPreview)
             {
-              // Generate Random Pos & Pixel Size & Build Image Brush
+              // Generate Random Pos & Map Pick & Build Image Brush
               int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-              int rndPixelSize = rndPattern.Next(1, 5);
+              int mapPick = rndPattern.Next(1, 5);
 
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, true);
+              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
               cropBitmapT3000.Freeze();
 
               imgBrush = new ImageBrush
@@ -271,12 +272,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
           if (!isPreview)
           {
-            // Generate Random Pos & Pixel Size & Build Image Brush
+            // Generate Random Pos & Map Pick & Build Image Brush
             int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-            int rndPixelSize = rndPattern.Next(1, 5);
+            int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, true);
+            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
             cropBitmapT3000.Freeze();
 
             imgBrush = new ImageBrush
@@ -338,12 +339,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
           if (!isPreview)
           {
-            // Generate Random Pos & Pixel Size & Build Image Brush
+            // Generate Random Pos & Map Pick & Build Image Brush
             int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-            int rndPixelSize = rndPattern.Next(1, 5);
+            int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, true);
+            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
             cropBitmapT3000.Freeze();
 
             imgBrush = new ImageBrush
@@ -400,12 +401,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
         if (!isPreview)
         {
-          // Generate Random Pos & Pixel Size & Build Image Brush
+          // Generate Random Pos & Map Pick & Build Image Brush
           int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
           int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-          int rndPixelSize = rndPattern.Next(1, 5);
+          int mapPick = rndPattern.Next(1, 5);
 
-          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, true);
+          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
           cropBitmapT3000.Freeze();
 
           imgBrush = new ImageBrush
@@ -467,12 +468,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
         if (!isPreview)
         {
-          // Generate Random Pos & Pixel Size & Build Image Brush
+          // Generate Random Pos & Map Pick & Build Image Brush
           int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
           int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-          int rndPixelSize = rndPattern.Next(1, 5);
+          int mapPick = rndPattern.Next(1, 5);
 
-          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, true);
+          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
           cropBitmapT3000.Freeze();
 
           imgBrush = new ImageBrush
@@ -542,16 +543,16 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             if (!isPreview)
             {
-              // Generate Random Pos & Pixel Size & Build Image Brush
+              // Generate Random Pos & Map Pick & Build Image Brush
               int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
               // This and the later rectangle sections bound the crop by blockH, because their
               // shapes are blockH2 tall.
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-              int rndPixelSize = rndPattern.Next(1, 5);
+              int mapPick = rndPattern.Next(1, 5);
 
               // These blocks use the blockW2 × blockH2 rectangle. The two flags passed to the crop
               // differ from those in the square sections.
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, true, false);
+              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
               cropBitmapT3000.Freeze();
 
               imgBrush = new ImageBrush
@@ -618,12 +619,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             if (!isPreview)
             {
-              // Generate Random Pos & Pixel Size & Build Image Brush
+              // Generate Random Pos & Map Pick & Build Image Brush
               int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-              int rndPixelSize = rndPattern.Next(1, 5);
+              int mapPick = rndPattern.Next(1, 5);
 
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, true, false);
+              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
               cropBitmapT3000.Freeze();
 
               imgBrush = new ImageBrush
@@ -685,12 +686,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
           if (!isPreview)
           {
-            // Generate Random Pos & Pixel Size & Build Image Brush
+            // Generate Random Pos & Map Pick & Build Image Brush
             int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-            int rndPixelSize = rndPattern.Next(1, 5);
+            int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, true, false);
+            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
             cropBitmapT3000.Freeze();
 
             imgBrush = new ImageBrush
@@ -752,12 +753,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
           if (!isPreview)
           {
-            // Generate Random Pos & Pixel Size & Build Image Brush
+            // Generate Random Pos & Map Pick & Build Image Brush
             int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-            int rndPixelSize = rndPattern.Next(1, 5);
+            int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, true, false);
+            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
             cropBitmapT3000.Freeze();
 
             imgBrush = new ImageBrush
@@ -814,12 +815,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
         if (!isPreview)
         {
-          // Generate Random Pos & Pixel Size & Build Image Brush
+          // Generate Random Pos & Map Pick & Build Image Brush
           int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
           int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-          int rndPixelSize = rndPattern.Next(1, 5);
+          int mapPick = rndPattern.Next(1, 5);
 
-          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, true, false);
+          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
           cropBitmapT3000.Freeze();
 
           imgBrush = new ImageBrush
@@ -890,12 +891,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             if (!isPreview)
             {
-              // Generate Random Pos & Pixel Size & Build Image Brush
+              // Generate Random Pos & Map Pick & Build Image Brush
               int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-              int rndPixelSize = rndPattern.Next(1, 5);
+              int mapPick = rndPattern.Next(1, 5);
 
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, false);
+              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
               cropBitmapT3000.Freeze();
 
               imgBrush = new ImageBrush
@@ -962,12 +963,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             if (!isPreview)
             {
-              // Generate Random Pos & Pixel Size & Build Image Brush
+              // Generate Random Pos & Map Pick & Build Image Brush
               int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-              int rndPixelSize = rndPattern.Next(1, 5);
+              int mapPick = rndPattern.Next(1, 5);
 
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, false);
+              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
               cropBitmapT3000.Freeze();
 
               imgBrush = new ImageBrush
@@ -1029,12 +1030,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
           if (!isPreview)
           {
-            // Generate Random Pos & Pixel Size & Build Image Brush
+            // Generate Random Pos & Map Pick & Build Image Brush
             int rndPosX = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-            int rndPixelSize = rndPattern.Next(1, 5);
+            int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, rndPixelSize, selectedSourceUseIdx, false, false);
+            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
             cropBitmapT3000.Freeze();
 
             imgBrush = new ImageBrush
