@@ -143,11 +143,12 @@ public static class GenT3009
                         // min would exceed max. With A=60 that means a width of at least 80.
                         var randomX = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (sizeValueA + 10));
                         var randomY = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (sizeValueB + 10));
-                        // Upper bound is exclusive, so zoom is 1 to 4.
-                        var zoomFactor = seedPattern.Next(1, 5);
+                        // Upper bound is exclusive, so mapPick is 1 to 4. In CropT3007's random
+                        // mode 1 or 3 crops map1, and 2 or 4 crops map2.
+                        var mapPick = seedPattern.Next(1, 5);
                         // The size passed is rectC before it is moved. Only Width and Height
                         // matter here, since X and Y are reassigned below.
-                        var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectC, randomX, randomY, zoomFactor, selectedSourceUseIdx, true, false);
+                        var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectC, randomX, randomY, mapPick, selectedSourceUseIdx, true, false);
                         // Frozen so the bitmap and brush become read-only and can be shared across
                         // threads.
                         bitmapSource.Freeze();
@@ -201,8 +202,8 @@ public static class GenT3009
                     {
                         var randomX = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (sizeValueA + 10));
                         var randomY = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (sizeValueB + 10));
-                        var zoomFactor = seedPattern.Next(1, 5);
-                        var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectC, randomX, randomY, zoomFactor, selectedSourceUseIdx, true, false);
+                        var mapPick = seedPattern.Next(1, 5);
+                        var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectC, randomX, randomY, mapPick, selectedSourceUseIdx, true, false);
                         bitmapSource.Freeze();
                         // Unlike the other passes, this one passes true as the last transform
                         // argument.
@@ -248,8 +249,8 @@ public static class GenT3009
                     // The height margin uses A here because square B is cropped, where the C and D
                     // passes use B.
                     var randomY = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (sizeValueA + 10));
-                    var zoomFactor = seedPattern.Next(1, 5);
-                    var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectB, randomX, randomY, zoomFactor, selectedSourceUseIdx, false, true);
+                    var mapPick = seedPattern.Next(1, 5);
+                    var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectB, randomX, randomY, mapPick, selectedSourceUseIdx, false, true);
                     bitmapSource.Freeze();
                     croppedBitmap = new ImageBrush { ImageSource = bitmapSource, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, seedTransform, seedTransform2, false) };
                     croppedBitmap.Freeze();
@@ -294,8 +295,8 @@ public static class GenT3009
                     {
                         var randomX = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (sizeValueB + 10));
                         var randomY = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (sizeValueB + 10));
-                        var zoomFactor = seedPattern.Next(1, 5);
-                        var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectA, randomX, randomY, zoomFactor, selectedSourceUseIdx, false, false);
+                        var mapPick = seedPattern.Next(1, 5);
+                        var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectA, randomX, randomY, mapPick, selectedSourceUseIdx, false, false);
                         bitmapSource.Freeze();
                         croppedBitmap = new ImageBrush { ImageSource = bitmapSource, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, seedTransform, seedTransform2, false) };
                         croppedBitmap.Freeze();
@@ -342,8 +343,8 @@ public static class GenT3009
                     {
                         var randomX = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (sizeValueB + 10));
                         var randomY = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (sizeValueB + 10));
-                        var zoomFactor = seedPattern.Next(1, 5);
-                        var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectA, randomX, randomY, zoomFactor, selectedSourceUseIdx, false, false);
+                        var mapPick = seedPattern.Next(1, 5);
+                        var bitmapSource = _cropBitmap!.CropT3007(map1, map2, rectA, randomX, randomY, mapPick, selectedSourceUseIdx, false, false);
                         bitmapSource.Freeze();
                         croppedBitmap = new ImageBrush { ImageSource = bitmapSource, TileMode = TileMode.None, RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, seedTransform, seedTransform2, false) };
                         croppedBitmap.Freeze();
