@@ -208,11 +208,12 @@ public static class GenT3011
                         // Random.Next then throws.
                         int cropXPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        // Zoom is an integer from 1 to 4. The upper bound of Random.Next is
-                        // exclusive.
-                        int cropZoom = pat.Next(1, 5);
+                        // mapPick is an integer from 1 to 4. The upper bound of Random.Next is
+                        // exclusive. It picks the source map: in CropT3007's random mode 1 or 3
+                        // crops map1, and 2 or 4 crops map2.
+                        int mapPick = pat.Next(1, 5);
 
-                        CroppedBitmap? croppedBitmapA1 = _cropBitmap!.CropT3007(map1, map2, a2RecVer, cropXPos, cropYPos, cropZoom, selectedSourceUseIdx, a1Flag: true, finCrops: default);
+                        CroppedBitmap? croppedBitmapA1 = _cropBitmap!.CropT3007(map1, map2, a2RecVer, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, a1Flag: true, finCrops: default);
                         // A frozen bitmap is read-only, so WPF can render it without tracking
                         // changes.
                         croppedBitmapA1.Freeze();
@@ -315,11 +316,11 @@ public static class GenT3011
                         // The crop margin uses blockW across and blockH down, like the wide
                         // rectangles, even though this tile is taller than it is wide.
                         int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int cropZoom = pat.Next(1, 5);
+                        int mapPick = pat.Next(1, 5);
 
                         // The crop size comes from a2RecVer (innerW × innerH), not from the tall
                         // rect that is drawn.
-                        CroppedBitmap? croppedBitmapA2 = _cropBitmap!.CropT3007(map1, map2, a2RecVer, cropXPos, cropYPos, cropZoom, selectedSourceUseIdx, a1Flag: true, finCrops: default);
+                        CroppedBitmap? croppedBitmapA2 = _cropBitmap!.CropT3007(map1, map2, a2RecVer, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, a1Flag: true, finCrops: default);
                         croppedBitmapA2.Freeze();
 
                         // The last argument, true, is passed only for the tall rectangles in this
@@ -412,10 +413,10 @@ public static class GenT3011
                         // blockH rather than blockW.
                         int cropXPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
                         int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int cropZoom = pat.Next(1, 5);
+                        int mapPick = pat.Next(1, 5);
 
                         // a1Flag is false for the square tiles and true for both rectangle groups.
-                        CroppedBitmap? croppedBitmapA1N = _cropBitmap!.CropT3007(map1, map2, a1HorRec, cropXPos, cropYPos, cropZoom, selectedSourceUseIdx, a1Flag: false, finCrops: default);
+                        CroppedBitmap? croppedBitmapA1N = _cropBitmap!.CropT3007(map1, map2, a1HorRec, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, a1Flag: false, finCrops: default);
                         croppedBitmapA1N.Freeze();
 
                         bgImageBrush = new ImageBrush()
@@ -502,9 +503,9 @@ public static class GenT3011
                     {
                         int cropXPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockH + 10));
                         int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                        int cropZoom = pat.Next(1, 5);
+                        int mapPick = pat.Next(1, 5);
 
-                        CroppedBitmap? croppedBitmapA1 = _cropBitmap!.CropT3007(map1, map2, a1HorRec, cropXPos, cropYPos, cropZoom, selectedSourceUseIdx, a1Flag: false, finCrops: default);
+                        CroppedBitmap? croppedBitmapA1 = _cropBitmap!.CropT3007(map1, map2, a1HorRec, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, a1Flag: false, finCrops: default);
                         croppedBitmapA1.Freeze();
 
                         bgImageBrush = new ImageBrush()
@@ -590,11 +591,11 @@ public static class GenT3011
                     // on each side.
                     int cropXPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                    int cropZoom = pat.Next(1, 5);
+                    int mapPick = pat.Next(1, 5);
 
                     // Only the large squares pass finCrops: true. The other groups pass the
                     // default.
-                    CroppedBitmap? croppedBitmapHex3 = _cropBitmap!.CropT3007(map1, map2, tileRec, cropXPos, cropYPos, cropZoom, selectedSourceUseIdx, a1Flag: false, finCrops: true);
+                    CroppedBitmap? croppedBitmapHex3 = _cropBitmap!.CropT3007(map1, map2, tileRec, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, a1Flag: false, finCrops: true);
                     croppedBitmapHex3.Freeze();
 
                     bgImageBrush = new ImageBrush()
