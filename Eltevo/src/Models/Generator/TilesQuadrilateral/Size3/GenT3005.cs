@@ -73,12 +73,12 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             // smallWitdh = 58 and smallHeight = 18.
             double smallWitdh = blockWitdh - gapX;
             double smallHeight = blocHheight - gapX;
-            // Plank shapes: rectLargeS is an 18 × 18 square, rectSmal1S is a 58 × 58 square,
+            // Plank shapes: rectSmal1S is an 18 × 18 square, rectLargeS is a 58 × 58 square,
             // rectSmal2S and rectSmal3S are 58 wide × 18 tall, and rectSmal4S and rectSmal5S are
             // the same plank turned upright (18 × 58). Rect is a struct, so each variable is one
             // local value that is repositioned for every plank. Its size never changes.
-            var rectLargeS = new Rect(0, 0, smallHeight, smallHeight);
-            var rectSmal1S = new Rect(0, 0, smallWitdh, smallWitdh);
+            var rectSmal1S = new Rect(0, 0, smallHeight, smallHeight);
+            var rectLargeS = new Rect(0, 0, smallWitdh, smallWitdh);
             var rectSmal2S = new Rect(0, 0, smallWitdh, smallHeight);
             var rectSmal3S = new Rect(0, 0, smallWitdh, smallHeight);
             var rectSmal4S = new Rect(0, 0, smallHeight, smallWitdh);
@@ -1172,15 +1172,15 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         if (!isPreview)
                         {
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
-                            // The vertical margin subtracts blockW because this crop (rectSmal1S)
+                            // The vertical margin subtracts blockW because this crop (rectLargeS)
                             // is W tall, not H.
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWitdh + 10));
                             int mapPick = random.Next(1, 5);
 
                             // The square crop uses the flag pair (false, true). Groups that cut
                             // with rectSmal2S pass (true, false), and groups that cut with
-                            // rectLargeS pass (false, false).
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, true);
+                            // rectSmal1S pass (false, false).
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, true);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1195,18 +1195,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual19 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectSmal1S.Width,
-                            H = rectSmal1S.Height
+                            W = rectLargeS.Width,
+                            H = rectLargeS.Height
                         };
 
                         using (DrawingContext ctx = centerVisual19.RenderOpen())
                         {
-                            rectSmal1S.X = inX19;
-                            rectSmal1S.Y = inY19;
-                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
+                            rectLargeS.X = inX19;
+                            rectLargeS.Y = inY19;
+                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual19);
@@ -1238,7 +1238,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWitdh + 10));
                             int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, true);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, true);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1253,18 +1253,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual20 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectSmal1S.Width,
-                            H = rectSmal1S.Height
+                            W = rectLargeS.Width,
+                            H = rectLargeS.Height
                         };
 
                         using (DrawingContext ctx = centerVisual20.RenderOpen())
                         {
-                            rectSmal1S.X = inX20;
-                            rectSmal1S.Y = inY20;
-                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
+                            rectLargeS.X = inX20;
+                            rectLargeS.Y = inY20;
+                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual20);
@@ -1296,7 +1296,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWitdh + 10));
                             int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, true);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, true);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1311,18 +1311,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual21 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectSmal1S.Width,
-                            H = rectSmal1S.Height
+                            W = rectLargeS.Width,
+                            H = rectLargeS.Height
                         };
 
                         using (DrawingContext ctx = centerVisual21.RenderOpen())
                         {
-                            rectSmal1S.X = inX21;
-                            rectSmal1S.Y = inY21;
-                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
+                            rectLargeS.X = inX21;
+                            rectLargeS.Y = inY21;
+                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual21);
@@ -1332,7 +1332,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                 }
             }
 
-            // Small squares (rectLargeS) on the row at y = H, with the second one 2W further
+            // Small squares (rectSmal1S) on the row at y = H, with the second one 2W further
             // right.
             for (int i = 0; i < 2; i++)
             {
@@ -1351,13 +1351,13 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
                         if (!isPreview)
                         {
-                            // Both margins subtract blockH because rectLargeS spans H on both
+                            // Both margins subtract blockH because rectSmal1S spans H on both
                             // axes.
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blocHheight + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
                             int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1372,18 +1372,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual22 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectLargeS.Width,
-                            H = rectLargeS.Height
+                            W = rectSmal1S.Width,
+                            H = rectSmal1S.Height
                         };
 
                         using (DrawingContext ctx = centerVisual22.RenderOpen())
                         {
-                            rectLargeS.X = inX22;
-                            rectLargeS.Y = inY22;
-                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
+                            rectSmal1S.X = inX22;
+                            rectSmal1S.Y = inY22;
+                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual22);
@@ -1416,7 +1416,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
                             int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1431,18 +1431,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual23 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectLargeS.Width,
-                            H = rectLargeS.Height
+                            W = rectSmal1S.Width,
+                            H = rectSmal1S.Height
                         };
 
                         using (DrawingContext ctx = centerVisual23.RenderOpen())
                         {
-                            rectLargeS.X = inX23;
-                            rectLargeS.Y = inY23;
-                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
+                            rectSmal1S.X = inX23;
+                            rectSmal1S.Y = inY23;
+                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual23);
@@ -1474,7 +1474,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
                             int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1489,18 +1489,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual24 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectLargeS.Width,
-                            H = rectLargeS.Height
+                            W = rectSmal1S.Width,
+                            H = rectSmal1S.Height
                         };
 
                         using (DrawingContext ctx = centerVisual24.RenderOpen())
                         {
-                            rectLargeS.X = inX24;
-                            rectLargeS.Y = inY24;
-                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
+                            rectSmal1S.X = inX24;
+                            rectSmal1S.Y = inY24;
+                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual24);
@@ -1534,7 +1534,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
                             int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1549,18 +1549,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual25 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectLargeS.Width,
-                            H = rectLargeS.Height
+                            W = rectSmal1S.Width,
+                            H = rectSmal1S.Height
                         };
 
                         using (DrawingContext ctx = centerVisual25.RenderOpen())
                         {
-                            rectLargeS.X = inX25;
-                            rectLargeS.Y = inY25;
-                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
+                            rectSmal1S.X = inX25;
+                            rectSmal1S.Y = inY25;
+                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual25);
@@ -1593,7 +1593,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
                             int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1608,18 +1608,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual26 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectLargeS.Width,
-                            H = rectLargeS.Height
+                            W = rectSmal1S.Width,
+                            H = rectSmal1S.Height
                         };
 
                         using (DrawingContext ctx = centerVisual26.RenderOpen())
                         {
-                            rectLargeS.X = inX26;
-                            rectLargeS.Y = inY26;
-                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
+                            rectSmal1S.X = inX26;
+                            rectSmal1S.Y = inY26;
+                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual26);
@@ -1653,7 +1653,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
                             int mapPick = random.Next(1, 5);
 
-                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectLargeS, startX, startY, mapPick, selectedSourceUseIdx, false, false);
+                            CroppedBitmap croppedBitmap = _cropBitmap.CropT3004(map1, map2, rectSmal1S, startX, startY, mapPick, selectedSourceUseIdx, false, false);
                             croppedBitmap.Freeze();
 
                             imgBrush = new ImageBrush
@@ -1668,18 +1668,18 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         PqVisual centerVisual27 = new PqVisual
                         {
                             Id = Guid.NewGuid(),
-                            W = rectLargeS.Width,
-                            H = rectLargeS.Height
+                            W = rectSmal1S.Width,
+                            H = rectSmal1S.Height
                         };
 
                         using (DrawingContext ctx = centerVisual27.RenderOpen())
                         {
-                            rectLargeS.X = inX27;
-                            rectLargeS.Y = inY27;
-                            if (chaosOffsetX > 1) { rectLargeS.X += chaosX; }
-                            if (chaosOffsetY > 1) { rectLargeS.Y += chaosY; }
+                            rectSmal1S.X = inX27;
+                            rectSmal1S.Y = inY27;
+                            if (chaosOffsetX > 1) { rectSmal1S.X += chaosX; }
+                            if (chaosOffsetY > 1) { rectSmal1S.Y += chaosY; }
 
-                            GeoRectangle.RoundRect(ctx, rectLargeS, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
+                            GeoRectangle.RoundRect(ctx, rectSmal1S, UtilsBrush.ImgBrush(isPreview, brushFill, imgBrush), brushStroke, isPreview,
                                                    cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                             drawCanvas.AddVisual(centerVisual27);
