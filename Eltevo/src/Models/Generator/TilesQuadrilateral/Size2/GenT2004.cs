@@ -92,7 +92,7 @@ internal static class GenT2004
         }
 
         ImageBrush? brush = null;
-        var overdraw = UtilsBrush.FillBrush(fillCol);
+        var fillBrush = UtilsBrush.FillBrush(fillCol);
         var pen = UtilsPen.StrokePen(thisVis, strokeCol, strokeValue, isPreview);
         var wid = blockWidth - gap;
         var hei = blockHeight - gap;
@@ -188,7 +188,7 @@ internal static class GenT2004
                         // Tiles are drawn in pass order. Visuals added later sit above earlier
                         // ones where chaos offsets make tiles overlap.
                         GeoRectangle.RoundRect(ctx,
-                            baseRect, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                            baseRect, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                             lockCorners, joinCorners,
                             cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
@@ -254,7 +254,7 @@ internal static class GenT2004
 
 
                     GeoRectangle.RoundRect(ctx,
-                        baseRect, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                        baseRect, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                         lockCorners, joinCorners,
                         cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
@@ -312,7 +312,7 @@ internal static class GenT2004
                     }
 
                     GeoRectangle.RoundRect(ctx,
-                        baseRect, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                        baseRect, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                         lockCorners, joinCorners,
                         cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
@@ -371,7 +371,7 @@ internal static class GenT2004
                     }
 
                     GeoRectangle.RoundRect(ctx,
-                        baseRect, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                        baseRect, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                         lockCorners, joinCorners,
                         cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
@@ -436,12 +436,12 @@ internal static class GenT2004
 
 
                 GeoRectangle.RoundRect(ctx,
-                    baseRect, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                    baseRect, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                     lockCorners, joinCorners,
                     cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                 GeoRectangle.RoundRect(ctx,
-                    baseRectY, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                    baseRectY, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                     lockCorners, joinCorners,
                     cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
@@ -505,12 +505,12 @@ internal static class GenT2004
 
 
                 GeoRectangle.RoundRect(ctx,
-                    baseRect, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                    baseRect, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                     lockCorners, joinCorners,
                     cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
                 GeoRectangle.RoundRect(ctx,
-                    baseRectY, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                    baseRectY, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                     lockCorners, joinCorners,
                     cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
@@ -585,7 +585,7 @@ internal static class GenT2004
                         }
 
                         GeoRectangle.RoundRect(ctx,
-                            baseRectX, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                            baseRectX, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                             lockCorners, joinCorners,
                             cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
@@ -661,7 +661,7 @@ internal static class GenT2004
 
 
                         GeoRectangle.RoundRect(ctx,
-                            baseRectX, UtilsBrush.ImgBrush(isPreview, overdraw, brush), pen, isPreview, cornerRadius,
+                            baseRectX, UtilsBrush.ImgBrush(isPreview, fillBrush, brush), pen, isPreview, cornerRadius,
                             lockCorners, joinCorners,
                             cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
