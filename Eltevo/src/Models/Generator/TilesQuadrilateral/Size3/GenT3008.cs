@@ -112,7 +112,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int chaosXTheme = rndChaos.Next(chaosOffsetX);
             int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-            PqVisual canvasPrompt;
+            PqVisual tileVisual;
 
             if (!isPreview)
             {
@@ -128,14 +128,14 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
               // The crop is sized from blockThemeR, whose position is left over from the previous
               // block. Only its width and height are fixed.
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
+              CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
               // Freezing makes the bitmap and brush read-only. WPF can then share them without
               // change tracking or thread affinity.
-              cropBitmapT3000.Freeze();
+              croppedBitmap.Freeze();
 
               imgBrush = new ImageBrush
               {
-                ImageSource = cropBitmapT3000,
+                ImageSource = croppedBitmap,
                 TileMode = TileMode.None,
                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
               };
@@ -144,7 +144,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             // The visual's size is set before the rectangle is positioned. Only the width and
             // height are taken, and those never change.
-            canvasPrompt = new PqVisual
+            tileVisual = new PqVisual
             {
               Id = Guid.NewGuid(),
               W = blockThemeR.Width,
@@ -152,7 +152,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             };
 
             // Row Theme FullWidth
-            using (DrawingContext dc = canvasPrompt.RenderOpen())
+            using (DrawingContext dc = tileVisual.RenderOpen())
             {
               // The shared Rect is reassigned in full before each draw. No offset carries over
               // from the previous block.
@@ -173,7 +173,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
               // The visual is added inside the using block, before the DrawingContext is closed.
               // Its drawing content is committed when the using block ends.
-              drawCanvas.AddVisual(canvasPrompt);
+              drawCanvas.AddVisual(tileVisual);
             }
             
             // Reset so that a later preview block cannot pick up this block's image brush.
@@ -199,7 +199,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int chaosXTheme = rndChaos.Next(chaosOffsetX);
             int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-            PqVisual canvasPrompt;
+            PqVisual tileVisual;
 
             if (!isPreview)
             {
@@ -208,19 +208,19 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
               int mapPick = rndPattern.Next(1, 5);
 
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
-              cropBitmapT3000.Freeze();
+              CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
+              croppedBitmap.Freeze();
 
               imgBrush = new ImageBrush
               {
-                ImageSource = cropBitmapT3000,
+                ImageSource = croppedBitmap,
                 TileMode = TileMode.None,
                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
               };
               imgBrush.Freeze();
             }
 
-            canvasPrompt = new PqVisual
+            tileVisual = new PqVisual
             {
               Id = Guid.NewGuid(),
               W = blockThemeR.Width,
@@ -229,7 +229,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
 
             // Row Theme Left + Right
-            using (DrawingContext dc = canvasPrompt.RenderOpen())
+            using (DrawingContext dc = tileVisual.RenderOpen())
             {
               blockThemeR.X = rowTotalX;
               blockThemeR.Y = rowTotalY;
@@ -246,7 +246,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
               GeoRectangle.RoundRect(dc, blockThemeR, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-              drawCanvas.AddVisual(canvasPrompt);
+              drawCanvas.AddVisual(tileVisual);
             }
             
             imgBrush = null;
@@ -268,7 +268,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           int chaosXTheme = rndChaos.Next(chaosOffsetX);
           int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-          PqVisual canvasPrompt;
+          PqVisual tileVisual;
 
           if (!isPreview)
           {
@@ -277,19 +277,19 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
             int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
-            cropBitmapT3000.Freeze();
+            CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
+            croppedBitmap.Freeze();
 
             imgBrush = new ImageBrush
             {
-              ImageSource = cropBitmapT3000,
+              ImageSource = croppedBitmap,
               TileMode = TileMode.None,
               RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
             };
             imgBrush.Freeze();
           }
 
-          canvasPrompt = new PqVisual
+          tileVisual = new PqVisual
           {
             Id = Guid.NewGuid(),
             W = blockThemeR.Width,
@@ -297,7 +297,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           };
 
           // Row Theme Center
-          using (DrawingContext dc = canvasPrompt.RenderOpen())
+          using (DrawingContext dc = tileVisual.RenderOpen())
           {
             blockThemeR.X = colTotal;
             blockThemeR.Y = rowTotalCenter;
@@ -314,7 +314,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             GeoRectangle.RoundRect(dc, blockThemeR, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-            drawCanvas.AddVisual(canvasPrompt);
+            drawCanvas.AddVisual(tileVisual);
           }
 
           imgBrush = null;
@@ -335,7 +335,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
           int chaosXTheme = rndChaos.Next(chaosOffsetX);
           int chaosYTheme = rndChaos.Next(chaosOffsetY);
-          PqVisual canvasPrompt;
+          PqVisual tileVisual;
 
           if (!isPreview)
           {
@@ -344,19 +344,19 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
             int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
-            cropBitmapT3000.Freeze();
+            CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
+            croppedBitmap.Freeze();
 
             imgBrush = new ImageBrush
             {
-              ImageSource = cropBitmapT3000,
+              ImageSource = croppedBitmap,
               TileMode = TileMode.None,
               RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
             };
             imgBrush.Freeze();
           }
 
-          canvasPrompt = new PqVisual
+          tileVisual = new PqVisual
           {
             Id = Guid.NewGuid(),
             W = blockThemeR.Width,
@@ -364,7 +364,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           };
 
           // Row Theme FullWidth Left & Right
-          using (DrawingContext dc = canvasPrompt.RenderOpen())
+          using (DrawingContext dc = tileVisual.RenderOpen())
           {
             blockThemeR.X = colTotalT3008;
             blockThemeR.Y = rowTotalY;
@@ -381,7 +381,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             GeoRectangle.RoundRect(dc, blockThemeR, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-            drawCanvas.AddVisual(canvasPrompt);
+            drawCanvas.AddVisual(tileVisual);
           }
           
           imgBrush = null;
@@ -397,7 +397,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
         int chaosXTheme = rndChaos.Next(chaosOffsetX);
         int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-        PqVisual canvasPrompt;
+        PqVisual tileVisual;
 
         if (!isPreview)
         {
@@ -406,26 +406,26 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
           int mapPick = rndPattern.Next(1, 5);
 
-          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
-          cropBitmapT3000.Freeze();
+          CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
+          croppedBitmap.Freeze();
 
           imgBrush = new ImageBrush
           {
-            ImageSource = cropBitmapT3000,
+            ImageSource = croppedBitmap,
             TileMode = TileMode.None,
             RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
           };
           imgBrush.Freeze();
         }
 
-        canvasPrompt = new PqVisual
+        tileVisual = new PqVisual
         {
           Id = Guid.NewGuid(),
           W = blockThemeR.Width,
           H = blockThemeR.Height,
         };
 
-        using (DrawingContext dc = canvasPrompt.RenderOpen())
+        using (DrawingContext dc = tileVisual.RenderOpen())
         {
           blockThemeR.X = colTotal;
           blockThemeR.Y = -blockH;
@@ -449,7 +449,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           GeoRectangle.RoundRect(dc, blockThemeR, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
           GeoRectangle.RoundRect(dc, blockThemeL, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-          drawCanvas.AddVisual(canvasPrompt);
+          drawCanvas.AddVisual(tileVisual);
         }
         
         imgBrush = null;
@@ -464,7 +464,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
         int chaosXTheme = rndChaos.Next(chaosOffsetX);
         int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-        PqVisual canvasPrompt;
+        PqVisual tileVisual;
 
         if (!isPreview)
         {
@@ -473,26 +473,26 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
           int mapPick = rndPattern.Next(1, 5);
 
-          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
-          cropBitmapT3000.Freeze();
+          CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeR, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, true);
+          croppedBitmap.Freeze();
 
           imgBrush = new ImageBrush
           {
-            ImageSource = cropBitmapT3000,
+            ImageSource = croppedBitmap,
             TileMode = TileMode.None,
             RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
           };
           imgBrush.Freeze();
         }
 
-        canvasPrompt = new PqVisual
+        tileVisual = new PqVisual
         {
           Id = Guid.NewGuid(),
           W = blockThemeR.Width,
           H = blockThemeR.Height,
         };
 
-        using (DrawingContext dc = canvasPrompt.RenderOpen())
+        using (DrawingContext dc = tileVisual.RenderOpen())
         {
           blockThemeR.X = -blockH;
           blockThemeR.Y = rowTotal;
@@ -515,7 +515,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           GeoRectangle.RoundRect(dc, blockThemeR, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
           GeoRectangle.RoundRect(dc, blockThemeL, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-          drawCanvas.AddVisual(canvasPrompt);
+          drawCanvas.AddVisual(tileVisual);
         }
 
         imgBrush = null;
@@ -539,7 +539,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int chaosXTheme = rndChaos.Next(chaosOffsetX);
             int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-            PqVisual canvasPrompt;
+            PqVisual tileVisual;
 
             if (!isPreview)
             {
@@ -552,19 +552,19 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
               // These blocks use the blockW2 × blockH2 rectangle. The two flags passed to the crop
               // differ from those in the square sections.
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
-              cropBitmapT3000.Freeze();
+              CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
+              croppedBitmap.Freeze();
 
               imgBrush = new ImageBrush
               {
-                ImageSource = cropBitmapT3000,
+                ImageSource = croppedBitmap,
                 TileMode = TileMode.None,
                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
               };
               imgBrush.Freeze();
             }
 
-            canvasPrompt = new PqVisual
+            tileVisual = new PqVisual
             {
               Id = Guid.NewGuid(),
               W = blockThemeCenter.Width,
@@ -572,7 +572,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             };
 
             // Row Theme Left & Right Spalten
-            using (DrawingContext dc = canvasPrompt.RenderOpen())
+            using (DrawingContext dc = tileVisual.RenderOpen())
             {
               blockThemeCenter.X = rowTotalX;
               blockThemeCenter.Y = rowTotalY;
@@ -589,7 +589,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
               GeoRectangle.RoundRect(dc, blockThemeCenter, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-              drawCanvas.AddVisual(canvasPrompt);
+              drawCanvas.AddVisual(tileVisual);
             }
             
             imgBrush = null;
@@ -615,7 +615,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int chaosXTheme = rndChaos.Next(chaosOffsetX);
             int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-            PqVisual canvasPrompt;
+            PqVisual tileVisual;
 
             if (!isPreview)
             {
@@ -624,19 +624,19 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
               int mapPick = rndPattern.Next(1, 5);
 
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
-              cropBitmapT3000.Freeze();
+              CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
+              croppedBitmap.Freeze();
 
               imgBrush = new ImageBrush
               {
-                ImageSource = cropBitmapT3000,
+                ImageSource = croppedBitmap,
                 TileMode = TileMode.None,
                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
               };
               imgBrush.Freeze();
             }
 
-            canvasPrompt = new PqVisual
+            tileVisual = new PqVisual
             {
               Id = Guid.NewGuid(),
               W = blockThemeCenter.Width,
@@ -644,7 +644,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             };
 
             // Row Theme Left & Right Spalten
-            using (DrawingContext dc = canvasPrompt.RenderOpen())
+            using (DrawingContext dc = tileVisual.RenderOpen())
             {
               blockThemeCenter.X = rowTotalX;
               blockThemeCenter.Y = rowTotalY;
@@ -661,7 +661,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
               GeoRectangle.RoundRect(dc, blockThemeCenter, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-              drawCanvas.AddVisual(canvasPrompt);
+              drawCanvas.AddVisual(tileVisual);
             }
             
             imgBrush = null;
@@ -682,7 +682,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           int chaosXTheme = rndChaos.Next(chaosOffsetX);
           int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-          PqVisual canvasPrompt;
+          PqVisual tileVisual;
 
           if (!isPreview)
           {
@@ -691,26 +691,26 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
             int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
-            cropBitmapT3000.Freeze();
+            CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
+            croppedBitmap.Freeze();
 
             imgBrush = new ImageBrush
             {
-              ImageSource = cropBitmapT3000,
+              ImageSource = croppedBitmap,
               TileMode = TileMode.None,
               RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
             };
             imgBrush.Freeze();
           }
 
-          canvasPrompt = new PqVisual
+          tileVisual = new PqVisual
           {
             Id = Guid.NewGuid(),
             W = blockThemeCenter.Width,
             H = blockThemeCenter.Height,
           };
 
-          using (DrawingContext dc = canvasPrompt.RenderOpen())
+          using (DrawingContext dc = tileVisual.RenderOpen())
           {
             blockThemeCenter.X = rowTotalX;
             blockThemeCenter.Y = rowTotalY;
@@ -727,7 +727,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             GeoRectangle.RoundRect(dc, blockThemeCenter, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-            drawCanvas.AddVisual(canvasPrompt);
+            drawCanvas.AddVisual(tileVisual);
           }
 
           imgBrush = null;
@@ -749,7 +749,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           int chaosXTheme = rndChaos.Next(chaosOffsetX);
           int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-          PqVisual canvasPrompt;
+          PqVisual tileVisual;
 
           if (!isPreview)
           {
@@ -758,19 +758,19 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
             int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
-            cropBitmapT3000.Freeze();
+            CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
+            croppedBitmap.Freeze();
 
             imgBrush = new ImageBrush
             {
-              ImageSource = cropBitmapT3000,
+              ImageSource = croppedBitmap,
               TileMode = TileMode.None,
               RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
             };
             imgBrush.Freeze();
           }
 
-          canvasPrompt = new PqVisual
+          tileVisual = new PqVisual
           {
             Id = Guid.NewGuid(),
             W = blockThemeCenter.Width,
@@ -778,7 +778,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           };
 
           // Row Theme Anker Links && Rechts
-          using (DrawingContext dc = canvasPrompt.RenderOpen())
+          using (DrawingContext dc = tileVisual.RenderOpen())
           {
             blockThemeCenter.X = rowTotalX;
             blockThemeCenter.Y = rowTotalY;
@@ -795,7 +795,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             GeoRectangle.RoundRect(dc, blockThemeCenter, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-            drawCanvas.AddVisual(canvasPrompt);
+            drawCanvas.AddVisual(tileVisual);
           }
           
           imgBrush = null;
@@ -811,7 +811,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
         int chaosXTheme = rndChaos.Next(chaosOffsetX);
         int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-        PqVisual canvasPrompt;
+        PqVisual tileVisual;
 
         if (!isPreview)
         {
@@ -820,26 +820,26 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
           int mapPick = rndPattern.Next(1, 5);
 
-          CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
-          cropBitmapT3000.Freeze();
+          CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, blockThemeCenter, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, true, false);
+          croppedBitmap.Freeze();
 
           imgBrush = new ImageBrush
           {
-            ImageSource = cropBitmapT3000,
+            ImageSource = croppedBitmap,
             TileMode = TileMode.None,
             RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
           };
           imgBrush.Freeze();
         }
 
-        canvasPrompt = new PqVisual
+        tileVisual = new PqVisual
         {
           Id = Guid.NewGuid(),
           W = blockThemeCenter.Width,
           H = blockThemeCenter.Height,
         };
 
-        using (DrawingContext dc = canvasPrompt.RenderOpen())
+        using (DrawingContext dc = tileVisual.RenderOpen())
         {
           blockThemeCenter.X = -blockH;
           blockThemeCenter.Y = rowTotalY;
@@ -863,7 +863,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           GeoRectangle.RoundRect(dc, blockThemeCenter, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
           GeoRectangle.RoundRect(dc, blockTheme2Center, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-          drawCanvas.AddVisual(canvasPrompt);
+          drawCanvas.AddVisual(tileVisual);
         }
 
         imgBrush = null;
@@ -887,7 +887,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int chaosXTheme = rndChaos.Next(chaosOffsetX);
             int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-            PqVisual canvasPrompt;
+            PqVisual tileVisual;
 
             if (!isPreview)
             {
@@ -896,19 +896,19 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
               int mapPick = rndPattern.Next(1, 5);
 
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
-              cropBitmapT3000.Freeze();
+              CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
+              croppedBitmap.Freeze();
 
               imgBrush = new ImageBrush
               {
-                ImageSource = cropBitmapT3000,
+                ImageSource = croppedBitmap,
                 TileMode = TileMode.None,
                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
               };
               imgBrush.Freeze();
             }
 
-            canvasPrompt = new PqVisual
+            tileVisual = new PqVisual
             {
               Id = Guid.NewGuid(),
               W = block.Width,
@@ -916,7 +916,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             };
 
             // Row Vertical Theme Left & Right Spalten
-            using (DrawingContext dc = canvasPrompt.RenderOpen())
+            using (DrawingContext dc = tileVisual.RenderOpen())
             {
               block.X = rowTotalX;
               block.Y = rowTotalY;
@@ -933,7 +933,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
               GeoRectangle.RoundRect(dc, block, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-              drawCanvas.AddVisual(canvasPrompt);
+              drawCanvas.AddVisual(tileVisual);
             }
             
             imgBrush = null;
@@ -959,7 +959,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int chaosXTheme = rndChaos.Next(chaosOffsetX);
             int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-            PqVisual canvasPrompt;
+            PqVisual tileVisual;
 
             if (!isPreview)
             {
@@ -968,26 +968,26 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
               int mapPick = rndPattern.Next(1, 5);
 
-              CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
-              cropBitmapT3000.Freeze();
+              CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
+              croppedBitmap.Freeze();
 
               imgBrush = new ImageBrush
               {
-                ImageSource = cropBitmapT3000,
+                ImageSource = croppedBitmap,
                 TileMode = TileMode.None,
                 RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
               };
               imgBrush.Freeze();
             }
 
-            canvasPrompt = new PqVisual
+            tileVisual = new PqVisual
             {
               Id = Guid.NewGuid(),
               W = block.Width,
               H = block.Height,
             };
 
-            using (DrawingContext dc = canvasPrompt.RenderOpen())
+            using (DrawingContext dc = tileVisual.RenderOpen())
             {
               block.X = rowTotalX;
               block.Y = rowTotalY;
@@ -1004,7 +1004,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
               GeoRectangle.RoundRect(dc, block, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-              drawCanvas.AddVisual(canvasPrompt);
+              drawCanvas.AddVisual(tileVisual);
             }
 
             imgBrush = null;
@@ -1026,7 +1026,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
           int chaosXTheme = rndChaos.Next(chaosOffsetX);
           int chaosYTheme = rndChaos.Next(chaosOffsetY);
 
-          PqVisual canvasPrompt;
+          PqVisual tileVisual;
 
           if (!isPreview)
           {
@@ -1035,26 +1035,26 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
             int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
             int mapPick = rndPattern.Next(1, 5);
 
-            CroppedBitmap cropBitmapT3000 = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
-            cropBitmapT3000.Freeze();
+            CroppedBitmap croppedBitmap = _cropBitmap.CropT3007(map1, map2, block, rndPosX, rndPosY, mapPick, selectedSourceUseIdx, false, false);
+            croppedBitmap.Freeze();
 
             imgBrush = new ImageBrush
             {
-              ImageSource = cropBitmapT3000,
+              ImageSource = croppedBitmap,
               TileMode = TileMode.None,
               RelativeTransform = UtilsTransforms.TransformRandom(flipHor, flipVer, rot180, rot90Cw, rot90Ccw, rndTransform, rndTransformPreview, false)
             };
             imgBrush.Freeze();
           }
 
-          canvasPrompt = new PqVisual
+          tileVisual = new PqVisual
           {
             Id = Guid.NewGuid(),
             W = block.Width,
             H = block.Height,
           };
 
-          using (DrawingContext dc = canvasPrompt.RenderOpen())
+          using (DrawingContext dc = tileVisual.RenderOpen())
           {
             block.X = rowTotalX;
             block.Y = rowTotalY;
@@ -1071,7 +1071,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
 
             GeoRectangle.RoundRect(dc, block, UtilsBrush.ImgBrush(isPreview, fillBrush, imgBrush), strokePen, isPreview, cornerRadius, lockCorners, joinCorners, cornerTypeTopLeft, cornerTypeTopRight, cornerTypeBottomLeft, cornerTypeBottomRight);
 
-            drawCanvas.AddVisual(canvasPrompt);
+            drawCanvas.AddVisual(tileVisual);
           }
 
           imgBrush = null;
