@@ -154,8 +154,7 @@ namespace Eltevo.Models.Generator.Parquet
                     // that is, when the larger map is narrower than blockW + 20.
                     int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                    // The upper bound is exclusive, so mapPick is 1 to 4. It picks the source map:
-                    // in CropP1001's random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+                    // The upper bound is exclusive, so mapPick is 1 to 4.
                     int mapPick = rndPatternSeed.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY, mapPick,
                         selectedSourceUseIdx);

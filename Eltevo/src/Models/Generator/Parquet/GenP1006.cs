@@ -151,9 +151,7 @@ namespace Eltevo.Models.Generator.Parquet
                     // Needs a map at least blockW + 20 wide, or Next throws.
                     int randMapX = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                     int randMapY = rndPatternSeed.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - ((int)rect1.Height + 10));
-                    // mapPick ranges from 1 to 4, because the upper bound is exclusive. It picks
-                    // the source map: in CropP1001's random mode 1 or 3 crops map1, and 2 or 4
-                    // crops map2.
+                    // mapPick ranges from 1 to 4, because the upper bound is exclusive.
                     int mapPick = rndPatternSeed.Next(1, 5);
                     var croppedBitmap = _cropBitmap.CropP1001(map1, map2, rect1, randMapX, randMapY,
                         mapPick, selectedSourceUseIdx);

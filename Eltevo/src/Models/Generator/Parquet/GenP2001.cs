@@ -123,9 +123,7 @@ namespace Eltevo.Models.Generator.Parquet
                             // next line). The crop origin then falls in [10, max).
                             var cropXHor = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             var cropYHor = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-                            // The upper bound is exclusive, so mapPick is 1 to 4. It picks the
-                            // source map: in CropP2001's random mode 1 or 3 crops map1, and 2 or 4
-                            // crops map2.
+                            // The upper bound is exclusive, so mapPick is 1 to 4.
                             var mapPick = rndPattern.Next(1, 5);
 
                             var croppedBitmap = _cropBitmap!.CropP2001(map1, map2, rectCropHorRec, cropXHor, cropYHor, mapPick, selectedSourceUseIdx, 1, 1);

@@ -125,8 +125,7 @@ namespace Eltevo.Models.Generator.NonRect.Hexagon
                         // bound falls below 10.
                         int randX = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (gardenW + 10)));
                         int randY = patternRnd.Next(10, (UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (gardenW + 10)));
-                        // This picks the source map, from 1 to 4 inclusive: in TransBitmapN3001's
-                        // random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+                        // This picks the source map, from 1 to 4 inclusive.
                         int mapPick = patternRnd.Next(1, 5);
 
                         // The last argument is the column index. The final edge loop passes colVal

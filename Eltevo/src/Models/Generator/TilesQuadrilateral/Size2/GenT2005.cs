@@ -124,8 +124,6 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                         int cropX = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW2 + 10));
                         int cropY = rngP.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW2 + 10));
                         // Random.Next(1, 5) excludes the upper bound, so mapPick is 1, 2, 3 or 4.
-                        // It picks the source map: in CropT2005's random mode 1 or 3 crops map1,
-                        // and 2 or 4 crops map2.
                         int mapPick = rngP.Next(1, 5);
                         CroppedBitmap croppedBitmap = _cropBitmap.CropT2005(map1, map2, rect1, cropX, cropY, mapPick, selectedSourceUseIdx, false, true);
                         // Freezing makes the bitmap and brush unmodifiable in WPF, which lets the

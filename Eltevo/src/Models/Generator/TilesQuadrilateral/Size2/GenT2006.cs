@@ -132,8 +132,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
 						// throws if the map is narrower than blockW + 20.
 						int xN1 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
 						int yN2 = patternRnd.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
-						// mapPick is in the range 1 to 4 and picks the source map: in CropT2006's
-						// random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+						// mapPick is in the range 1 to 4.
 						int mapPick = patternRnd.Next(1, 5);
 
 						// ICropBitmapT2000

@@ -98,9 +98,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             // from the map edges.
                             int minX = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int minY = random.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-                            // The upper bound is exclusive, so mapPick is 1 to 4. It picks the
-                            // source map: in CropT2013's random mode 1 or 3 crops map1, and 2 or 4
-                            // crops map2.
+                            // The upper bound is exclusive, so mapPick is 1 to 4.
                             int mapPick = random.Next(1, 5);
                             // targetHalf is passed before its X and Y are set for this tile. It
                             // carries the size of the large tile, plus the position left over from

@@ -104,8 +104,6 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             int x = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                             int y = patternRand.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
                             // The upper bound is exclusive, so mapPick is always between 1 and 4.
-                            // It picks the source map: in CropT2015's random mode 1 or 3 crops
-                            // map1, and 2 or 4 crops map2.
                             int mapPick = patternRand.Next(1, 5);
 
                             var image = _cropBitmap.CropT2015(map1, map2, rectH, x, y, mapPick, selectedSourceUseIdx);

@@ -121,9 +121,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2
                             // 20 on either axis.
                             int x1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10)));
                             int y1 = (patternRnd.Next(10, Eltevo.Utilities.UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10)));
-                            // The upper bound of Random.Next is exclusive, so mapPick is 1 to 4. It
-                            // picks the source map: in CropT2013's random mode 1 or 3 crops map1,
-                            // and 2 or 4 crops map2.
+                            // The upper bound of Random.Next is exclusive, so mapPick is 1 to 4.
                             int mapPick = (patternRnd.Next(1, 5));
 
                             // The last argument is true only for the large tiles. All square tiles

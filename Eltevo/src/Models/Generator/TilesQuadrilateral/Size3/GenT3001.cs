@@ -102,8 +102,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                         int xCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWInt + 10));
                         int yCrop = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockWInt + 10));
                         // The map pick is drawn from 1 to 4, because the upper bound of Next is
-                        // exclusive. In CropT3001's random mode 1 or 3 crops map1, and 2 or 4 crops
-                        // map2.
+                        // exclusive.
                         int mapPick = rndPattern.Next(1, 5);
                         CroppedBitmap cb = _cropBitmap.CropT3001(map1, map2, recWH1, xCrop, yCrop, mapPick, selectedSourceUseIdx, xSpawn, false, true);
                         // Frozen bitmaps and brushes are immutable and can be shared across

@@ -183,8 +183,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             // is exclusive.
                             int cropX = randPattern.Next(10, maxWidth); // crop origin X
                             int cropY = randPattern.Next(10, maxHight); // crop origin Y
-                            // Next(1, 5) excludes 5, so mapPick is 1, 2, 3 or 4. In CropT3004's
-                            // random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+                            // Next(1, 5) excludes 5, so mapPick is 1, 2, 3 or 4.
                             int mapPick = randPattern.Next(1, 5); // map pick (source map)
                             // CropT3004 receives rect3004c before this tile's X and Y are set
                             // below. It gets the tile size together with the previous tile's

@@ -119,8 +119,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
                             int startX = random.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockWitdh + 10));
                             int startY = random.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blocHheight + 10));
                             // Upper bound is exclusive, so the map pick passed to CropT3004 is 1,
-                            // 2, 3 or 4. In its random mode 1 or 3 crops map1, and 2 or 4 crops
-                            // map2.
+                            // 2, 3 or 4.
                             int mapPick = random.Next(1, 5);
 
                             // The crop is cut with rectSmal2S (plank lying flat) even though this

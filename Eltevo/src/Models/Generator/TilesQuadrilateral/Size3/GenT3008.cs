@@ -122,8 +122,7 @@ namespace Eltevo.Models.Generator.TilesQuadrilateral.Size3
               // upper bound is exclusive, so the crop keeps at least a 10-pixel margin from each
               // side of the map.
               int rndPosY = rndPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockW + 10));
-              // The map pick is drawn from 1 to 4. The upper bound 5 is exclusive. In CropT3007's
-              // random mode 1 or 3 crops map1, and 2 or 4 crops map2.
+              // The map pick is drawn from 1 to 4. The upper bound 5 is exclusive.
               int mapPick = rndPattern.Next(1, 5);
 
               // The crop is sized from blockThemeR, whose position is left over from the previous

@@ -143,8 +143,7 @@ public static class GenT3009
                         // min would exceed max. With A=60 that means a width of at least 80.
                         var randomX = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (sizeValueA + 10));
                         var randomY = seedPattern.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (sizeValueB + 10));
-                        // Upper bound is exclusive, so mapPick is 1 to 4. In CropT3007's random
-                        // mode 1 or 3 crops map1, and 2 or 4 crops map2.
+                        // Upper bound is exclusive, so mapPick is 1 to 4.
                         var mapPick = seedPattern.Next(1, 5);
                         // The size passed is rectC before it is moved. Only Width and Height
                         // matter here, since X and Y are reassigned below.

@@ -209,8 +209,7 @@ public static class GenT3011
                         int cropXPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelWidth(map1, map2) - (blockW + 10));
                         int cropYPos = pat.Next(10, UtilsMaxMapPixel.MaxMapPixelHeight(map1, map2) - (blockH + 10));
                         // mapPick is an integer from 1 to 4. The upper bound of Random.Next is
-                        // exclusive. It picks the source map: in CropT3007's random mode 1 or 3
-                        // crops map1, and 2 or 4 crops map2.
+                        // exclusive.
                         int mapPick = pat.Next(1, 5);
 
                         CroppedBitmap? croppedBitmapA1 = _cropBitmap!.CropT3007(map1, map2, a2RecVer, cropXPos, cropYPos, mapPick, selectedSourceUseIdx, a1Flag: true, finCrops: default);
