@@ -14,8 +14,8 @@ using System.Windows.Media.Imaging;
 
 namespace Eltevo.Models.Generator.TilesQuadrilateral.Size2 {
     /// <summary>
-    /// Variant with pairs of standing pieces side by side, a lying piece and square netting holes,
-    /// in steps of two piece heights across and four down.
+    /// Variant with pairs of standing pieces side by side (cut lying and turned upright), each
+    /// over a square netting hole, in steps of two piece heights across and four down.
     /// </summary>
     public static class GenT2017 {
         /// <summary>
